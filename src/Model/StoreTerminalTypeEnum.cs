@@ -1,0 +1,11 @@
+namespace Galritec.Model
+{
+    public enum StoreTerminalTypeEnum : byte
+    {
+        Venda = 1,
+
+        PreVenda,
+
+        Todos
+    }
+}
