@@ -13,8 +13,6 @@ namespace Galritec
     using Client.Framework;
     using Model;
     using Galritec.Callback;
-    using Galritec.Cloud.Model.Model.Campaign;
-    using Galritec.Model.Criptography;
     using Galritec.Model.Loyalty;
     using Callback.SalesmanApp;
 

@@ -268,6 +268,11 @@ namespace Galritec
 			return list.Count(it => it.Equals(value)) > 0;
 		}
 
+		public static bool InList<T>(this T value, params T[] list)
+		{
+			return list.Contains(value);
+		}
+
 		public static NameValueCollection AsNameValueCollection(this object source)
 		{
 			NameValueCollection nvc = new NameValueCollection();

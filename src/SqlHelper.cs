@@ -12,7 +12,7 @@ namespace Galritec
     /// </summary>
     public static class SqlHelper
     {
-        public static void OpenConnection(SqlConnection connection)
+        public static void OpenConnection(this SqlConnection connection)
         {
             if (connection == null)
             {

@@ -25,9 +25,6 @@ using Galritec.Model;
 using System.Data;
 using Ionic.Crc;
 using Ionic.Zlib;
-using Galritec.Client.Services;
-using Galritec.Client.JsonObjects;
-using System.IO.Compression;
 
 namespace Galritec.Client {
     public static class ClientUpdate {
@@ -71,7 +68,7 @@ namespace Galritec.Client {
             var proxy = WebRequest.GetSystemWebProxy();
             proxy.Credentials = CredentialCache.DefaultNetworkCredentials;
 
-            var fileUrl = string.Format("http://downloads.example/{0}/setup.exe?curVer={1}", appName.ToLower(), currentVersion);
+            var fileUrl = string.Format(DownloadsUrl + "{0}/setup.exe?curVer={1}", appName.ToLower(), currentVersion);
             var fileName = AppDomain.CurrentDomain.BaseDirectory + "\\setup.exe";
             bool download = true;
 
@@ -161,13 +158,18 @@ namespace Galritec.Client {
 
             Program.HideNotifyIcon();
         }
-        public static void UpdateLinxPOS(int revision) {
+        /// <summary>
+        /// Servidor de downloads; o App.config pode apontá-lo para outro endereço.
+        /// </summary>
+        private static string DownloadsUrl => System.Configuration.ConfigurationManager.AppSettings["DownloadsUrl"] ?? "http://downloads.example/";
+
+        public static void UpdateBeltaroPOS(int revision) {
             if (Program.TenantId <= 0) return;
 
             var proxy = WebRequest.GetSystemWebProxy();
             proxy.Credentials = CredentialCache.DefaultNetworkCredentials;
 
-            var fileUrl = string.Format("http://downloads.example/userprograms/Auto_{0}.zip?curVer={1}", Program.TenantId, DateTimeBrazil.Today.ToString("yyyyMMdd"));
+            var fileUrl = string.Format(DownloadsUrl + "userprograms/Auto_{0}.zip?curVer={1}", Program.TenantId, DateTimeBrazil.Today.ToString("yyyyMMdd"));
             var fileName = AppDomain.CurrentDomain.BaseDirectory + "\\Auto_" + Program.TenantId + ".zip";
             bool download = true;
 
@@ -238,7 +240,7 @@ namespace Galritec.Client {
                             var response = (HttpWebResponse)trueException.Response;
                             if ((response != null ? (int)response.StatusCode : 400) == 404)
                             {
-                                fileUrl = string.Format("http://downloads.example/userprograms/Auto_Galritec.zip?curVer={1}", Program.TenantId, DateTimeBrazil.Today.ToString("yyyyMMdd"));
+                                fileUrl = string.Format(DownloadsUrl + "userprograms/Auto_Galritec.zip?curVer={1}", Program.TenantId, DateTimeBrazil.Today.ToString("yyyyMMdd"));
                             }
                         }
                         else
@@ -340,7 +342,7 @@ namespace Galritec.Client {
             var proxy = WebRequest.GetSystemWebProxy();
             proxy.Credentials = CredentialCache.DefaultNetworkCredentials;
 
-            var fileUrl = string.Format("http://downloads.example/userprograms/Shared_{0}.zip?curVer={1}", Program.TenantId, DateTimeBrazil.Today.ToString("yyyyMMdd"));
+            var fileUrl = string.Format(DownloadsUrl + "userprograms/Shared_{0}.zip?curVer={1}", Program.TenantId, DateTimeBrazil.Today.ToString("yyyyMMdd"));
             var fileName = AppDomain.CurrentDomain.BaseDirectory + "\\Shared_" + Program.TenantId + ".zip";
             bool download = true;
 

@@ -1,7 +1,6 @@
 using System.Net.Http;
 using System.Web.Http;
 
-using Galritec.Helpers;
 using Galritec.Model;
 
 namespace Galritec.Client

@@ -1,11 +1,11 @@
 using Ionic.Zip;
-using LPF.Integracao;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Microsoft.WindowsAzure.Storage.Auth;
 using System;
 using Galritec.Client.Framework;
 using System.Windows.Forms;
+using System.Web.Http;
 using System.Web.Http.SelfHost;
 using Galritec.Model;
 using System.Reflection;
@@ -15,22 +15,18 @@ using System.IO;
 using System.Diagnostics;
 using System.Data.SQLite;
 using System.Net;
-using static Galritec.Client.Framework.ExceptionExtension;
-using static Galritec.Client.Framework.ObjectExtension;
+using static Galritec.ExceptionExtension;
+using static Galritec.ObjectExtension;
 using static Galritec.Client.Framework.EnumExtension;
-using static Galritec.Client.Framework.StringExtension;
+using static Galritec.StringExtension;
 using System.Linq;
 using System.Drawing;
 using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
-using static Galritec.Client.Framework.ProductExtension;
 using System.Text;
 using System.Net.Http;
 using System.Collections.Generic;
-using LPF.Integracao.Consulta;
 using Galritec.Client.Properties;
-using static Galritec.Client.Framework.CampaignExtension;
-using Galritec.Client.AffiliateClub;
 using ThreadState = System.Threading.ThreadState;
 
 namespace Galritec.Client
@@ -324,8 +320,8 @@ namespace Galritec.Client
         public static bool GetVersionFromRegistry(String version)
         {
             using (var ndpKey = Microsoft.Win32.RegistryKey.
-                OpenRemoteBaseKey(Microsoft.Win32.RegistryHive.
-                LocalMachine, "").OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\"))
+                OpenBaseKey(Microsoft.Win32.RegistryHive.
+                LocalMachine, Microsoft.Win32.RegistryView.Default).OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\"))
             {
                 foreach (string versionKeyName in ndpKey.GetSubKeyNames())
                 {
@@ -510,7 +506,7 @@ namespace Galritec.Client
                 config.MessageHandlers.Add(new TokenHandler());
                 config.MessageHandlers.Add(new EnvironmentHandler());
 
-                config.SendTimeout = config.SendTimeout.Add(new TimeSpan(0, 2, 0));
+                config.SetPropertyValue("SendTimeout", ((TimeSpan?)config.GetPropertyValue("SendTimeout"))?.Add(new TimeSpan(0, 2, 0)));
                 config.MaxReceivedMessageSize = int.MaxValue;
                 config.MaxBufferSize = int.MaxValue;
 
@@ -541,7 +537,7 @@ namespace Galritec.Client
                 stageConfig.MessageHandlers.Add(new TokenHandler());
                 stageConfig.MessageHandlers.Add(new EnvironmentHandler());
 
-                stageConfig.SendTimeout = config.SendTimeout.Add(new TimeSpan(0, 2, 0));
+                stageConfig.SetPropertyValue("SendTimeout", ((TimeSpan?)config.GetPropertyValue("SendTimeout"))?.Add(new TimeSpan(0, 2, 0)));
                 stageConfig.MaxReceivedMessageSize = int.MaxValue;
                 stageConfig.MaxBufferSize = int.MaxValue;
 

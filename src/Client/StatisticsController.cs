@@ -3,7 +3,6 @@ using System;
 using System.Net.Http;
 using System.Web.Http;
 
-using Galritec.Helpers;
 using Galritec.Model;
 
 namespace Galritec.Client

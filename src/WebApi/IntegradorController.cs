@@ -5,7 +5,6 @@ using Galritec.Model;
 using Galritec.Client;
 using Galritec.Client.Model.WebApi;
 using Galritec.Client.Framework;
-using Galritec.Client.Util.Exceptions;
 
 
 namespace Galritec.WebApi

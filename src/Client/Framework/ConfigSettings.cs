@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 
 namespace Galritec.Client.Framework
 {
@@ -12,10 +13,10 @@ namespace Galritec.Client.Framework
             // The staging flag takes precedence over ClientInfo; a null ClientInfo falls through
             // to the production URL.
             if (Program.Staging || Program.ClientInfo?.Environment == "stage")
-                return "https://stage.retail-service.example/";
+                return ConfigurationManager.AppSettings["StageUrl"] ?? "https://stage.retail-service.example/";
             else if (Program.ClientInfo?.Environment == "food")
-                return "https://food.retail-service.example/";
-            return "https://www.retail-service.example/";
+                return ConfigurationManager.AppSettings["FoodUrl"] ?? "https://food.retail-service.example/";
+            return ConfigurationManager.AppSettings["ProductionUrl"] ?? "https://www.retail-service.example/";
         }
 
         /// <summary>

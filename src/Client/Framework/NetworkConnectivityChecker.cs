@@ -38,7 +38,7 @@ namespace Galritec.Client.Framework
         {
             try
             {
-                var request = (HttpWebRequest)WebRequest.Create("http://google.com/generate_204");
+                var request = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["InternetProbeUrl"] ?? "http://google.com/generate_204");
                 request.UserAgent = ("Mozilla/5.0 (compatible; AcmeInc/1.0");
                 request.KeepAlive = false;
                 // Three-second timeout keeps the check short; a timeout throws and is treated as

@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Runtime.Remoting.Messaging;
 using System.Web;
 using System.Web.Http;
-using Galritec.Cloud.Model.Model.Campaign;
 using Galritec.Model;
 using Credential = Galritec.Model.Credential;
 

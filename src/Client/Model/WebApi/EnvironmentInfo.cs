@@ -1,6 +1,4 @@
 using System;
-using Galritec.Extensions.Activity;
-using Galritec.Extensions.Activity.Entities;
 
 namespace Galritec.Client.Model.WebApi
 {

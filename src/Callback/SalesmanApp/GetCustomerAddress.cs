@@ -1,0 +1,6 @@
+namespace Galritec.Callback.SalesmanApp
+{
+    public class GetCustomerAddress
+    {
+    }
+}

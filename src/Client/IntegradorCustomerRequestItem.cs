@@ -1,0 +1,8 @@
+namespace Galritec.Client
+{
+    [DomainName("Customer")]
+    public class IntegradorCustomerRequestItem
+    {
+        public string CustomerName { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Galritec.Client
+{
+    [DomainName("Salesman")]
+    public class SalesmanRequest
+    {
+        public string StoreCode { get; set; }
+    }
+}

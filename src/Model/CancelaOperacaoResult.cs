@@ -1,0 +1,9 @@
+namespace Galritec.Model
+{
+    public class CancelaOperacaoResult : GalritecApiResult
+    {
+        public string Mensagem { get; set; }
+
+        public bool Resultado { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Galritec.Model
+{
+    public class ConsultaClienteResult : GalritecApiResult
+    {
+        public int Id { get; set; }
+    }
+}

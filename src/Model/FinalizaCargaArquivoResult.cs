@@ -1,0 +1,7 @@
+namespace Galritec.Model
+{
+    public class FinalizaCargaArquivoResult : GalritecApiResult
+    {
+        public bool Resultado { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Galritec.Model
+{
+    public class GetEcommerceInventoryRequest
+    {
+        public string StoreCode { get; set; }
+    }
+}

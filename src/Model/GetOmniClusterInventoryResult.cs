@@ -1,0 +1,6 @@
+namespace Galritec.Model
+{
+    public class GetOmniClusterInventoryResult : GalritecApiResult
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Galritec.Model
+{
+    public class SubmitEcommerceResult : GalritecApiResult
+    {
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using Galritec.Model;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Galritec.Client.Tests
+{
+    public class DatabaseTests
+    {
+        /// <summary>
+        /// Points the GalritecDataModelContainer connection string of App.config at a new folder.
+        /// </summary>
+        public static string UseNewDataDirectory()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "galritec-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            AppDomain.CurrentDomain.SetData("DataDirectory", folder + Path.DirectorySeparatorChar);
+            return folder;
+        }
+
+        private static GalritecDataModelContainer OpenDatabase(string folder)
+        {
+            SqliteContextInitializer<GalritecDataModelContainer>.ExistingDatabase = File.Exists(Path.Combine(folder, "Galritec.db"));
+            var context = new GalritecDataModelContainer();
+            context.Database.Initialize(true);
+            return context;
+        }
+
+        [Fact]
+        public void NewDatabaseGetsTheSchemaAndKeepsClientInfo()
+        {
+            var folder = UseNewDataDirectory();
+
+            using (var context = OpenDatabase(folder))
+            {
+                context.ClientInfo.Add(new ClientInfo { ClientId = "client-1", Environment = "moda", Username = "loja" });
+                context.SaveChanges();
+            }
+
+            Assert.True(File.Exists(Path.Combine(folder, "Galritec.db")));
+            using (var context = new GalritecDataModelContainer())
+            {
+                var row = context.ClientInfo.Single();
+                Assert.Equal("client-1", row.ClientId);
+                Assert.Equal("loja", row.Username);
+                Assert.Empty(context.Campaign.ToList());
+            }
+        }
+
+        [Fact]
+        public void ExistingDatabaseIsMigratedToTheColumnsItLacks()
+        {
+            var folder = UseNewDataDirectory();
+            OpenDatabase(folder).Dispose();
+
+            // An older ClientInfo, without the columns that later versions added.
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(folder, "Galritec.db")))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = "DROP TABLE ClientInfo; CREATE TABLE ClientInfo (Id int NOT NULL PRIMARY KEY, Environment varchar, ClientId varchar, Url varchar, Username varchar, Password varchar); INSERT INTO ClientInfo (Id, ClientId) VALUES (1, 'old-client')";
+                    command.ExecuteNonQuery();
+                }
+            }
+
+            using (var context = OpenDatabase(folder))
+            {
+                Assert.False(SqliteContextInitializer<GalritecDataModelContainer>.DatabaseUpdateFailure);
+                var row = context.ClientInfo.Single();
+                Assert.Equal("old-client", row.ClientId);
+                Assert.Null(row.StoreCode);
+                Assert.Equal(0, row.Revision);
+            }
+        }
+    }
+}
