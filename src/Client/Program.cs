@@ -671,6 +671,24 @@ namespace Galritec.Client
 
                 _ConfirmTransactionThread.Priority = ThreadPriority.Lowest;
 
+                _UploadInventoryThread = new Thread(UploadInventoryThread);
+
+                _UploadInventoryThread.IsBackground = true;
+
+                _UploadInventoryThread.Priority = ThreadPriority.Lowest;
+
+                _UpdatePosThread = new Thread(UpdatePosThread);
+
+                _UpdatePosThread.IsBackground = true;
+
+                _UpdatePosThread.Priority = ThreadPriority.Lowest;
+
+                _UpdateSharedThread = new Thread(UpdateSharedThread);
+
+                _UpdateSharedThread.IsBackground = true;
+
+                _UpdateSharedThread.Priority = ThreadPriority.Lowest;
+
                 _DownloadThread.Start();
 
                 _UploadThread.Start();
@@ -680,6 +698,12 @@ namespace Galritec.Client
                 _GetSettingsThread.Start();
 
                 _ConfirmTransactionThread.Start();
+
+                _UploadInventoryThread.Start();
+
+                _UpdatePosThread.Start();
+
+                _UpdateSharedThread.Start();
 
                 return;
             }
@@ -1607,14 +1631,14 @@ namespace Galritec.Client
                     {
                         if (string.IsNullOrWhiteSpace(ClientInfo.Username) || string.IsNullOrWhiteSpace(ClientInfo.Password))
                         {
-                            DownloadStart = DateTime.Now;
+                            UploadStart = DateTime.Now;
 
                             continue;
                         }
 
                         if (string.IsNullOrWhiteSpace(SyncClient.UserName) || string.IsNullOrWhiteSpace(SyncClient.Password))
                         {
-                            DownloadStart = DateTime.Now;
+                            UploadStart = DateTime.Now;
 
                             continue;
                         }
