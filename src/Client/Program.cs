@@ -418,7 +418,7 @@ namespace Galritec.Client
                 ClientInfo.SyncInterval = 10;
             }
 
-            var st = Assembly.GetEntryAssembly().GetName().Version;
+            var st = Assembly.GetExecutingAssembly().GetName().Version;
 
             ClientInfo.ClientVersion = string.Format("{0}.{1}.{2}", st.Major, st.Minor, st.Build);
 

@@ -11,31 +11,12 @@ namespace Galritec.Client.Tests
 {
     public class DatabaseTests
     {
-        /// <summary>
-        /// Points the GalritecDataModelContainer connection string of App.config at a new folder.
-        /// </summary>
-        public static string UseNewDataDirectory()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "galritec-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            AppDomain.CurrentDomain.SetData("DataDirectory", folder + Path.DirectorySeparatorChar);
-            return folder;
-        }
-
-        private static GalritecDataModelContainer OpenDatabase(string folder)
-        {
-            SqliteContextInitializer<GalritecDataModelContainer>.ExistingDatabase = File.Exists(Path.Combine(folder, "Galritec.db"));
-            var context = new GalritecDataModelContainer();
-            context.Database.Initialize(true);
-            return context;
-        }
-
         [Fact]
         public void NewDatabaseGetsTheSchemaAndKeepsClientInfo()
         {
-            var folder = UseNewDataDirectory();
+            var folder = TestHost.UseNewDataDirectory();
 
-            using (var context = OpenDatabase(folder))
+            using (var context = TestHost.OpenDatabase(folder))
             {
                 context.ClientInfo.Add(new ClientInfo { ClientId = "client-1", Environment = "moda", Username = "loja" });
                 context.SaveChanges();
@@ -54,8 +35,8 @@ namespace Galritec.Client.Tests
         [Fact]
         public void ExistingDatabaseIsMigratedToTheColumnsItLacks()
         {
-            var folder = UseNewDataDirectory();
-            OpenDatabase(folder).Dispose();
+            var folder = TestHost.UseNewDataDirectory();
+            TestHost.OpenDatabase(folder).Dispose();
 
             // An older ClientInfo, without the columns that later versions added.
             using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(folder, "Galritec.db")))
@@ -68,7 +49,7 @@ namespace Galritec.Client.Tests
                 }
             }
 
-            using (var context = OpenDatabase(folder))
+            using (var context = TestHost.OpenDatabase(folder))
             {
                 Assert.False(SqliteContextInitializer<GalritecDataModelContainer>.DatabaseUpdateFailure);
                 var row = context.ClientInfo.Single();

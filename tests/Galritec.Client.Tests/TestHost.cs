@@ -79,13 +79,31 @@ namespace Galritec.Client.Tests
         }
 
         /// <summary>
+        /// Points the GalritecDataModelContainer connection string of App.config at a new folder.
+        /// </summary>
+        public static string UseNewDataDirectory()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "galritec-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            AppDomain.CurrentDomain.SetData("DataDirectory", folder + Path.DirectorySeparatorChar);
+            return folder;
+        }
+
+        public static GalritecDataModelContainer OpenDatabase(string folder)
+        {
+            SqliteContextInitializer<GalritecDataModelContainer>.ExistingDatabase = File.Exists(Path.Combine(folder, "Galritec.db"));
+            var context = new GalritecDataModelContainer();
+            context.Database.Initialize(true);
+            return context;
+        }
+
+        /// <summary>
         /// The program's state as Startup leaves it: a new database, ClientInfo with the user and password, the three
         /// cloud clients, and online.
         /// </summary>
         public static void StartProgram(string user = User, string password = Password, string storeCode = "0001")
         {
-            DatabaseTests.UseNewDataDirectory();
-            Program.GalritecDbContext = new GalritecDataModelContainer();
+            Program.GalritecDbContext = OpenDatabase(UseNewDataDirectory());
             Program.LoadClientInfo(true);
             Program.ClientInfo.Username = user;
             Program.ClientInfo.Password = password;

@@ -1,0 +1,104 @@
+using System;
+using System.Net;
+using System.Text;
+using System.Threading;
+using Galritec.Model;
+using Xunit;
+
+namespace Galritec.Client.Tests
+{
+    /// <summary>
+    /// GalritecServiceClient against a listener on the cloud address of App.config, in place of the stand-in.
+    /// </summary>
+    public class ServiceClientTests : IDisposable
+    {
+        private readonly HttpListener _Listener = new HttpListener();
+        private int _Status = 200;
+        private string _Body = "{}";
+
+        public ServiceClientTests()
+        {
+            TestHost.StopCloud();
+            TestHost.StartProgram();
+            _Listener.Prefixes.Add(TestHost.CloudUrl.ToString());
+            _Listener.Start();
+            new Thread(Answer) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            _Listener.Close();
+            Program.SetClientOnline();
+        }
+
+        private void Answer()
+        {
+            while (_Listener.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = _Listener.GetContext(); } catch { return; }
+
+                var path = context.Request.Url.AbsolutePath;
+                var status = path.EndsWith("/generate_204") ? 204 : path.EndsWith("/Token") ? 200 : _Status;
+                var body = status == 204 ? "" : path.EndsWith("/Token") ? "{\"access_token\":\"abc\",\"ExpiresDateTime\":\"" + DateTime.Now.AddHours(1).ToString("s") + "\"}" : _Body;
+                var bytes = Encoding.UTF8.GetBytes(body);
+                context.Response.StatusCode = status;
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }
+
+        [Fact]
+        public void SuccessfulReplyIsReadIntoTheResult()
+        {
+            _Body = "{\"SyncInterval\":15,\"UploadInventory\":true,\"RequestLogUserName\":\"ana\"}";
+
+            var result = Program.ServiceClient.GetSettings("c1", "1.0.0", "0001", "01", "Client", "", 0, 10);
+
+            Assert.True(result.Result);
+            Assert.Equal(15, result.SyncInterval);
+            Assert.True(result.UploadInventory);
+            Assert.Equal("ana", result.RequestLogUserName);
+            Assert.False(Program.Offline);
+        }
+
+        [Fact]
+        public void ServerErrorComesBackAsFailedResultAndServiceClientGoesOffline()
+        {
+            _Status = 500;
+            _Body = "falha no servidor";
+
+            var result = Program.ServiceClient.GetSettings("c1", "1.0.0", "0001", "01", "Client", "", 0, 10);
+
+            Assert.False(result.Result);
+            Assert.True(result.IsException);
+            Assert.Contains("falha no servidor", result.Message);
+            Assert.True(Program.Offline);
+        }
+
+        [Fact]
+        public void SyncClientFailureLeavesTheOnlineState()
+        {
+            _Status = 500;
+
+            var result = Program.SyncClient.GetSettings("c1", "1.0.0", "0001", "01", "Client", "", 0, 10);
+
+            Assert.False(result.Result);
+            Assert.False(Program.Offline);
+        }
+
+        [Fact]
+        public void ErrorResultKeepsTheServerMessageOrExplainsTheMissingService()
+        {
+            var refused = new GalritecApiResult { Result = false, Message = "Cliente não encontrado" }.GetErrorResult();
+            var failed = new GalritecApiResult { IsException = true, Message = "timeout" }.GetErrorResult();
+
+            Assert.False(refused.Result);
+            Assert.Equal("Cliente não encontrado", refused.Message);
+            Assert.False(failed.Result);
+            Assert.StartsWith("A comunicação com o Beltaro Reshop está indisponível.", failed.Message);
+            Assert.EndsWith("Não será possível efetuar a operação.", failed.Message);
+        }
+    }
+}
