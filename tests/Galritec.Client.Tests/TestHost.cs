@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -79,13 +80,20 @@ namespace Galritec.Client.Tests
         }
 
         /// <summary>
-        /// Points the GalritecDataModelContainer connection string of App.config at a new folder.
+        /// A new, empty Galritec.db in the program's folder, where both the EF connection string of App.config and the
+        /// program's hand-built SQLite connections find it.
         /// </summary>
         public static string UseNewDataDirectory()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "galritec-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            AppDomain.CurrentDomain.SetData("DataDirectory", folder + Path.DirectorySeparatorChar);
+            Program.GalritecDbContext?.Dispose();
+            Program.GalritecDbContext = null;
+            SQLiteConnection.ClearAllPools();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            File.Delete(Path.Combine(folder, "Galritec.db"));
+            AppDomain.CurrentDomain.SetData("DataDirectory", folder);
             return folder;
         }
 
