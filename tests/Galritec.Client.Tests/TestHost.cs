@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -79,13 +80,38 @@ namespace Galritec.Client.Tests
         }
 
         /// <summary>
+        /// A new, empty Galritec.db in the program's folder, where both the EF connection string of App.config and the
+        /// program's hand-built SQLite connections find it.
+        /// </summary>
+        public static string UseNewDataDirectory()
+        {
+            Program.GalritecDbContext?.Dispose();
+            Program.GalritecDbContext = null;
+            SQLiteConnection.ClearAllPools();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            File.Delete(Path.Combine(folder, "Galritec.db"));
+            AppDomain.CurrentDomain.SetData("DataDirectory", folder);
+            return folder;
+        }
+
+        public static GalritecDataModelContainer OpenDatabase(string folder)
+        {
+            SqliteContextInitializer<GalritecDataModelContainer>.ExistingDatabase = File.Exists(Path.Combine(folder, "Galritec.db"));
+            var context = new GalritecDataModelContainer();
+            context.Database.Initialize(true);
+            return context;
+        }
+
+        /// <summary>
         /// The program's state as Startup leaves it: a new database, ClientInfo with the user and password, the three
         /// cloud clients, and online.
         /// </summary>
         public static void StartProgram(string user = User, string password = Password, string storeCode = "0001")
         {
-            DatabaseTests.UseNewDataDirectory();
-            Program.GalritecDbContext = new GalritecDataModelContainer();
+            Program.GalritecDbContext = OpenDatabase(UseNewDataDirectory());
             Program.LoadClientInfo(true);
             Program.ClientInfo.Username = user;
             Program.ClientInfo.Password = password;
