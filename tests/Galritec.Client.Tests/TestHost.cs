@@ -16,8 +16,8 @@ namespace Galritec.Client.Tests
     /// </summary>
     public static class TestHost
     {
-        public const string User = "loja@example.com";
-        public const string Password = "senha123";
+        public const string User = "loja0001";
+        public const string Password = "senha0001";
 
         private static Process _Cloud;
 
