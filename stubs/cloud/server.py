@@ -54,10 +54,10 @@ def route(verb, path, auth=True):
 
 class Reply:
     """A non-JSON or non-200 answer. Handlers may also return any JSON-able object (200)."""
-    def __init__(self, status, body=b"", ctype="application/json; charset=utf-8"):
+    def __init__(self, status, body=b"", ctype="application/json; charset=utf-8", headers=None):
         if not isinstance(body, (bytes, bytearray)):
             body = json.dumps(body, ensure_ascii=False).encode("utf-8")
-        self.status, self.body, self.ctype = status, bytes(body), ctype
+        self.status, self.body, self.ctype, self.headers = status, bytes(body), ctype, headers or {}
 
 
 class BadRequest(Exception):
@@ -284,6 +284,8 @@ class Handler(BaseHTTPRequestHandler):
         self.send_response(reply.status)
         self.send_header("Content-Type", reply.ctype)
         self.send_header("Content-Length", str(len(reply.body)))
+        for name, value in reply.headers.items():
+            self.send_header(name, value)
         self.end_headers()
         if verb != "HEAD":
             self.wfile.write(reply.body)

@@ -2,9 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Galritec.Client.Framework;
+using Galritec.Model;
 using Xunit;
 
 namespace Galritec.Client.Tests
@@ -40,6 +43,90 @@ namespace Galritec.Client.Tests
                 Assert.True(stream != null, name + " is not embedded");
                 using (var reader = new StreamReader(stream)) return reader.ReadToEnd();
             }
+        }
+
+        /// <summary>
+        /// Starts one of Program's background threads as Startup does.
+        /// </summary>
+        private static Thread StartThread(string name)
+        {
+            var method = typeof(Program).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
+            var thread = new Thread((ThreadStart)Delegate.CreateDelegate(typeof(ThreadStart), method)) { IsBackground = true };
+            typeof(Program).GetField("_" + name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, thread);
+            thread.Start();
+            return thread;
+        }
+
+        /// <summary>
+        /// Queues settings and commands for this client on the cloud stand-in, as the service's operators do.
+        /// </summary>
+        private static void Ask(string json)
+        {
+            using (var client = new WebClient())
+                client.UploadString(new Uri(TestHost.CloudUrl, "_admin/settings"), "{\"clientId\": \"" + Program.ClientInfo.ClientId + "\", " + json + "}");
+        }
+
+        private static void WaitFor(Func<bool> done)
+        {
+            for (var i = 0; i < 200 && !done(); i++) Thread.Sleep(100);
+        }
+
+        [Fact]
+        public void SelfUpdateDownloadsTheSetupWhoseMd5Differs()
+        {
+            TestHost.StartCloud();
+            TestHost.StartProgram();
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            var setup = folder + "\\setup.exe";
+            byte[] served;
+            using (var client = new WebClient()) served = client.DownloadData(System.Configuration.ConfigurationManager.AppSettings["DownloadsUrl"] + "client/setup.exe");
+
+            File.Delete(folder + "\\UpdateVersion.txt");
+            File.WriteAllText(setup, "old");
+            Ask("\"UpdateRequired\": true");
+            var ping = StartThread("PingThread");
+            WaitFor(() => File.Exists(folder + "\\UpdateVersion.txt"));
+            ping.Abort();
+            Assert.Equal(served, File.ReadAllBytes(setup));
+            Assert.True(File.Exists(folder + "\\Update.bat"));
+
+            // Asked again for the same version within 4 hours, it does nothing.
+            File.WriteAllText(setup, "old");
+            ClientUpdate.Update("Client", Program.ClientInfo.ClientVersion);
+            Assert.Equal("old", File.ReadAllText(setup));
+
+            // Later, a setup whose MD5 equals the served Content-MD5 is not downloaded again.
+            File.Delete(folder + "\\UpdateVersion.txt");
+            File.WriteAllBytes(setup, served);
+            File.SetLastWriteTime(setup, new DateTime(2001, 1, 1));
+            ClientUpdate.Update("Client", Program.ClientInfo.ClientVersion);
+            Assert.Equal(new DateTime(2001, 1, 1), File.GetLastWriteTime(setup));
+        }
+
+        [Fact]
+        public void PosCustomisationGoesFromTheServedZipIntoThePosFolder()
+        {
+            TestHost.StartCloud();
+            TestHost.StartProgram();
+            Program.TenantId = 1;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            var pos = Path.Combine(Path.GetTempPath(), "galritec-tests", Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(pos + "UserPrograms");
+            Program.ClientInfo.Path = pos;
+
+            Ask("\"UpdateRevision\": true, \"TenantRevision\": 7");
+            var ping = StartThread("PingThread");
+            WaitFor(() => { using (var db = new GalritecDataModelContainer()) return db.ClientInfo.First().Revision == 7; });
+            ping.Abort();
+            Assert.True(File.Exists(Path.Combine("UserPrograms", "Forms", "Galritec.txt")));
+
+            var update = StartThread("UpdatePosThread");
+            WaitFor(() => !Directory.Exists("UserPrograms"));
+            update.Abort();
+
+            Assert.StartsWith("* Customizacao da loja, tenant 1", File.ReadAllText(pos + "UserPrograms/Galritec.prg"));
+            Assert.True(File.Exists(pos + "UserPrograms/Forms/Galritec.txt"));
+            Assert.Equal(7, Program.ClientInfo.Revision);
         }
 
         [Fact]
