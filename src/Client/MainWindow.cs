@@ -36,7 +36,7 @@ namespace Galritec.Client
             ClientSize = new Size(520, 400);
             Icon = Resources.iconcolor;
 
-            Status = new Label { Location = new Point(10, 10), Size = new Size(500, 20), Text = "Iniciando" };
+            Status = new Label { Location = new Point(10, 10), Size = new Size(500, 20),  };
             Url = new Label { Location = new Point(10, 35), Size = new Size(500, 20) };
             ClientId = new Label { Location = new Point(10, 60), Size = new Size(500, 20) };
 
@@ -61,6 +61,18 @@ namespace Galritec.Client
 
             // O handle é criado aqui, pois as threads de fundo usam Invoke antes da janela ser exibida.
             CreateHandle();
+        }
+
+        /// <summary>
+        /// A janela mostra o estado e os dados do client que a inicialização carregou antes de ela existir.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+
+            Program.UpdateMainWindow();
+
+            Program.UpdateWindowStatus();
         }
 
         /// <summary>

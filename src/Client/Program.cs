@@ -208,7 +208,7 @@ namespace Galritec.Client
             Offline = false;
         }
 
-        private static void UpdateWindowStatus()
+        public static void UpdateWindowStatus()
         {
             if (_MainWindow == null) return;
 

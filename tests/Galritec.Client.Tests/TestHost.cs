@@ -51,6 +51,7 @@ namespace Galritec.Client.Tests
             _Cloud.ErrorDataReceived += (sender, e) => { };
             _Cloud.BeginErrorReadLine();
             AppDomain.CurrentDomain.ProcessExit += (sender, e) => StopCloud();
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => StopCloud();
 
             for (var i = 0; i < 100; i++)
             {
