@@ -1,6 +1,12 @@
+using System.Collections.Generic;
+using Galritec.Callback.SalesmanApp;
+
 namespace Galritec.Model
 {
     public class StartOperationResult : GalritecApiResult
     {
+        public int OperationId { get; set; }
+
+        public List<GetCustomerSaleItem> Items { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Callback.SalesmanApp
 {
     public class EndOperationRequest
     {
+        public int OperationId { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 namespace Galritec.Callback.SalesmanApp
 {
-    public class GetCustomerNotesRequest
+    public class GetCustomerNotesRequest : Model.ApiPageRequest
     {
+        public int CustomerId { get; set; }
     }
 }
