@@ -10,8 +10,6 @@ namespace Galritec.Callback.SalesmanApp
 
         public string Number { get; set; }
 
-        public string AdditionalInfo { get; set; }
-
         public string Address2 { get; set; }
 
         public string City { get; set; }
