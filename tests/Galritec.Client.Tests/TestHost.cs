@@ -5,6 +5,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Reflection;
+using System.Threading;
 using System.Web.Http;
 using Galritec.Model;
 
@@ -71,6 +73,86 @@ namespace Galritec.Client.Tests
             }
 
             throw new InvalidOperationException("The cloud stand-in did not start.");
+        }
+
+        private static Process _Blob;
+
+        /// <summary>
+        /// Starts the blob storage emulator (npm azurite, installed in stubs/) on 127.0.0.1:10000 unless one answers already.
+        /// </summary>
+        public static void StartBlob()
+        {
+            if (Answers(10000)) return;
+
+            var folder = Path.Combine(Path.GetTempPath(), "galritec-azurite");
+            Directory.CreateDirectory(folder);
+            _Blob = Process.Start(new ProcessStartInfo(Path.Combine(RepositoryFolder, "stubs", "node_modules", ".bin", "azurite-blob"),
+                "--blobHost 127.0.0.1 --blobPort 10000 --location " + folder + " --skipApiVersionCheck --loose --disableTelemetry") { UseShellExecute = false, RedirectStandardOutput = true });
+            _Blob.BeginOutputReadLine();
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => { try { _Blob.Kill(); } catch { } };
+
+            for (var i = 0; i < 100 && !Answers(10000); i++) System.Threading.Thread.Sleep(100);
+        }
+
+        private static bool Answers(int port)
+        {
+            try
+            {
+                using (var client = new System.Net.Sockets.TcpClient()) { client.Connect("127.0.0.1", port); return true; }
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Runs one of Program's background thread bodies as Startup does, and lets its first round start at once.
+        /// </summary>
+        public static Thread StartThread(string name, Action startNow)
+        {
+            var body = typeof(Program).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic);
+            var thread = new Thread(() => body.Invoke(null, null)) { IsBackground = true };
+            typeof(Program).GetField("_" + name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, thread);
+            thread.Start();
+            Thread.Sleep(500);
+            startNow();
+            return thread;
+        }
+
+        /// <summary>
+        /// Waits up to the given seconds for the condition, checking every second.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            for (var i = 0; i < seconds; i++)
+            {
+                if (condition()) return true;
+                Thread.Sleep(1000);
+            }
+
+            return condition();
+        }
+
+        /// <summary>
+        /// The stand-in's record of what it received (GET _admin/state).
+        /// </summary>
+        public static Newtonsoft.Json.Linq.JObject CloudState()
+        {
+            using (var client = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+                return Newtonsoft.Json.Linq.JObject.Parse(client.DownloadString(new Uri(CloudUrl, "_admin/state")));
+        }
+
+        /// <summary>
+        /// Posts JSON to one of the stand-in's admin routes (settings, masterdata, reset).
+        /// </summary>
+        public static void CloudAdmin(string route, object body)
+        {
+            using (var client = new WebClient { Encoding = System.Text.Encoding.UTF8 })
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "application/json";
+                client.UploadString(new Uri(CloudUrl, "_admin/" + route), Newtonsoft.Json.JsonConvert.SerializeObject(body));
+            }
         }
 
         public static void StopCloud()
