@@ -62,7 +62,7 @@ namespace Galritec.Client
         [HttpGet]
         public ClientSynthesisResult GetClientInformationSynthesis(string storeCode, string terminalCode, string galritecKey)
         {
-            ClientSynthesisResult result = new ClientSynthesisResult();
+            ClientSynthesisResult result = new ClientSynthesisResult() { Result = false };
             try
             {
                 if (storeCode.IsNullOrEmpty() || terminalCode.IsNullOrEmpty() ||
