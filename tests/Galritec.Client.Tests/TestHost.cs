@@ -92,7 +92,8 @@ namespace Galritec.Client.Tests
             GC.Collect();
             GC.WaitForPendingFinalizers();
 
-            var folder = AppDomain.CurrentDomain.BaseDirectory;
+            // The test domain's BaseDirectory has no closing separator, which |DataDirectory| needs.
+            var folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             File.Delete(Path.Combine(folder, "Galritec.db"));
             AppDomain.CurrentDomain.SetData("DataDirectory", folder);
             return folder;
