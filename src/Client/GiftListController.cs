@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Web.Http;
 
 using Galritec.Model;
-using Galritec.WebApi;
 
 namespace Galritec.Client
 {

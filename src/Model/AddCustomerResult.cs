@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class AddCustomerResult : GalritecApiResult
     {
+        public string CustomerId { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class AddEcommerceAddressResult : GalritecApiResult
     {
+        public VtexAddress Address { get; set; }
     }
 }

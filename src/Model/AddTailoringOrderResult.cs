@@ -2,5 +2,7 @@ namespace Galritec.Model
 {
     public class AddTailoringOrderResult : GalritecApiResult
     {
+        public string OrderNumber { get; set; }
+        public decimal TotalValue { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class ConfirmPhoneCreditResult : GalritecApiResult
     {
+        public string Receipt { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class CreateGiftListResult : GalritecApiResult
     {
+        public int GiftListId { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class EcommerceReceiptResult : GalritecApiResult
     {
+        public string Receipt { get; set; }
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace Galritec.Model
 {
     public class EnumOmniClusterResult : GalritecApiResult
     {
+        public List<EnumEcommerceItem> Requests { get; set; }
     }
 }

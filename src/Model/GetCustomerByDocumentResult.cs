@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class GetCustomerByDocumentResult : GalritecApiResult
     {
+        public VtexCustomer Customer { get; set; }
     }
 }

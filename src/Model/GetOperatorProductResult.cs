@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace Galritec.Model
 {
     public class GetOperatorProductResult : GalritecApiResult
     {
+        public List<ServiceItem> Products { get; set; }
     }
 }

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace Galritec.Model
 {
     public class GiftListItemSkuList
     {
+        public List<string> Skus { get; set; }
     }
 }

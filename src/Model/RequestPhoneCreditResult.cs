@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class RequestPhoneCreditResult : GalritecApiResult
     {
+        public int CreditId { get; set; }
     }
 }

@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+
 namespace Galritec.Model
 {
     public class SimulateEcommerceResult : GalritecApiResult
     {
+        public List<EcommerceItem> Items { get; set; }
+        public decimal ShippingValue { get; set; }
+        public decimal TotalValue { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class SubmitEcommerceResult : GalritecApiResult
     {
+        public string OrderId { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class SubmitOmniClusterResult : GalritecApiResult
     {
+        public string OrderNumber { get; set; }
     }
 }
