@@ -233,4 +233,4 @@ def get_products(req):
     rows = [r for r in master_rows("Product") if r.get("TenantId") == req.tenant_id and r["Code"] in skus]
     if not rows:
         return fail("Nenhum produto encontrado para os SKUs informados.")
-    return ok(Products=[{"Code": r["Code"], "Description": r["Description"]} for r in rows])
+    return ok(Products=rows)
