@@ -113,7 +113,7 @@ def quote(req, d, body, store_codes, one_store=False, zip_code=None):
     rates = SEED_AREA.get("shipping", {})
     shipping = sum(rates["sameState" if state_of.get(s) == dest["State"] else "otherState"] for s in sorted(set(chosen)))
     total = sum(i["Quantity"] * (i.get("Price") or 0) for i in out) + shipping
-    return ok(Items=out, ShippingValue=round(shipping, 2), TotalValue=round(total, 2), _dest=dest)
+    return ok(Items=out, ShippingValue=round(shipping, 2), TotalValue=round(total, 2))
 
 
 def submit(req, d, body, kind, prefix, store_codes, one_store=False):
@@ -164,10 +164,6 @@ def summary(order):
 
 def supplies(order, store_code):
     return any(i["StoreCode"] == store_code for i in order["Items"])
-
-
-def public(answer):
-    return {k: v for k, v in answer.items() if not k.startswith("_")}
 
 
 # ---------------------------------------------------------------- api/ecommerce: checkout
@@ -240,7 +236,7 @@ def simulate_ecommerce(req):
     body = req.json()
     with STATE.edit() as s:
         d = data(s)
-        return public(quote(req, d, body, selling_stores(req, d, body.get("StoreCode"))))
+        return quote(req, d, body, selling_stores(req, d, body.get("StoreCode")))
 
 
 @route("POST", "api/ecommerce/SubmitEcommerce")
@@ -290,8 +286,6 @@ def query_ecommerce(req):
 @route("GET", "api/ecommerce/GetEcommerceReceipt")
 def get_ecommerce_receipt(req):
     columns = req.q_int("columns", 48)
-    if columns < 32:
-        return fail("O recibo precisa de ao menos 32 colunas.")
     with STATE.edit() as s:
         orders = data(s)["orders"].values()
         order = next((o for o in orders if o["Number"] == req.q("orderId") or
@@ -342,7 +336,7 @@ def confirm_store_ecommerce_download(req):
 def simulate_store_ecommerce(req):
     body = req.json()
     with STATE.edit() as s:
-        return public(quote(req, data(s), body, [body.get("StoreCode")]))
+        return quote(req, data(s), body, [body.get("StoreCode")])
 
 
 @route("GET", "api/ecommerce/SetStoreEcommerceInvoice")
@@ -456,7 +450,7 @@ def simulate_omni_cluster(req):
     if not found:
         return fail("A loja %s não pertence a um OmniCluster." % body.get("StoreCode"))
     with STATE.edit() as s:
-        return public(quote(req, data(s), body, found[1], found[0]))
+        return quote(req, data(s), body, found[1], found[0])
 
 
 @route("POST", "api/omnicluster/SubmitOmniCluster")
