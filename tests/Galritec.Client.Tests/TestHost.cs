@@ -174,8 +174,11 @@ namespace Galritec.Client.Tests
             GC.Collect();
             GC.WaitForPendingFinalizers();
 
-            // The test domain's BaseDirectory has no closing separator, which |DataDirectory| needs.
-            var folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            // The test domain's BaseDirectory has no closing separator, which the program's paths (BaseDirectory +
+            // "Galritec.db") and |DataDirectory| need, as the program's own domain has.
+            var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
+            setup.ApplicationBase = setup.ApplicationBase.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            var folder = AppDomain.CurrentDomain.BaseDirectory;
             File.Delete(Path.Combine(folder, "Galritec.db"));
             AppDomain.CurrentDomain.SetData("DataDirectory", folder);
             return folder;
