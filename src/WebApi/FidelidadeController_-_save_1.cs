@@ -195,9 +195,9 @@ namespace Galritec.WebApi
                         sale.LoyaltyTotal = 0m;
                     }
 
-                    var customerProgram = GetCurrentProgram(dataModel, TargetEnum.Consumidor, store);
-                    var salesmanProgram = GetCurrentProgram(dataModel, TargetEnum.Vendedor, store);
-                    var storeProgram = GetCurrentProgram(dataModel, TargetEnum.Loja, store);
+                    var customerProgram = GetCurrentProgram(dataModel, Program.TenantId, TargetEnum.Consumidor, store);
+                    var salesmanProgram = GetCurrentProgram(dataModel, Program.TenantId, TargetEnum.Vendedor, store);
+                    var storeProgram = GetCurrentProgram(dataModel, Program.TenantId, TargetEnum.Loja, store);
                     if (!string.IsNullOrWhiteSpace(operation.CategoriaVenda) && customerProgram != null)
                     {
                         var exception = dataModel.LoyaltySaleCategoryException.FirstOrDefault(it => it.LoyaltyProgramId == customerProgram.Id && it.ExcludeLoyalty && it.SaleCategoryCode.Trim().ToLower() == operation.CategoriaVenda.Trim().ToLower());
@@ -279,7 +279,7 @@ namespace Galritec.WebApi
                                 creditoFidelidade = (customerProgram.CreditModel == CreditModelEnum.Venda ? 1 : (int)operation.ValorCreditoFidelidade) * -1;
                                 break;
 
-                            case (byte)SaleTypeEnum.TrocaDevolucao:
+                            case (byte)SaleTypeEnum.Troca:
                                 creditoFidelidade = (customerProgram.DebitOnReturn ? (customerProgram.CreditModel == CreditModelEnum.Venda ? 1 : (int)operation.ValorCreditoFidelidade) : 0) * -1;
                                 break;
                         }
@@ -336,7 +336,7 @@ namespace Galritec.WebApi
                             DateTime = currentDate,
                             ValidDate = currentDate.Date.AddDays(1),
                             ExpirationDate = currentDate.Date.AddDays(1),
-                            TransactionType = operation.TipoVenda == (byte)SaleTypeEnum.Venda ? TransactionTypeEnum.Venda : operation.TipoVenda.InList((byte)SaleTypeEnum.Devolucao, (byte)SaleTypeEnum.TrocaDevolucao) ? TransactionTypeEnum.Devolucao : operation.TipoVenda == (byte)SaleTypeEnum.ResgateEcommerce ? TransactionTypeEnum.ResgateEcommerce : TransactionTypeEnum.Venda,
+                            TransactionType = operation.TipoVenda == (byte)SaleTypeEnum.Venda ? TransactionTypeEnum.Venda : operation.TipoVenda.InList((byte)SaleTypeEnum.Devolucao, (byte)SaleTypeEnum.Troca) ? TransactionTypeEnum.Devolucao : operation.TipoVenda == (byte)TransactionTypeEnum.ResgateEcommerce ? TransactionTypeEnum.ResgateEcommerce : TransactionTypeEnum.Venda,
                             TransactionNumber = transactionNumber,
                             DebitPoints = operation.PontosResgateFidelidade,
                             CreditPoints = creditoFidelidade,
@@ -361,7 +361,7 @@ namespace Galritec.WebApi
                             DateTime = currentDate,
                             ValidDate = currentDate.Date.AddDays(1),
                             ExpirationDate = currentDate.Date.AddDays(1),
-                            TransactionType = operation.TipoVenda == (byte)SaleTypeEnum.Venda ? TransactionTypeEnum.Venda : operation.TipoVenda.InList((byte)SaleTypeEnum.Devolucao, (byte)SaleTypeEnum.TrocaDevolucao) ? TransactionTypeEnum.Devolucao : operation.TipoVenda == (byte)SaleTypeEnum.ResgateEcommerce ? TransactionTypeEnum.ResgateEcommerce : TransactionTypeEnum.Venda,
+                            TransactionType = operation.TipoVenda == (byte)SaleTypeEnum.Venda ? TransactionTypeEnum.Venda : operation.TipoVenda.InList((byte)SaleTypeEnum.Devolucao, (byte)SaleTypeEnum.Troca) ? TransactionTypeEnum.Devolucao : operation.TipoVenda == (byte)TransactionTypeEnum.ResgateEcommerce ? TransactionTypeEnum.ResgateEcommerce : TransactionTypeEnum.Venda,
                             TransactionNumber = transactionNumber,
                             DebitPoints = 0,
                             CreditPoints = (salesmanProgram.AllowCredit == true ? (operation.ValorCreditoFidelidade >= salesmanProgram.CreditMinimum ? (int)(salesmanProgram.CreditModel == CreditModelEnum.Venda ? 1 : operation.ValorCreditoFidelidade) : 0) : 0),
@@ -384,7 +384,7 @@ namespace Galritec.WebApi
                             DateTime = currentDate,
                             ValidDate = currentDate.Date.AddDays(1),
                             ExpirationDate = currentDate.Date.AddDays(1),
-                            TransactionType = operation.TipoVenda == (byte)SaleTypeEnum.Venda ? TransactionTypeEnum.Venda : operation.TipoVenda.InList((byte)SaleTypeEnum.Devolucao, (byte)SaleTypeEnum.TrocaDevolucao) ? TransactionTypeEnum.Devolucao : operation.TipoVenda == (byte)SaleTypeEnum.ResgateEcommerce ? TransactionTypeEnum.ResgateEcommerce : TransactionTypeEnum.Venda,
+                            TransactionType = operation.TipoVenda == (byte)SaleTypeEnum.Venda ? TransactionTypeEnum.Venda : operation.TipoVenda.InList((byte)SaleTypeEnum.Devolucao, (byte)SaleTypeEnum.Troca) ? TransactionTypeEnum.Devolucao : operation.TipoVenda == (byte)TransactionTypeEnum.ResgateEcommerce ? TransactionTypeEnum.ResgateEcommerce : TransactionTypeEnum.Venda,
                             TransactionNumber = transactionNumber,
                             DebitPoints = 0,
                             CreditPoints = (storeProgram.AllowCredit == true ? (operation.ValorCreditoFidelidade >= storeProgram.CreditMinimum ? (int)(storeProgram.CreditModel == CreditModelEnum.Venda ? 1 : operation.ValorCreditoFidelidade) : 0) : 0),
@@ -436,7 +436,7 @@ namespace Galritec.WebApi
                     {
                         try
                         {
-                            ConfirmLocal(codigoLoja, nsu, cancel: true, sendToService: true, saleNumber: numeroVenda);
+                            ConfirmLocal(codigoLoja, nsu, confirm: true, cancel: true, saleNumber: numeroVenda);
                             break;
                         }
                         catch (Exception ex)
