@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using Galritec.Model;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Galritec.Client.Tests
+{
+    /// <summary>
+    /// api/Fidelidade as the POS calls it: online against the cloud stand-in, offline on the local database.
+    /// </summary>
+    public class FidelidadeTests : IDisposable
+    {
+        public const string Documento = "52998224725";
+
+        public FidelidadeTests()
+        {
+            TestHost.StartProgram();
+        }
+
+        public void Dispose()
+        {
+            Program.ClientInfo.OfflineClient = false;
+            Program.SetClientOnline();
+        }
+
+        public static T Send<T>(string url, object body = null)
+        {
+            using (var api = TestHost.Api())
+            {
+                var response = body == null ? api.GetAsync(url).Result : api.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json")).Result;
+                return JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        public static ProcessaOperacao Venda(byte tipoVenda = 1, string documento = Documento, decimal valor = 150.75m)
+        {
+            return new ProcessaOperacao
+            {
+                CodigoLoja = "0001", CodigoTerminal = "01", DocumentoFidelidade = documento, NumeroOperacao = "V" + tipoVenda, TipoVenda = tipoVenda,
+                DataHora = DateTime.Now, QtdeTotal = 1, ValorBruto = valor, ValorLiquido = valor, ValorCreditoFidelidade = valor,
+                Itens = new List<ProcessaOperacaoItem> { new ProcessaOperacaoItem { Item = "1", CodigoProduto = "CAM001", CodigoVendedor = "V01", Qtde = 1, PrecoUnitario = valor, ValorLiquido = valor } },
+                Pagamentos = new List<ProcessaOperacaoPagamento> { new ProcessaOperacaoPagamento { NumeroPagamento = 1, Tipo = 0, Valor = valor, Vencimento = DateTime.Today } }
+            };
+        }
+
+        /// <summary>
+        /// The local rows that the master-data download leaves: the programs, and the date of that download.
+        /// </summary>
+        public static LoyaltyProgram AddProgram(TargetEnum target, CreditModelEnum creditModel = CreditModelEnum.Valor, decimal creditMinimum = 0m, bool allowCredit = true, bool debitOnReturn = true)
+        {
+            var program = new LoyaltyProgram { Id = (int)target, TenantId = Program.TenantId, Name = target.ToString(), Target = target, CreditModel = creditModel, CreditMinimum = creditMinimum, AllowCredit = allowCredit, DebitOnReturn = debitOnReturn, CreationDate = DateTime.Today };
+            Program.GalritecDbContext.LoyaltyProgram.Add(program);
+            Program.SaveChanges(Program.GalritecDbContext);
+            Program.ClientInfo.LastDownloadTime = DateTime.Now;
+            return program;
+        }
+
+        private static List<ProgramTransaction> Transactions(string nsu)
+        {
+            using (var db = new GalritecDataModelContainer())
+                return db.ProgramTransaction.Include("Sale").Where(it => it.TransactionNumber == nsu).OrderBy(it => it.LoyaltyProgramId).ToList();
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
+            Assert.True(condition());
+        }
+
+        [Fact]
+        public void OfflineSaleIsKeptLocallyWithItsPointsAndARedemptionIsRefused()
+        {
+            AddProgram(TargetEnum.Consumidor);
+            AddProgram(TargetEnum.Vendedor, CreditModelEnum.Venda);
+            Program.SetClientOffline();
+
+            var result = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", Venda());
+
+            Assert.True(result.Resultado);
+            var transactions = Transactions(result.Nsu);
+            Assert.Equal(new[] { 150m, 1m }, transactions.Select(it => it.CreditPoints));
+            Assert.Equal("V01", transactions[1].SalesmanCode);
+            Assert.True(transactions.All(it => it.Pending && !it.Confirmed && it.Sale.SaleNumber == "V1" && it.Sale.CustomerDocument == Documento));
+
+            var redemption = Venda();
+            redemption.PontosResgateFidelidade = 10m;
+            result = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", redemption);
+
+            Assert.False(result.Resultado);
+            Assert.Equal("O sistema de fidelidade está offline. Não será possível efetuar resgates.", result.Mensagem);
+        }
+
+        [Theory]
+        [InlineData(SaleTypeEnum.Venda, CreditModelEnum.Valor, 0, true, true, Documento, null, 150)]
+        [InlineData(SaleTypeEnum.Venda, CreditModelEnum.Valor, 200, true, true, Documento, null, 0)]
+        [InlineData(SaleTypeEnum.Venda, CreditModelEnum.Venda, 0, true, true, Documento, null, 1)]
+        [InlineData(SaleTypeEnum.Venda, CreditModelEnum.Valor, 0, false, true, Documento, null, 0)]
+        [InlineData(SaleTypeEnum.Venda, CreditModelEnum.Valor, 0, true, true, "", null, 0)]
+        [InlineData(SaleTypeEnum.Venda, CreditModelEnum.Valor, 0, true, true, Documento, "outlet ", 0)]
+        [InlineData(SaleTypeEnum.Devolucao, CreditModelEnum.Valor, 200, true, false, Documento, null, -150)]
+        [InlineData(SaleTypeEnum.Troca, CreditModelEnum.Valor, 0, true, true, Documento, null, -150)]
+        [InlineData(SaleTypeEnum.Troca, CreditModelEnum.Valor, 0, true, false, Documento, null, 0)]
+        public void OfflineCustomerPointsFollowTheProgramRules(SaleTypeEnum tipoVenda, CreditModelEnum creditModel, int creditMinimum, bool allowCredit, bool debitOnReturn, string documento, string categoria, int points)
+        {
+            var program = AddProgram(TargetEnum.Consumidor, creditModel, creditMinimum, allowCredit, debitOnReturn);
+            Program.GalritecDbContext.LoyaltySaleCategoryException.Add(new LoyaltySaleCategoryException { Id = 1, LoyaltyProgramId = program.Id, SaleCategoryCode = "OUTLET", ExcludeLoyalty = true });
+            Program.SaveChanges(Program.GalritecDbContext);
+            Program.ClientInfo.OfflineClient = true;
+            var venda = Venda((byte)tipoVenda, documento);
+            venda.CategoriaVenda = categoria;
+
+            var result = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", venda);
+
+            var transaction = Transactions(result.Nsu).Single();
+            Assert.Equal(points, transaction.CreditPoints);
+            Assert.Equal(tipoVenda == SaleTypeEnum.Venda ? TransactionTypeEnum.Venda : TransactionTypeEnum.Devolucao, transaction.TransactionType);
+        }
+    }
+}
