@@ -6,6 +6,7 @@ using System.Text;
 using System.Threading;
 using Galritec.Model;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Galritec.Client.Tests
@@ -66,6 +67,28 @@ namespace Galritec.Client.Tests
                 return db.ProgramTransaction.Include("Sale").Where(it => it.TransactionNumber == nsu).OrderBy(it => it.LoyaltyProgramId).ToList();
         }
 
+        /// <summary>
+        /// The operation as the cloud stand-in stored it.
+        /// </summary>
+        public static JToken CloudOperation(string nsu)
+        {
+            using (var client = new System.Net.WebClient())
+                return JObject.Parse(client.DownloadString(new Uri(TestHost.CloudUrl, "_admin/state")))["operations"]?["0001|" + nsu];
+        }
+
+        /// <summary>
+        /// A sale registered offline, so that it has local rows, with the program back online.
+        /// </summary>
+        private static string OfflineSale()
+        {
+            TestHost.StartCloud();
+            AddProgram(TargetEnum.Consumidor);
+            Program.SetClientOffline();
+            var nsu = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", Venda()).Nsu;
+            Program.SetClientOnline();
+            return nsu;
+        }
+
         private static void WaitFor(Func<bool> condition)
         {
             for (var i = 0; i < 100 && !condition(); i++) Thread.Sleep(100);
@@ -93,6 +116,103 @@ namespace Galritec.Client.Tests
 
             Assert.False(result.Resultado);
             Assert.Equal("O sistema de fidelidade está offline. Não será possível efetuar resgates.", result.Mensagem);
+        }
+
+        [Fact]
+        public void OnlineSaleIsRegisteredInTheCloudAndNotLocally()
+        {
+            TestHost.StartCloud();
+
+            var result = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", Venda());
+
+            Assert.True(result.Resultado);
+            Assert.Equal(1m, result.PontosCreditados);
+            Assert.Equal(Documento, (string)CloudOperation(result.Nsu)["document"]);
+            Assert.Empty(Transactions(result.Nsu));
+        }
+
+        [Fact]
+        public void ConfirmationMarksTheLocalRowsAndSendsTheQueuedRowAndAnInvalidNsuIsAnswered()
+        {
+            var nsu = OfflineSale();
+
+            var invalid = Send<ConfirmaOperacaoResult>("api/Fidelidade/ConfirmaOperacao?codigoLoja=0001&nsu=COFFLINE&confirma=true");
+            Send<ConfirmaOperacaoResult>("api/Fidelidade/ConfirmaOperacao?codigoLoja=0001&confirma=true&saleNumber=NF-1&nsu=" + nsu);
+
+            Assert.Equal("Confirmação da operação não será realizada pois o NSU (COFFLINE) está incorreto e a venda não foi salva, pois esse client nunca foi sincronizado.", invalid.Message);
+            WaitFor(() => Transactions(nsu).All(it => it.Confirmed && !it.Pending && it.Sale.SaleNumber == "NF-1" && it.Sale.PreSaleNumber == "V1"));
+            using (var db = new GalritecDataModelContainer())
+                WaitFor(() => db.ConfirmTransaction.AsNoTracking().Any(it => it.TransactionNumber == nsu && it.Confirm && it.DateTime != null));
+            Assert.Equal("confirmada", (string)CloudOperation(nsu)["status"]);
+        }
+
+        [Fact]
+        public void CancelMarksTheLocalRowsAndTheCloudOperation()
+        {
+            var nsu = OfflineSale();
+
+            var result = Send<CancelaOperacaoResult>("api/Fidelidade/CancelaOperacao?codigoLoja=0001&motivoCancelamento=desistencia&nsu=" + nsu);
+
+            Assert.True(result.Resultado);
+            Assert.Equal("cancelada", (string)CloudOperation(nsu)["status"]);
+            WaitFor(() => Transactions(nsu).All(it => it.Cancel && it.Confirmed && it.Sale.Cancel));
+            using (var db = new GalritecDataModelContainer())
+                WaitFor(() => db.ConfirmTransaction.AsNoTracking().Any(it => it.TransactionNumber == nsu && it.Cancel));
+        }
+
+        [Fact]
+        public void ModifySaleChangesTheCloudSaleAndIsRefusedOffline()
+        {
+            TestHost.StartCloud();
+            var nsu = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", Venda()).Nsu;
+
+            var result = Send<GalritecApiResult>("api/Fidelidade/ModifySale", new ModifySaleRequest { StoreCode = "0001", TransactionNumber = nsu, SaleNumber = "NF-2" });
+            var unknown = Send<GalritecApiResult>("api/Fidelidade/ModifySale", new ModifySaleRequest { StoreCode = "0001", TransactionNumber = "X" + nsu });
+            Program.SetClientOffline();
+            var offline = Send<GalritecApiResult>("api/Fidelidade/ModifySale", new ModifySaleRequest { StoreCode = "0001", TransactionNumber = nsu });
+
+            Assert.True(result.Result);
+            Assert.Equal("NF-2", (string)CloudOperation(nsu)["saleNumber"]);
+            Assert.False(unknown.Result);
+            Assert.False(offline.Result);
+        }
+
+        [Fact]
+        public void CustomerLookUpAndChangeBalanceConfirmationReachTheCloudAndItsWebService()
+        {
+            TestHost.StartCloud();
+            var nsu = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", Venda()).Nsu;
+            var troca = new ConfirmaTrocaRequest();
+            troca.dados.Url = new Uri(TestHost.CloudUrl, "ws/fidelidade/ConfirmaSaldoTroca").ToString();
+            troca.dados.cpf_cliente = Documento;
+            troca.dados.identificador = nsu;
+            troca.dados.valor_compra = 20m;
+
+            var customer = Send<ConsultaClienteResult>("api/Fidelidade/ConsultaCliente?codigoLoja=0001&documentoFidelidade=" + Documento);
+            var unknown = Send<ConsultaClienteResult>("api/Fidelidade/ConsultaCliente?codigoLoja=0001&documentoFidelidade=11111111111");
+            var confirmed = Send<ConfirmaTrocaResult>("api/Fidelidade/ConfirmarSaldoTroca", troca);
+            troca.dados.identificador = "X" + nsu;
+            var refused = Send<ConfirmaTrocaResult>("api/Fidelidade/ConfirmarSaldoTroca", troca);
+
+            Assert.Equal(1, customer.Id);
+            Assert.Equal(0, unknown.Id);
+            Assert.Equal("0", confirmed.resultado);
+            Assert.Equal(20m, (decimal)CloudOperation(nsu)["changeBalance"]["value"]);
+            Assert.NotEqual("0", refused.resultado);
+            Assert.Contains("X" + nsu, refused.mensagem);
+        }
+
+        [Fact]
+        public void LocalTokenRouteAnswersTheCloudTokenOfTheProgram()
+        {
+            TestHost.StartCloud();
+
+            TokenResult token;
+            using (var api = TestHost.Api())
+                token = JsonConvert.DeserializeObject<TokenResult>(api.PostAsync("Token", new StringContent("grant_type=password&username=pdv&password=pdv")).Result.Content.ReadAsStringAsync().Result);
+
+            Assert.False(string.IsNullOrEmpty(token.access_token));
+            Assert.Equal(Program.ServiceClient.GetTokenResult().access_token, token.access_token);
         }
 
         [Theory]

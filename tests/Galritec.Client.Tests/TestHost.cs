@@ -176,6 +176,8 @@ namespace Galritec.Client.Tests
 
             // The test domain's BaseDirectory has no closing separator, which |DataDirectory| needs.
             var folder = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            // The program's hand-built connections add "Galritec.db" to BaseDirectory itself, so it gets the separator too.
+            ((AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AppDomain.CurrentDomain)).ApplicationBase = folder;
             File.Delete(Path.Combine(folder, "Galritec.db"));
             AppDomain.CurrentDomain.SetData("DataDirectory", folder);
             return folder;
