@@ -25,6 +25,7 @@ namespace Galritec.Client.Tests
         public void Dispose()
         {
             Program.ClientInfo.OfflineClient = false;
+            Program.SetClientOnline();
         }
 
         /// <summary>
@@ -60,20 +61,28 @@ namespace Galritec.Client.Tests
         }
 
         [Fact]
-        public void OfflineBasketThatMeetsTheCartRuleActivatesTheCampaignAndOneThatDoesNotIsLeftOut()
+        public void BasketIsEvaluatedOnlineByTheCloudAndOfflineByTheLocalCampaigns()
         {
+            TestHost.StartCloud();
+            Program.ClientInfo.OfflineClient = false;
+            var semCampanha = Cesta();
+            semCampanha.Itens.RemoveAt(0);
+            semCampanha.Itens[0].ValorLiquido = semCampanha.ValorLiquido = 150m;
+
+            var online = Consulta();
+            var onlineSem = Consulta(semCampanha);
             AddCampaign(it => it.CampaignRuleShoppingCart.Add(new CampaignRuleShoppingCart { Id = 1, Category1Id = 1, Category2Id = 1, Quantity = 1 }));
+            Program.SetClientOffline();
+            var offline = Consulta();
+            var offlineSem = Consulta(semCampanha);
 
-            var ativada = Consulta().CampanhasAtivadas.Single();
-            var cesta = Cesta();
-            cesta.Itens.RemoveAt(0);
-            var result = Consulta(cesta);
-
-            Assert.Equal("Campanha 1", ativada.NomeCampanha);
-            Assert.Equal(10m, ativada.ValorDesconto);
-            Assert.Equal("Recibo 1", ativada.Recibo);
-            Assert.True(result.Result);
-            Assert.Empty(result.CampanhasAtivadas);
+            Assert.Equal(new[] { "Camisas 10 por cento", "Calcados 20 reais" }, online.CampanhasAtivadas.Select(it => it.NomeCampanha));
+            Assert.Equal(new[] { 10m, 20m }, online.CampanhasAtivadas.Select(it => it.ValorDesconto));
+            Assert.Empty(onlineSem.CampanhasAtivadas);
+            var ativada = offline.CampanhasAtivadas.Single();
+            Assert.Equal(new object[] { "Campanha 1", 10m, "Recibo 1" }, new object[] { ativada.NomeCampanha, ativada.ValorDesconto, ativada.Recibo });
+            Assert.True(offlineSem.Result);
+            Assert.Empty(offlineSem.CampanhasAtivadas);
         }
 
         public static IEnumerable<object[]> Rules()

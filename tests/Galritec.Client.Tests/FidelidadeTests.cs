@@ -98,12 +98,14 @@ namespace Galritec.Client.Tests
         [Fact]
         public void OfflineSaleIsKeptLocallyWithItsPointsAndARedemptionIsRefused()
         {
+            Program.SetClientOffline();
+            var neverSynced = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", Venda());
             AddProgram(TargetEnum.Consumidor);
             AddProgram(TargetEnum.Vendedor, CreditModelEnum.Venda);
-            Program.SetClientOffline();
 
             var result = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", Venda());
 
+            Assert.Equal("COFFLINE", neverSynced.Nsu);
             Assert.True(result.Resultado);
             var transactions = Transactions(result.Nsu);
             Assert.Equal(new[] { 150m, 1m }, transactions.Select(it => it.CreditPoints));
