@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Galritec.Client.Framework;
 using Galritec.Model;
 using Xunit;
@@ -45,32 +44,6 @@ namespace Galritec.Client.Tests
             }
         }
 
-        /// <summary>
-        /// Starts one of Program's background threads as Startup does.
-        /// </summary>
-        private static Thread StartThread(string name)
-        {
-            var method = typeof(Program).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static);
-            var thread = new Thread((ThreadStart)Delegate.CreateDelegate(typeof(ThreadStart), method)) { IsBackground = true };
-            typeof(Program).GetField("_" + name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, thread);
-            thread.Start();
-            return thread;
-        }
-
-        /// <summary>
-        /// Queues settings and commands for this client on the cloud stand-in, as the service's operators do.
-        /// </summary>
-        private static void Ask(string json)
-        {
-            using (var client = new WebClient())
-                client.UploadString(new Uri(TestHost.CloudUrl, "_admin/settings"), "{\"clientId\": \"" + Program.ClientInfo.ClientId + "\", " + json + "}");
-        }
-
-        private static void WaitFor(Func<bool> done)
-        {
-            for (var i = 0; i < 200 && !done(); i++) Thread.Sleep(100);
-        }
-
         [Fact]
         public void SelfUpdateDownloadsTheSetupWhoseMd5Differs()
         {
@@ -83,9 +56,9 @@ namespace Galritec.Client.Tests
 
             File.Delete(folder + "\\UpdateVersion.txt");
             File.WriteAllText(setup, "old");
-            Ask("\"UpdateRequired\": true");
-            var ping = StartThread("PingThread");
-            WaitFor(() => File.Exists(folder + "\\UpdateVersion.txt"));
+            TestHost.CloudAdmin("settings", new { clientId = Program.ClientInfo.ClientId, UpdateRequired = true });
+            var ping = TestHost.StartThread("PingThread", () => { });
+            TestHost.WaitFor(() => File.Exists(folder + "\\UpdateVersion.txt"), 20);
             ping.Abort();
             Assert.Equal(served, File.ReadAllBytes(setup));
             Assert.True(File.Exists(folder + "\\Update.bat"));
@@ -114,14 +87,14 @@ namespace Galritec.Client.Tests
             Directory.CreateDirectory(pos + "UserPrograms");
             Program.ClientInfo.Path = pos;
 
-            Ask("\"UpdateRevision\": true, \"TenantRevision\": 7");
-            var ping = StartThread("PingThread");
-            WaitFor(() => { using (var db = new GalritecDataModelContainer()) return db.ClientInfo.First().Revision == 7; });
+            TestHost.CloudAdmin("settings", new { clientId = Program.ClientInfo.ClientId, UpdateRevision = true, TenantRevision = 7 });
+            var ping = TestHost.StartThread("PingThread", () => { });
+            TestHost.WaitFor(() => { using (var db = new GalritecDataModelContainer()) return db.ClientInfo.First().Revision == 7; }, 20);
             ping.Abort();
             Assert.True(File.Exists(Path.Combine("UserPrograms", "Forms", "Galritec.txt")));
 
-            var update = StartThread("UpdatePosThread");
-            WaitFor(() => !Directory.Exists("UserPrograms"));
+            var update = TestHost.StartThread("UpdatePosThread", () => { });
+            TestHost.WaitFor(() => !Directory.Exists("UserPrograms"), 20);
             update.Abort();
 
             Assert.StartsWith("* Customizacao da loja, tenant 1", File.ReadAllText(pos + "UserPrograms/Galritec.prg"));
