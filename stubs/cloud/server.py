@@ -8,9 +8,12 @@
 #
 # Env: CLOUD_PORT (default 5080), CLOUD_HOST (default 127.0.0.1), CLOUD_SEED (default seed.json
 # beside this file), CLOUD_DATA (folder; when set the state is kept in CLOUD_DATA/state.json).
+import base64
 import copy
 import datetime
 import glob
+import hashlib
+import hmac
 import importlib
 import json
 import os
@@ -25,6 +28,7 @@ from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 HERE = os.path.dirname(os.path.abspath(__file__))
 DENIED = "Authorization has been denied for this request."
 TOKEN_HOURS = 24
+TOKEN_SECRET = os.environ.get("CLOUD_TOKEN_SECRET", "cloud-stand-in").encode("utf-8")
 
 # ---------------------------------------------------------------- route registry
 ROUTES = {}     # (VERB, lower-case path) -> (handler, needs_auth)
@@ -172,11 +176,26 @@ def find_user(username):
     return None
 
 
+def sign_token(info):
+    """A bearer token that carries its own claims and signature, so that it stays valid across restarts
+    of the stand-in, as the real service's tokens do."""
+    body = base64.urlsafe_b64encode(json.dumps(info, sort_keys=True).encode("utf-8")).decode("ascii").rstrip("=")
+    return body + "." + hmac.new(TOKEN_SECRET, body.encode("ascii"), hashlib.sha256).hexdigest()
+
+
+def read_token(token):
+    body, _, signature = token.rpartition(".")
+    if not body or not hmac.compare_digest(signature, hmac.new(TOKEN_SECRET, body.encode("ascii"), hashlib.sha256).hexdigest()):
+        return None
+    return json.loads(base64.urlsafe_b64decode(body + "=" * (-len(body) % 4)).decode("utf-8"))
+
+
 def issue_token(user, tenant_id, client_id=""):
     """Creates a bearer token for the user and returns the TokenResult-shaped answer."""
-    token = secrets.token_urlsafe(32)
     issued = now()
     expires = issued + datetime.timedelta(hours=TOKEN_HOURS)
+    token = sign_token({"userName": user["userName"], "tenantId": tenant_id, "clientId": client_id,
+                        "expires": iso(expires), "nonce": secrets.token_urlsafe(8)})
     with STATE.edit() as s:
         s["tokens"] = {k: v for k, v in s["tokens"].items() if parse_time(v["expires"]) > issued}
         s["tokens"][token] = {"userName": user["userName"], "tenantId": tenant_id,
@@ -309,7 +328,7 @@ class Handler(BaseHTTPRequestHandler):
         if not value.lower().startswith("bearer "):
             return False
         with STATE.lock:
-            info = STATE.data["tokens"].get(value[7:].strip())
+            info = STATE.data["tokens"].get(value[7:].strip()) or read_token(value[7:].strip())
         if not info or parse_time(info["expires"]) <= now():
             return False
         req.user = find_user(info["userName"])

@@ -57,6 +57,7 @@ namespace Galritec.Client.Tests
 
             for (var i = 0; i < 100; i++)
             {
+                if (_Cloud.HasExited) throw new InvalidOperationException("The cloud stand-in stopped at once: is port " + CloudUrl.Port + " taken?");
                 try
                 {
                     using (var client = new WebClient()) client.DownloadString(new Uri(CloudUrl, "_admin/state"));
