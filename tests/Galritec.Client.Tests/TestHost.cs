@@ -36,11 +36,12 @@ namespace Galritec.Client.Tests
         public static Uri CloudUrl => new Uri(ConfigurationManager.AppSettings["ProductionUrl"]);
 
         /// <summary>
-        /// Starts the stand-in, with a new state, unless one answers already.
+        /// Starts the stand-in, with a new state, unless this test run started it already.
         /// </summary>
         public static void StartCloud()
         {
             if (_Cloud != null && !_Cloud.HasExited) return;
+            if (Answers(CloudUrl.Port)) throw new InvalidOperationException("Port " + CloudUrl.Port + " is taken: the tests start their own cloud stand-in there.");
 
             var info = new ProcessStartInfo("python3", "server.py")
             {
@@ -57,7 +58,6 @@ namespace Galritec.Client.Tests
 
             for (var i = 0; i < 100; i++)
             {
-                if (_Cloud.HasExited) throw new InvalidOperationException("The cloud stand-in stopped at once: is port " + CloudUrl.Port + " taken?");
                 try
                 {
                     using (var client = new WebClient()) client.DownloadString(new Uri(CloudUrl, "_admin/state"));
