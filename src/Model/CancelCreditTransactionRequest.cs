@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class CancelCreditTransactionRequest
     {
+        public string TransactionNumber { get; set; }
     }
 }

@@ -2,5 +2,8 @@ namespace Galritec.Model
 {
     public class ConfirmCreditTransactionRequest
     {
+        public string TransactionNumber { get; set; }
+
+        public string Token { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class CreditTransactionResult : GalritecApiResult
     {
+        public string TransactionNumber { get; set; }
     }
 }

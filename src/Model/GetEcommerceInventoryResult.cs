@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+
 namespace Galritec.Model
 {
     public class GetEcommerceInventoryResult : GalritecApiResult
     {
+        public List<ProductStoreInventory> Inventories { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class LoyaltyRedeemPointsResult : GalritecApiResult
     {
+        public SalePayment Payment { get; set; }
     }
 }

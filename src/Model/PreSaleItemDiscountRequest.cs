@@ -2,5 +2,12 @@ namespace Galritec.Model
 {
     public class PreSaleItemDiscountRequest
     {
+        public long SaleItemId { get; set; }
+
+        public SaleDiscountTypeEnum DiscountType { get; set; }
+
+        public decimal DiscountValue { get; set; }
+
+        public decimal DiscountPercent { get; set; }
     }
 }

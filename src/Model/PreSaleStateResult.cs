@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class PreSaleStateResult : GalritecApiResult
     {
+        public SaleStateEnum SaleState { get; set; }
     }
 }

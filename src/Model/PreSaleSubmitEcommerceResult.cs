@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class PreSaleSubmitEcommerceResult : GalritecApiResult
     {
+        public string TransactionNumber { get; set; }
     }
 }

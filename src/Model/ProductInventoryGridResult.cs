@@ -1,12 +1,13 @@
+using System.Collections.Generic;
+
 namespace Galritec.Model
 {
-    /// <summary>
-    /// Adds no members; it carries only what GalritecApiResult defines.
-    /// </summary>
     public class ProductInventoryGridResult : GalritecApiResult
     {
         public ProductInventoryGridResult()
         {
         }
+
+        public List<ProductStoreInventory> Inventories { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Galritec.Model
 {
     public class QueryVoucherValueResult : GalritecApiResult
     {
+        public decimal Value { get; set; }
     }
 }

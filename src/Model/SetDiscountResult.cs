@@ -2,5 +2,8 @@ namespace Galritec.Model
 {
     public class SetDiscountResult : GalritecApiResult
     {
+        public decimal Discount { get; set; }
+
+        public decimal Total { get; set; }
     }
 }

@@ -2,5 +2,8 @@ namespace Galritec.Model
 {
     public class SetItemDiscountResult : GalritecApiResult
     {
+        public decimal Discount { get; set; }
+
+        public decimal ItemValue { get; set; }
     }
 }

@@ -4,7 +4,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Web;
 using System.Web.Http;
 using Galritec.Model;
-using Credential = Galritec.Model.Credential;
 
 namespace Galritec.Client.WebApi
 {
