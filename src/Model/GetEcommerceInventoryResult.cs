@@ -1,9 +1,6 @@
-using System.Collections.Generic;
-
 namespace Galritec.Model
 {
     public class GetEcommerceInventoryResult : GalritecApiResult
     {
-        public List<ProductStoreInventory> Inventories { get; set; }
     }
 }

@@ -119,7 +119,9 @@ def get_product_inventory(req):
     codes = [s["StoreCode"] for s in stores(tenant) if req.q_int("storeId") in (0, s["Id"])]
     if not codes:
         return fail("Loja %s nao encontrada." % req.q("storeId"))
-    return ok(Inventories=inventory_rows(tenant, barcode, codes))
+    # GetEcommerceInventoryResult: one item per store
+    return ok(Items=[{"ItemId": r["ProductBarcode"], "ProductCode": r["ProductCode"], "Quantity": r["Inventory"],
+                      "Price": barcode[0]["Price"], "StoreCode": r["StoreCode"]} for r in inventory_rows(tenant, barcode, codes)])
 
 
 @route("GET", "api/Product/GetTenantCategoryNameResult")
