@@ -72,7 +72,7 @@ def create_new_presale(req):
         if number_ and find(req, s, lambda p: p["StoreCode"] == store and p["PreSaleNumber"] == number_ and p["SaleState"] != CANCELADO):
             return fail("Pre-venda %s ja existe na loja." % number_)
         new_id = STATE.next_id("presale")
-        p = s["presales"][str(new_id)] = {
+        p = s.setdefault("presales", {})[str(new_id)] = {
             "Id": new_id, "PreSaleNumber": number_, "SaleCategoryId": category, "SalesmanCode": req.q("salesmanCode"),
             "SaleState": NOVO, "CustomerDocument": req.q("customerDocument"),
             "CustomerId": customer_id(req.tenant_id, req.q("customerDocument")), "StoreCode": store, "Discount": 0,
@@ -355,6 +355,22 @@ def get_customer_change_detail(req):
         if p is None:
             return fail(NOT_FOUND)
         return ok(Items=[i for i in p["Items"] if not i["Cancel"]], Payments=[x for x in p["Payments"] if x["PaymentType"] == TROCA])
+
+
+# The tenant's loyalty web service (another party, not the central cloud) at the URL that
+# ConfirmOperation hands out when a pre-sale was paid with change balance: the program posts
+# {"dados": {"cpf_cliente", "identificador", "valor_compra", "Url"}}; resultado "0" confirms.
+@route("POST", "ext/loyalty/ConfirmaSaldoTroca", auth=False)
+def confirma_saldo_troca(req):
+    dados = req.json().get("dados") or {}
+    with STATE.edit() as s:
+        p = next((p for p in s.get("presales", {}).values() if p["TransactionNumber"] == dados.get("identificador")), None)
+        change = money(sum(x["Value"] for x in p["Payments"] if x["PaymentType"] == TROCA)) if p else 0
+        if p is None or p.get("changeConfirmed") or p["CustomerDocument"] != dados.get("cpf_cliente") \
+                or change != money(dados.get("valor_compra") or 0):
+            return {"resultado": "1", "mensagem": "Saldo de troca nao confere ou ja confirmado (%s)." % dados.get("identificador")}
+        p["changeConfirmed"] = True
+    return {"resultado": "0", "mensagem": ""}
 
 
 # ---------------------------------------------------------------- e-commerce (endless aisle)
