@@ -13,6 +13,7 @@ namespace Galritec.Client.Tests
     {
         public PreSaleOfflineTests()
         {
+            TestHost.StartCloud();
             TestHost.StartProgram();
             Program.SetClientOffline();
         }
