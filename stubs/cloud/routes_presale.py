@@ -220,7 +220,7 @@ def set_discount(req):
         gross, discount = totals(p), _discount(body, totals(p))
         if not 0 <= discount <= gross:
             return fail("Desconto de %.2f invalido para o valor de %.2f." % (discount, gross))
-        p["Discount"] = discount
+        p.update(Discount=discount, discountType=body.get("DiscountType"))
         totals(p)
         return ok(Discount=discount, Total=p["Total"])
 
@@ -236,7 +236,7 @@ def set_item_discount(req):
         discount = _discount(body, gross)
         if not 0 <= discount <= gross:
             return fail("Desconto de %.2f invalido para o item de %.2f." % (discount, gross))
-        item.update(Discount=discount, ItemValue=money(gross - discount))
+        item.update(Discount=discount, ItemValue=money(gross - discount), discountType=body.get("DiscountType"))
         totals(p)
         return ok(Discount=discount, ItemValue=item["ItemValue"])
 

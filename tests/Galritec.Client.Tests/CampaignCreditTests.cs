@@ -45,16 +45,16 @@ namespace Galritec.Client.Tests
         public void VoucherValueAndDailyDiscountBalanceOfTheCustomer()
         {
             const string balance = "api/Campaign/GetCustomerDailyDiscountBalance?document=";
-            var before = Send<CustomerDailyBalanceResult>(balance + Documento + "&date=");
+            var before = Send<CustomerDailyBalanceResult>(balance + Documento);
             var presale = PreSaleTests.NewPreSale(document: Documento);
             Send<SetDiscountResult>("api/PreSale/SetDiscount", new PreSaleDiscountRequest { PreSaleId = presale.Id, DiscountValue = 10 });
-            var after = Send<CustomerDailyBalanceResult>(balance + Documento + "&date=");
+            var after = Send<CustomerDailyBalanceResult>(balance + Documento);
 
             Assert.Equal(80m, Send<QueryVoucherValueResult>("api/ExchangeVoucher/QueryVoucherValue?storeCode=0001&customerDocument=" + Documento).Value);
             Assert.Equal(System.DateTime.Today, after.Date);
             Assert.Equal(before.Balance - 10, after.Balance);
             Assert.Equal(100m, Send<CustomerDailyBalanceResult>(balance + Documento + "&date=2024-01-02").Balance);
-            Assert.False(Send<CustomerDailyBalanceResult>(balance + "00000000000&date=").Result);
+            Assert.False(Send<CustomerDailyBalanceResult>(balance + "00000000000").Result);
             Assert.False(Send<QueryVoucherValueResult>("api/ExchangeVoucher/QueryVoucherValue?storeCode=0001&customerDocument=").Result);
         }
 

@@ -28,9 +28,9 @@ namespace Galritec.Client.Tests
         [InlineData("api/PreSale/AddItem?preSaleId=1&sku=CAM001&qty=1&productType=1")]
         [InlineData("api/PreSale/ConfirmOperation?nsu=1&saleNumber=1")]
         [InlineData("api/PreSale/GetStoreTerminalList")]
-        [InlineData("api/Product/GetProduct?code=CAM001&productId=&barcodeId=")]
+        [InlineData("api/Product/GetProduct?code=CAM001")]
         [InlineData("api/Product/GetProductInventory?barcodeId=1&storeId=1")]
-        [InlineData("api/Campaign/GetCustomerDailyDiscountBalance?document=1&date=")]
+        [InlineData("api/Campaign/GetCustomerDailyDiscountBalance?document=1")]
         [InlineData("api/ExchangeVoucher/QueryVoucherValue?storeCode=0001&customerDocument=1")]
         [InlineData("api/Credit/GetCreditBalance?storeCode=0001&customerDocument=1")]
         public void GetActionsAnswerTheOfflineError(string url)

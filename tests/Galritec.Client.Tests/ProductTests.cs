@@ -25,7 +25,7 @@ namespace Galritec.Client.Tests
         [Fact]
         public void ProductIsFoundByCodeBarcodeDescriptionOrText()
         {
-            const string get = "api/Product/GetProduct?productId=&barcodeId=&";
+            const string get = "api/Product/GetProduct?";
             var byCode = Send<ProductResult>(get + "code=cal001");
             var byBarcode = Send<ProductResult>(get + "code=&barcode=7891000000059");
             var byDescription = Send<ProductResult>(get + "code=&description=camisa&numberLines=1");
