@@ -1,7 +1,7 @@
 # Stand-in for the central cloud service, NOT the real service: the api/Product area (product
-# look-up and stock per store). Products and stores are the master-data rows; barcodes, prices,
-# category level names, the other stores of the network and the starting stock come from
-# seed.json "product". The stock is kept in state["inventory"] ("<barcodeId>|<storeCode>" ->
+# look-up and stock per store). Products and stores are the master-data rows, with the other
+# stores of the network seeded for ecommerce; barcodes, prices, category level names and the
+# starting stock per barcode come from seed.json "product". The stock is kept in state["inventory"] ("<barcodeId>|<storeCode>" ->
 # quantity) so that what other routes take from it (a pre-sale sent to e-commerce) shows here.
 from server import SEED, STATE, route
 
@@ -30,7 +30,7 @@ def products(tenant_id):
 
 
 def stores(tenant_id):
-    extra = [dict(r) for r in SEED["product"]["stores"] if r["TenantId"] == tenant_id]
+    extra = [dict(r) for r in SEED.get("ecommerce", {}).get("stores", []) if r["TenantId"] == tenant_id]
     return master_rows("Store", tenant_id) + extra
 
 

@@ -123,9 +123,9 @@ namespace Galritec.Client.Tests
             var presale = NewPreSale("7891000000028", 2);
             var simulated = Send<PreSaleSimulateEcommerceResult>("api/PreSale/SimulateEcommerce?preSaleId=" + presale.Id);
             var refused = Send<PreSaleSubmitEcommerceResult>("api/PreSale/SubmitEcommerce", new PreSaleSubmitEcommerceRequest { PreSaleId = presale.Id, StoreCode = "0001" });
-            var submitted = Send<PreSaleSubmitEcommerceResult>("api/PreSale/SubmitEcommerce", new PreSaleSubmitEcommerceRequest { PreSaleId = presale.Id, StoreCode = "0003" });
+            var submitted = Send<PreSaleSubmitEcommerceResult>("api/PreSale/SubmitEcommerce", new PreSaleSubmitEcommerceRequest { PreSaleId = presale.Id, StoreCode = "0002" });
 
-            Assert.Equal(new[] { "0003" }, simulated.Stores.Select(s => s.StoreCode));
+            Assert.Equal(new[] { "0002" }, simulated.Stores.Select(s => s.StoreCode));
             Assert.False(refused.Result);
             Assert.True(submitted.Result, submitted.Message);
             Assert.Equal(SaleStateEnum.PreVendaIntegrada, Send<PreSaleStateResult>("api/PreSale/GetSaleState?saleId=" + presale.Id).SaleState);

@@ -7,7 +7,7 @@ namespace Galritec.Client.Tests
 {
     /// <summary>
     /// api/Product (jobs 16 and 17) through the local API and the cloud stand-in: seed products CAM001 and CAM002 (both
-    /// Category2 1), CAL001 (barcode 4, 7891000000042: 6 in store 0001, 1 in 0002) and TEN001 (barcode ...059).
+    /// Category2 1), CAL001 (barcode 4, 7891000000042: 1 in store 0001, 4 in 0003) and TEN001 (barcode ...059).
     /// </summary>
     public class ProductTests : System.IDisposable
     {
@@ -48,11 +48,15 @@ namespace Galritec.Client.Tests
         {
             var store = Send<ProductStoreInventoryResult>("api/Product/GetProductInventory");
             var grid = Send<ProductInventoryGridResult>("api/Product/GetProductInventoryGrid?codSku=7891000000042");
+            var network = Send<GetEcommerceInventoryResult>("api/Product/GetProductInventory?barcodeId=4&storeId=3");
 
             Assert.All(store.Inventories, i => Assert.Equal("0001", i.StoreCode));
-            Assert.Equal(6, store.Inventories.Single(i => i.ProductBarcode == "7891000000042").Inventory);
-            Assert.Equal(new[] { "0001", "0002" }, grid.Inventories.Select(i => i.StoreCode));
-            Assert.Equal(new[] { 6m, 1m }, grid.Inventories.Select(i => i.Inventory));
+            Assert.Equal(1, store.Inventories.Single(i => i.ProductBarcode == "7891000000042").Inventory);
+            Assert.Equal(new[] { "0001", "0003" }, grid.Inventories.Select(i => i.StoreCode));
+            Assert.Equal(new[] { 1m, 4m }, grid.Inventories.Select(i => i.Inventory));
+            Assert.Equal("0003:CAL001", network.Items.Select(i => i.StoreCode + ":" + i.ProductCode).Single());
+            Assert.Equal(4m, network.Items[0].Quantity);
+            Assert.False(Send<GetEcommerceInventoryResult>("api/Product/GetProductInventory?barcodeId=99&storeId=0").Result);
             Assert.Equal("40", grid.Inventories[0].Variation1);
             Assert.False(Send<ProductInventoryGridResult>("api/Product/GetProductInventoryGrid?codSku=NAOEXISTE").Result);
         }
