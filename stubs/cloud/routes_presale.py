@@ -1,9 +1,12 @@
 # Stand-in for the central cloud service, NOT the real service: the api/PreSale area (assisted
 # sale from a tablet: a pre-sale is created, read, edited, paid, processed, confirmed or
 # cancelled, or sent to e-commerce). Pre-sales are kept in state["presales"] by id, the tablets
-# paired with store terminals in state["terminals"]. Sale categories, terminals and loyalty points
-# come from seed.json "presale"; products, prices and stock from routes_product.
+# paired with store terminals in state["terminals"]; a processed pre-sale is also a loyalty
+# operation in state["operations"], where the change-balance web service of routes_fidelidade_pdv
+# finds it. Sale categories, terminals and loyalty points come from seed.json "presale"; products,
+# prices and stock from routes_product.
 import routes_product as product
+from routes_fidelidade_pdv import CHANGE_BALANCE_PATH
 from routes_product import fail, ok
 from server import SEED, STATE, iso, now, parse_time, route
 
@@ -342,9 +345,8 @@ def confirm_operation(req):
         p.update(SaleNumber=req.q("saleNumber"), Confirmed=True, SaleState=FINALIZADO)
         s["operations"]["%s|%s" % (p["StoreCode"], nsu)]["status"] = "confirmada"
         change = money(sum(x["Value"] for x in p["Payments"] if x["PaymentType"] == TROCA))
-        url = SEED["presale"].get("changeBalancePath")
         return ok(CustomerDocument=p["CustomerDocument"], TransactionNumber=nsu, Value=change,
-                  UrlWebService=req.base_url + url if change and url else None)
+                  UrlWebService=req.base_url + CHANGE_BALANCE_PATH if change else None)
 
 
 @route("GET", "api/PreSale/GetCustomerChangeDetail")
@@ -355,22 +357,6 @@ def get_customer_change_detail(req):
         if p is None:
             return fail(NOT_FOUND)
         return ok(Items=[i for i in p["Items"] if not i["Cancel"]], Payments=[x for x in p["Payments"] if x["PaymentType"] == TROCA])
-
-
-# The tenant's loyalty web service (another party, not the central cloud) at the URL that
-# ConfirmOperation hands out when a pre-sale was paid with change balance: the program posts
-# {"dados": {"cpf_cliente", "identificador", "valor_compra", "Url"}}; resultado "0" confirms.
-@route("POST", "ext/loyalty/ConfirmaSaldoTroca", auth=False)
-def confirma_saldo_troca(req):
-    dados = req.json().get("dados") or {}
-    with STATE.edit() as s:
-        p = next((p for p in s.get("presales", {}).values() if p["TransactionNumber"] == dados.get("identificador")), None)
-        change = money(sum(x["Value"] for x in p["Payments"] if x["PaymentType"] == TROCA)) if p else 0
-        if p is None or p.get("changeConfirmed") or p["CustomerDocument"] != dados.get("cpf_cliente") \
-                or change != money(dados.get("valor_compra") or 0):
-            return {"resultado": "1", "mensagem": "Saldo de troca nao confere ou ja confirmado (%s)." % dados.get("identificador")}
-        p["changeConfirmed"] = True
-    return {"resultado": "0", "mensagem": ""}
 
 
 # ---------------------------------------------------------------- e-commerce (endless aisle)

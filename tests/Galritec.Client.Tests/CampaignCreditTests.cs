@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
 using Galritec.Model;
 using Galritec.Model.Loyalty;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Xunit;
 using static Galritec.Client.Tests.FidelidadeTests;
 
@@ -28,11 +26,6 @@ namespace Galritec.Client.Tests
         public void Dispose()
         {
             Program.SetClientOnline();
-        }
-
-        private static JObject CloudState()
-        {
-            using (var client = new WebClient()) return JObject.Parse(client.DownloadString(new System.Uri(TestHost.CloudUrl, "_admin/state")));
         }
 
         private static T PostEmpty<T>(string url)
@@ -103,7 +96,7 @@ namespace Galritec.Client.Tests
             var before = Send<GetBalanceResult>(balance);
             var started = Send<CreditTransactionResult>("api/Credit/StartCreditTransaction", new CreditTransactionRequest { CustomerDocument = Documento, StoreCode = "0001", Value = 20 });
             var reserved = Send<GetBalanceResult>(balance);
-            var token = (string)CloudState()["creditTransactions"][started.TransactionNumber]["token"];
+            var token = (string)TestHost.CloudState()["creditTransactions"][started.TransactionNumber]["token"];
             var wrong = Send<GalritecApiResult>("api/Credit/ConfirmCreditTransaction", new ConfirmCreditTransactionRequest { TransactionNumber = started.TransactionNumber, Token = "x" + token });
             var confirmed = Send<GalritecApiResult>("api/Credit/ConfirmCreditTransaction", new ConfirmCreditTransactionRequest { TransactionNumber = started.TransactionNumber, Token = token });
             var spent = Send<GetBalanceResult>(balance);

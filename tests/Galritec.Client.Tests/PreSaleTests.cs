@@ -21,7 +21,6 @@ namespace Galritec.Client.Tests
 
         public void Dispose()
         {
-            Program.TenantId = 1;
             Program.SetClientOnline();
         }
 
@@ -58,6 +57,28 @@ namespace Galritec.Client.Tests
             Assert.False(Send<PreSaleResult>("api/PreSale/CreateNewPreSale?saleCategoryId=9").Result);
         }
 
+        /// <summary>
+        /// Tenants 311 to 317 look the customer up through the local loyalty action; an unknown one fails the result of a
+        /// pre-sale that exists.
+        /// </summary>
+        [Theory]
+        [InlineData(Documento, 1)]
+        [InlineData("11111111111", 0)]
+        public void LoyaltyTenantsLookUpTheCustomerOfThePreSale(string document, int customerId)
+        {
+            Program.TenantId = 311;
+            var created = Send<PreSaleResult>("api/PreSale/CreateNewPreSale?customerDocument=" + document);
+            var read = Send<PreSaleResult>("api/PreSale/GetPreSale?preSaleId=" + created.Id);
+
+            Assert.True(created.Id > 0);
+            foreach (var presale in new[] { created, read })
+            {
+                Assert.Equal(customerId, presale.ConsultaCliente.Id);
+                Assert.Equal(customerId != 0, presale.Result);
+                if (customerId == 0) Assert.Equal("Cliente não econtrado.", presale.Message);
+            }
+        }
+
         [Fact]
         public void ItemsQuantitiesDiscountsAndCustomerChangeThePreSale()
         {
@@ -86,7 +107,7 @@ namespace Galritec.Client.Tests
         }
 
         [Fact]
-        public void PaidPreSaleIsProcessedConfirmedAndItsChangeBalanceConfirmedOnce()
+        public void PaidPreSaleIsProcessedConfirmedAndItsChangeBalanceConfirmed()
         {
             var presale = NewPreSale(document: Documento);
             var troca = new SalePayment { PaymentType = PaymentTypeEnum.Troca, Value = 50 };
@@ -97,7 +118,6 @@ namespace Galritec.Client.Tests
             var points = Send<LoyaltyRedeemPointsResult>("api/PreSale/LoyaltyRedeemPoints", new LoyaltyRedeemPointsRequest { PreSaleId = presale.Id, Points = 129.80m });
             var processed = Send<PreSaleSubmitEcommerceResult>("api/PreSale/ProcessaOperacao", new PreSaleSubmitEcommerceRequest { PreSaleId = presale.Id });
             var confirmed = Send<ConfirmOperationResult>("api/PreSale/ConfirmOperation?nsu=" + processed.TransactionNumber + "&saleNumber=123");
-            var again = Send<ConfirmOperationResult>("api/PreSale/ConfirmOperation?nsu=" + processed.TransactionNumber + "&saleNumber=123");
             var detail = Send<GetCustomerChangeDetailResult>("api/PreSale/GetCustomerChangeDetail?nsu=" + processed.TransactionNumber + "&preSaleNumber=");
 
             Assert.True(paid.Result, paid.Message);
@@ -109,9 +129,7 @@ namespace Galritec.Client.Tests
             Assert.True(Send<VerifyPreSaleResult>("api/PreSale/VerifyPreSale?preSaleId=" + presale.Id).Confirmed);
             Assert.Equal(50m, confirmed.Value);
             Assert.True(confirmed.Result && string.IsNullOrEmpty(confirmed.Message), confirmed.Message);
-            // the loyalty service refuses a second confirmation: its message, the central Result
-            Assert.True(again.Result);
-            Assert.Contains("ja confirmado", again.Message);
+            Assert.Equal(50m, (decimal)TestHost.CloudState()["operations"]["0001|" + processed.TransactionNumber]["changeBalance"]["value"]);
             Assert.Equal(50m, detail.Payments.Single().Value);
             Assert.Equal("CAM001", detail.Items.Single().ProductCode);
             Assert.False(Send<ConfirmOperationResult>("api/PreSale/ConfirmOperation?nsu=999&saleNumber=1").Result);
