@@ -20,29 +20,6 @@ namespace Galritec.Client.Tests
     /// </summary>
     public class IntegradorTests
     {
-        /// <summary>
-        /// The blob emulator at BLOB_ENDPOINT (as the cloud stand-in reads it), started from stubs/ unless one answers.
-        /// </summary>
-        private static Uri StartBlob()
-        {
-            var endpoint = new Uri(Environment.GetEnvironmentVariable("BLOB_ENDPOINT") ?? "http://127.0.0.1:10000/devstoreaccount1");
-            try { new TcpClient(endpoint.Host, endpoint.Port).Dispose(); return endpoint; } catch (SocketException) { }
-
-            var stubs = Path.Combine(TestHost.RepositoryFolder, "stubs");
-            if (!File.Exists(Path.Combine(stubs, "node_modules", ".bin", "azurite-blob")))
-                Process.Start(new ProcessStartInfo("npm", "install --no-audit --no-fund --loglevel=error") { WorkingDirectory = stubs, UseShellExecute = false }).WaitForExit();
-            // The test host is ended without exit handlers, so a shell ends the emulator when this process is gone.
-            var location = Path.Combine(Path.GetTempPath(), "galritec-tests", "azurite-" + Guid.NewGuid().ToString("N"));
-            var command = $"{Path.Combine(stubs, "node_modules", ".bin", "azurite-blob")} --blobHost {endpoint.Host} --blobPort {endpoint.Port} --location {location} --skipApiVersionCheck --loose --disableTelemetry >/dev/null 2>&1 & "
-                + $"while kill -0 {Process.GetCurrentProcess().Id} 2>/dev/null; do sleep 1; done; kill $!";
-            Process.Start(new ProcessStartInfo("/bin/sh", "-c \"" + command + "\"") { UseShellExecute = false });
-            for (var i = 0; i < 100; i++)
-            {
-                try { new TcpClient(endpoint.Host, endpoint.Port).Dispose(); return endpoint; } catch (SocketException) { System.Threading.Thread.Sleep(100); }
-            }
-            throw new InvalidOperationException("The blob emulator did not start.");
-        }
-
         private static byte[] Blob(Uri endpoint, string container, string name)
         {
             var client = new CloudBlobClient(endpoint, CloudStorageAccount.DevelopmentStorageAccount.Credentials);
@@ -56,7 +33,7 @@ namespace Galritec.Client.Tests
         [Fact]
         public void UploadCustomerPutsAZipWithTheNamedCustomersIntoTheEmulator()
         {
-            var endpoint = StartBlob();
+            var endpoint = TestHost.StartBlob();
             TestHost.StartCloud();
             TestHost.StartProgram();
             var request = new IntegradorCustomerRequest();

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Web.Http;
@@ -76,30 +77,34 @@ namespace Galritec.Client.Tests
             throw new InvalidOperationException("The cloud stand-in did not start.");
         }
 
-        private static Process _Blob;
-
         /// <summary>
-        /// Starts the blob storage emulator (npm azurite, installed in stubs/) on 127.0.0.1:10000 unless one answers already.
+        /// The blob emulator at BLOB_ENDPOINT (as the cloud stand-in reads it), started from stubs/ unless one answers.
         /// </summary>
-        public static void StartBlob()
+        public static Uri StartBlob()
         {
-            if (Answers(10000)) return;
+            var endpoint = new Uri(Environment.GetEnvironmentVariable("BLOB_ENDPOINT") ?? "http://127.0.0.1:10000/devstoreaccount1");
+            try { new TcpClient(endpoint.Host, endpoint.Port).Dispose(); return endpoint; } catch (SocketException) { }
 
-            var folder = Path.Combine(Path.GetTempPath(), "galritec-azurite");
-            Directory.CreateDirectory(folder);
-            _Blob = Process.Start(new ProcessStartInfo(Path.Combine(RepositoryFolder, "stubs", "node_modules", ".bin", "azurite-blob"),
-                "--blobHost 127.0.0.1 --blobPort 10000 --location " + folder + " --skipApiVersionCheck --loose --disableTelemetry") { UseShellExecute = false, RedirectStandardOutput = true });
-            _Blob.BeginOutputReadLine();
-            AppDomain.CurrentDomain.DomainUnload += (sender, e) => { try { _Blob.Kill(); } catch { } };
-
-            for (var i = 0; i < 100 && !Answers(10000); i++) System.Threading.Thread.Sleep(100);
+            var stubs = Path.Combine(RepositoryFolder, "stubs");
+            if (!File.Exists(Path.Combine(stubs, "node_modules", ".bin", "azurite-blob")))
+                Process.Start(new ProcessStartInfo("npm", "install --no-audit --no-fund --loglevel=error") { WorkingDirectory = stubs, UseShellExecute = false }).WaitForExit();
+            // The test host is ended without exit handlers, so a shell ends the emulator when this process is gone.
+            var location = Path.Combine(Path.GetTempPath(), "galritec-tests", "azurite-" + Guid.NewGuid().ToString("N"));
+            var command = $"{Path.Combine(stubs, "node_modules", ".bin", "azurite-blob")} --blobHost {endpoint.Host} --blobPort {endpoint.Port} --location {location} --skipApiVersionCheck --loose --disableTelemetry >/dev/null 2>&1 & "
+                + $"while kill -0 {Process.GetCurrentProcess().Id} 2>/dev/null; do sleep 1; done; kill $!";
+            Process.Start(new ProcessStartInfo("/bin/sh", "-c \"" + command + "\"") { UseShellExecute = false });
+            for (var i = 0; i < 100; i++)
+            {
+                try { new TcpClient(endpoint.Host, endpoint.Port).Dispose(); return endpoint; } catch (SocketException) { System.Threading.Thread.Sleep(100); }
+            }
+            throw new InvalidOperationException("The blob emulator did not start.");
         }
 
         private static bool Answers(int port)
         {
             try
             {
-                using (var client = new System.Net.Sockets.TcpClient()) { client.Connect("127.0.0.1", port); return true; }
+                using (var client = new TcpClient()) { client.Connect("127.0.0.1", port); return true; }
             }
             catch
             {
