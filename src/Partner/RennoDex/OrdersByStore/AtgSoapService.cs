@@ -16,9 +16,9 @@ namespace Galritec.Partner.RennoDex.OrdersByStore {
     [WebServiceBinding(Name = "GetOrdersByStoreOmniChannelSEIBinding", Namespace = "http://www.atg.com/webservices")]
     [SoapInclude(typeof(OrderInfo))]
     [SoapInclude(typeof(PricingAdjustmentInfo))]
-    [SoapInclude(typeof(Galritec.Partner.RennoDex.Order.CommerceItemInfo))]
+    [SoapInclude(typeof(CommerceItemInfo))]
     [SoapInclude(typeof(ExtraParamsInfo))]
-    [SoapInclude(typeof(Galritec.Partner.RennoDex.Order.CustomDataInfo))]
+    [SoapInclude(typeof(CustomDataInfo))]
     [SoapInclude(typeof(PocketCustomDataInfo))]
     [SoapInclude(typeof(PoloCustomDataInfo))]
     [SoapInclude(typeof(MundipaggInfo))]
@@ -901,7 +901,7 @@ namespace Galritec.Partner.RennoDex.Order {
     [SoapType(Namespace="http://www.atg.com/com.ixmeto.epub.exports.info.order")]
     public class CommerceItemInfo {
         private string activePreSaleField;
-        private Galritec.Partner.RennoDex.OrdersByStore.PricingAdjustmentInfo[] adjustmentsField;
+        private PricingAdjustmentInfo[] adjustmentsField;
         private string alignTextField;
         private string amountField;
         private string commerceItemIdField;
@@ -943,7 +943,7 @@ namespace Galritec.Partner.RennoDex.Order {
         }
         
         [SoapElement(IsNullable=true)]
-        public Galritec.Partner.RennoDex.OrdersByStore.PricingAdjustmentInfo[] adjustments {
+        public PricingAdjustmentInfo[] adjustments {
             get {
                 return this.adjustmentsField;
             }
