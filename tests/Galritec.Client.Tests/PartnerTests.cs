@@ -1,9 +1,11 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using RennoDex = Galritec.Partner.RennoDex;
 using Xunit;
@@ -17,6 +19,13 @@ namespace Galritec.Client.Tests
     {
         private static readonly Lazy<string> Address = new Lazy<string>(() =>
         {
+            // Under Mono the first proxy puts System.Web's configuration system into ConfigurationManager, which finds no
+            // appSettings in the test domain (the program's own domain keeps them): the other tests need the one they had.
+            var configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            var before = configSystem.GetValue(null);
+            new RennoDex.Product.SkuService("localhost");
+            configSystem.SetValue(null, before);
+
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
