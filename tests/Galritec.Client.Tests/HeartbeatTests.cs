@@ -34,6 +34,25 @@ namespace Galritec.Client.Tests
         }
 
         [Fact]
+        public void RequestedPosLogGoesToTheBlobEmulator()
+        {
+            TestHost.StartBlob();
+            TestHost.StartCloud();
+            TestHost.CloudAdmin("reset", new { });
+            TestHost.StartProgram();
+            Program.ClientInfo.Path = System.IO.Path.GetTempPath() + Guid.NewGuid().ToString("N") + "/";
+            System.IO.Directory.CreateDirectory(Program.ClientInfo.Path);
+            // The program names the log as on Windows (Path + @"Log\LP..."); here that is one file name with a backslash.
+            System.IO.File.WriteAllText(string.Format(@"{0}Log\LP{1}-{2}.llf", Program.ClientInfo.Path, DateTimeBrazil.Today.ToString("yyyyMM"), Environment.MachineName), "log do PDV");
+
+            Program.SendPosLog("suporte");
+
+            var upload = TestHost.CloudState()["uploads"].Children<Newtonsoft.Json.Linq.JProperty>().Single().Value;
+            Assert.Equal("suporte", (string)upload["requestedBy"]);
+            Assert.Single(upload["files"]);
+        }
+
+        [Fact]
         public void CleanOfflineDataCommandEmptiesTheOfflineTablesAndKeepsClientInfo()
         {
             TestHost.StartCloud();
