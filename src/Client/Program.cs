@@ -510,6 +510,11 @@ namespace Galritec.Client
                 config.MaxReceivedMessageSize = int.MaxValue;
                 config.MaxBufferSize = int.MaxValue;
 
+                // Mono's self-host holds a pool thread for every pending receive, so App.config can lower the default
+                // (100 per processor) to leave threads for the cloud calls.
+                if (int.TryParse(System.Configuration.ConfigurationManager.AppSettings["MaxConcurrentRequests"], out int maxConcurrentRequests))
+                    config.MaxConcurrentRequests = maxConcurrentRequests;
+
                 for (int i = 0; i < 5; i++)
                 {
 
@@ -540,6 +545,7 @@ namespace Galritec.Client
                 stageConfig.SetPropertyValue("SendTimeout", ((TimeSpan?)config.GetPropertyValue("SendTimeout"))?.Add(new TimeSpan(0, 2, 0)));
                 stageConfig.MaxReceivedMessageSize = int.MaxValue;
                 stageConfig.MaxBufferSize = int.MaxValue;
+                stageConfig.MaxConcurrentRequests = config.MaxConcurrentRequests;
 
                 for (int i = 0; i < 5; i++)
                 {
