@@ -8,13 +8,14 @@ using Xunit;
 namespace Galritec.Client.Tests
 {
     /// <summary>
-    /// Startup's background threads against the cloud stand-in and the blob emulator, each run as Startup runs it.
+    /// Startup's background threads against the cloud stand-in and the blob emulator, each run as Startup runs it, once
+    /// for all the tests of BackgroundJobsTests.
     /// </summary>
-    public class BackgroundJobsTests : IDisposable
+    public class BackgroundJobsFixture : IDisposable
     {
         private readonly Thread[] _Threads;
 
-        public BackgroundJobsTests()
+        public BackgroundJobsFixture()
         {
             TestHost.StartBlob();
             TestHost.StartCloud();
@@ -46,33 +47,46 @@ namespace Galritec.Client.Tests
         {
             foreach (var thread in _Threads) thread.Abort();
         }
+    }
 
+    public class BackgroundJobsTests : IClassFixture<BackgroundJobsFixture>
+    {
         private static T Read<T>(Func<GalritecDataModelContainer, T> query)
         {
             using (var context = new GalritecDataModelContainer()) return query(context);
         }
 
         [Fact]
-        public void JobsSendAndReceiveThroughTheCloud()
+        public void DeferredConfirmationsAreSentAndAnInvalidNsuIsOnlyMarked()
         {
-            // Deferred confirmations: the valid NSU is sent, the invalid one is only marked.
             Assert.True(TestHost.WaitFor(() => Read(c => c.ConfirmTransaction.Count(it => it.DateTime != null)) == 2, 90));
             Assert.NotNull(TestHost.CloudState()["operations"]?["0001|2612130003"]);
+        }
 
-            // Remote settings: the values are saved and the requested database lands in the blob emulator.
+        [Fact]
+        public void RemoteSettingsAreSavedAndTheRequestedDatabaseLandsInTheBlobEmulator()
+        {
             Assert.True(TestHost.WaitFor(() => Read(c => c.ClientInfo.Single().SyncInterval) == 45, 90));
             Assert.Equal(20, Read(c => c.ClientInfo.Single().UploadInterval));
             Assert.True(TestHost.WaitFor(() => TestHost.CloudState().ToString().Contains("GalritecDb.zip"), 120));
+        }
 
-            // Upload: the sale alone gets its server id; the loyalty transaction goes as a blob and, on the next round,
-            // gets the server id that the cloud gave it.
+        [Fact]
+        public void UploadGivesTheSaleAndTheLoyaltyTransactionTheirServerIds()
+        {
+            // The sale alone gets its server id; the loyalty transaction goes as a blob and, on the next round, gets the
+            // server id that the cloud gave it.
             Assert.True(TestHost.WaitFor(() => Read(c => c.Sale.Single(it => it.Id == 2).ServerSaleId) != null, 60));
             Assert.True(TestHost.WaitFor(() => TestHost.CloudState()["transactions"]?.Count() == 1, 60));
             Program.UploadStart = DateTime.MinValue;
             Assert.True(TestHost.WaitFor(() => Read(c => c.ProgramTransaction.Single().Uploaded), 60));
             Assert.NotNull(Read(c => c.ProgramTransaction.Single().ServerTransactionId));
+        }
 
-            // Master-data download: after the status wait of the thread, the seed's rows are in the local tables.
+        [Fact]
+        public void MasterDataDownloadFillsTheLocalTables()
+        {
+            // The thread waits 3 minutes before it asks for the status of the sync.
             Assert.True(TestHost.WaitFor(() => Read(c => c.ClientInfo.Single().LastDownloadTime) != null, 300));
             Assert.NotEmpty(Read(c => c.Campaign.ToList()));
             Assert.NotEmpty(Read(c => c.LoyaltyProgram.ToList()));
