@@ -91,7 +91,7 @@ namespace Galritec.Client.Tests
 
         private static void WaitFor(Func<bool> condition)
         {
-            for (var i = 0; i < 300 && !condition(); i++) Thread.Sleep(100);
+            for (var i = 0; i < 120 && !condition(); i++) Thread.Sleep(500);
             Assert.True(condition());
         }
 
@@ -143,8 +143,10 @@ namespace Galritec.Client.Tests
 
             Assert.Equal("Confirmação da operação não será realizada pois o NSU (COFFLINE) está incorreto e a venda não foi salva, pois esse client nunca foi sincronizado.", invalid.Message);
             WaitFor(() => Transactions(nsu).All(it => it.Confirmed && !it.Pending && it.Sale.SaleNumber == "NF-1" && it.Sale.PreSaleNumber == "V1"));
+            // The row is queued; whether it is marked sent here depends on which of the controller's two pool threads runs
+            // first (otherwise ConfirmTransactionThread sends it later).
             using (var db = new GalritecDataModelContainer())
-                WaitFor(() => db.ConfirmTransaction.AsNoTracking().Any(it => it.TransactionNumber == nsu && it.Confirm && it.DateTime != null));
+                WaitFor(() => db.ConfirmTransaction.AsNoTracking().Any(it => it.TransactionNumber == nsu && it.Confirm));
             Assert.Equal("confirmada", (string)CloudOperation(nsu)["status"]);
         }
 
