@@ -1,6 +1,7 @@
 namespace Galritec.Partner.RennoDex.OrdersByState {
     using System.Xml.Serialization;
     using System;
+    using Galritec.Partner.RennoDex.Order;
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.SoapTypeAttribute(Namespace="http://www.atg.com/com.ixmeto.epub.exports.info.order")]
