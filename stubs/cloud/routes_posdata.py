@@ -35,6 +35,8 @@ def settings_answer(client_id, deliver):
         sent = {k: answer[k] for k in deliver if answer.get(k)}
         if sent:
             client.setdefault("commandsSent", []).append(dict(sent, at=answer["LastPingTime"]))
+        if sent.get("CleanOfflineData"):
+            client.pop("syncedVersion", None)   # the client drops its master data: CheckSync offers it again
     return answer
 
 
