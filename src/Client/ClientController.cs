@@ -74,7 +74,7 @@ namespace Galritec.Client
                 }
 
                 //Validando chave única
-                var key = storeCode + terminalCode + "#ACCESS_KEY_SALT_PLACEHOLDER" + DateTimeBrazil.Now.ToString("yyyymmddHH00");
+                var key = storeCode + terminalCode + "#ACCESS_KEY_SALT_PLACEHOLDER" + DateTimeBrazil.Now.ToString("yyyyMMddHH00");
                 key = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(key));
                 if (key != galritecKey)
                 {

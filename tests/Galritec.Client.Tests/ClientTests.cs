@@ -27,12 +27,12 @@ namespace Galritec.Client.Tests
         }
 
         /// <summary>
-        /// The key as ClientController derives it, away from the turn of the minute it carries.
+        /// The key as the POS derives it (year, month, day and hour), away from the turn of the hour it carries.
         /// </summary>
         private static string AccessKey(string storeCode, string terminalCode)
         {
-            if (DateTimeBrazil.Now.Second >= 58) Thread.Sleep(3000);
-            var key = storeCode + terminalCode + "#ACCESS_KEY_SALT_PLACEHOLDER" + DateTimeBrazil.Now.ToString("yyyymmddHH00");
+            if (DateTimeBrazil.Now.Minute == 59 && DateTimeBrazil.Now.Second >= 58) Thread.Sleep(3000);
+            var key = storeCode + terminalCode + "#ACCESS_KEY_SALT_PLACEHOLDER" + DateTimeBrazil.Now.ToString("yyyyMMddHH00");
             return Convert.ToBase64String(Encoding.UTF8.GetBytes(key));
         }
 
