@@ -12,13 +12,16 @@ namespace Galritec.Client
 		#region - - API - -
 
 		/// <summary>
-		/// The central service is called before the offline check, so the call happens even when
-		/// offline, and the error result then wraps the reply it returned.
+		/// Offline, the central service is not called; a call that fails and so turns the client
+		/// offline returns the error result wrapping the reply it returned.
 		/// </summary>
 		[HttpGet]
 		public GetStoreFlagsResult GetStoreFlags(string storeCode)
 		{
 			var result = new GetStoreFlagsResult();
+
+			if (Program.Offline)
+				return ObjectExtension.GetErrorResult(result, null);
 
 			result = Program.ServiceClient.GetStoreFlags(storeCode);
 

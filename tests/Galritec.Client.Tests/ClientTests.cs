@@ -62,6 +62,23 @@ namespace Galritec.Client.Tests
         }
 
         [Fact]
+        public void StoreFlagsAreRefusedOfflineWithoutAskingTheCloud()
+        {
+            TestHost.StartCloud();
+            TestHost.StartProgram();
+
+            using (var api = TestHost.Api())
+            {
+                Program.SetClientOffline();
+                var offline = Get<GetStoreFlagsResult>(api, "api/Statistics/GetStoreFlags?storeCode=0001");
+
+                Assert.False(offline.Result);
+                Assert.Equal(0, offline.StoreId);
+                Assert.True(Program.Offline);
+            }
+        }
+
+        [Fact]
         public void ParametersComeFromTheCloudAndAreRefusedOffline()
         {
             TestHost.StartCloud();
