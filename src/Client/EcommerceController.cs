@@ -185,9 +185,12 @@ namespace Galritec.Client
         public GetStoreFlagsResult GetStoreFlags(string storeCode)
         {
             var ret = Program.EcommerceClient.GetStoreFlags(storeCode);
-            // new Version throws if CurrentClientVersion is null or not a version string, and
-            // there is no Result check first.
-            var clientVersion = new Version(ret.CurrentClientVersion);
+            if (!ret.Result)
+                return ret.GetErrorResult(null);
+            // A missing or malformed version leaves ClientUpdated as the service sent it.
+            Version clientVersion;
+            if (!Version.TryParse(ret.CurrentClientVersion, out clientVersion))
+                return ret;
             var localVersion = new Version(System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
             // ClientUpdated is true when the server's version is equal to or lower than this
             // assembly's, e.g. server 1.2.0 vs local 1.3.0 gives true.

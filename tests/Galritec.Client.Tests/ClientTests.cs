@@ -79,6 +79,22 @@ namespace Galritec.Client.Tests
         }
 
         [Fact]
+        public void EcommerceStoreFlagsWithoutAReplyComeBackAsAnErrorResult()
+        {
+            TestHost.StopCloud();
+            TestHost.StartProgram();
+
+            using (var api = TestHost.Api())
+            {
+                var response = api.GetAsync("api/Ecommerce/GetStoreFlags?storeCode=0001").Result;
+                var flags = JsonConvert.DeserializeObject<GetStoreFlagsResult>(response.Content.ReadAsStringAsync().Result);
+
+                Assert.True(response.IsSuccessStatusCode, response.ToString());
+                Assert.False(flags.Result);
+            }
+        }
+
+        [Fact]
         public void ParametersComeFromTheCloudAndAreRefusedOffline()
         {
             TestHost.StartCloud();
