@@ -91,7 +91,8 @@ namespace Galritec.Client
             var endDate = DateTimeBrazil.Now.AddDays(1);
             var currentDate = DateTimeBrazil.Now;
 
-            var program = context.LoyaltyProgram.Where(it => it.Target == target &&
+            var program = context.LoyaltyProgram.Where(it => it.TenantId == tenantId &&
+                                                             it.Target == target &&
                                                              (it.StartDate ?? startDate) <= currentDate &&
                                                              (it.EndDate ?? endDate) >= currentDate).FirstOrDefault();
 

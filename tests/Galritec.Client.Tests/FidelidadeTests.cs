@@ -219,6 +219,21 @@ namespace Galritec.Client.Tests
             Assert.Equal(Program.ServiceClient.GetTokenResult().access_token, token.access_token);
         }
 
+        [Fact]
+        public void OfflineSaleEarnsThePointsOfTheProgramOfItsOwnTenant()
+        {
+            Program.GalritecDbContext.LoyaltyProgram.Add(new LoyaltyProgram { Id = 10, TenantId = Program.TenantId + 1, Name = "Outra marca", Target = TargetEnum.Consumidor, CreditModel = CreditModelEnum.Venda, AllowCredit = true, CreationDate = DateTime.Today });
+            Program.SaveChanges(Program.GalritecDbContext);
+            var program = AddProgram(TargetEnum.Consumidor);
+            Program.ClientInfo.OfflineClient = true;
+
+            var result = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", Venda());
+
+            var transaction = Transactions(result.Nsu).Single();
+            Assert.Equal(program.Id, transaction.LoyaltyProgramId);
+            Assert.Equal(150m, transaction.CreditPoints);
+        }
+
         [Theory]
         [InlineData(SaleTypeEnum.Venda, CreditModelEnum.Valor, 0, true, true, Documento, null, 150)]
         [InlineData(SaleTypeEnum.Venda, CreditModelEnum.Valor, 200, true, true, Documento, null, 0)]
