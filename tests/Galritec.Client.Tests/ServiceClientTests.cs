@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -15,6 +19,8 @@ namespace Galritec.Client.Tests
         private readonly HttpListener _Listener = new HttpListener();
         private int _Status = 200;
         private string _Body = "{}";
+        /// <summary>What was received, by the last segment of the path.</summary>
+        private readonly ConcurrentDictionary<string, Tuple<NameValueCollection, string>> _Received = new ConcurrentDictionary<string, Tuple<NameValueCollection, string>>();
 
         public ServiceClientTests()
         {
@@ -39,6 +45,8 @@ namespace Galritec.Client.Tests
                 try { context = _Listener.GetContext(); } catch { return; }
 
                 var path = context.Request.Url.AbsolutePath;
+                var name = path.Substring(path.LastIndexOf('/') + 1);
+                using (var reader = new StreamReader(context.Request.InputStream)) _Received[name] = Tuple.Create(context.Request.Headers, reader.ReadToEnd());
                 var status = path.EndsWith("/generate_204") ? 204 : path.EndsWith("/Token") ? 200 : _Status;
                 var body = status == 204 ? "" : path.EndsWith("/Token") ? "{\"access_token\":\"abc\",\"ExpiresDateTime\":\"" + DateTime.Now.AddHours(1).ToString("s") + "\"}" : _Body;
                 var bytes = Encoding.UTF8.GetBytes(body);
@@ -86,6 +94,21 @@ namespace Galritec.Client.Tests
 
             Assert.False(result.Result);
             Assert.False(Program.Offline);
+        }
+
+        [Fact]
+        public void TokenIsAskedWithAnEncodedFormOfTheCredentials()
+        {
+            TestHost.StartProgram(password: "a&b=c+d%e f");
+
+            Program.ServiceClient.GetSettings("c1", "1.0.0", "0001", "01", "Client", "", 0, 10);
+
+            var token = _Received["Token"];
+            var form = token.Item2.Split('&').Select(it => it.Split(new[] { '=' }, 2)).ToDictionary(it => it[0], it => Uri.UnescapeDataString(it[1].Replace('+', ' ')));
+            Assert.StartsWith("application/x-www-form-urlencoded", token.Item1["Content-Type"]);
+            Assert.Equal("password", form["grant_type"]);
+            Assert.Equal(TestHost.User, form["username"]);
+            Assert.Equal("a&b=c+d%e f", form["password"]);
         }
 
         [Fact]

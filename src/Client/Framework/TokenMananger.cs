@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -54,7 +55,7 @@ namespace Galritec.Client.Framework
 
                     try
                     {
-                        var ctn = new StringContent("grant_type=password&username=" + this.client.UserName + "&password=" + this.client.Password, Encoding.UTF8, "application/json");
+                        var ctn = new FormUrlEncodedContent(new Dictionary<string, string> { { "grant_type", "password" }, { "username", this.client.UserName }, { "password", this.client.Password } });
                         // Blocks on the async call; the 15-second client timeout bounds the wait.
                         var response = httpClient.PostAsync(tokenUri, ctn).Result;
                         var content = "";
