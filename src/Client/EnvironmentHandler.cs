@@ -7,8 +7,8 @@ namespace Galritec.Client
     {
         protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, System.Threading.CancellationToken cancellationToken)
         {
-            // Both flags are reset on every request, so any port other than 2010 or 2011 leaves
-            // Staging and Validation both false.
+            // Both flags are set for this request only, so any port other than 2010 or 2011 leaves
+            // Staging and Validation both false for it.
             Program.Staging = request.RequestUri.Port == 2010;
             Program.Validation = request.RequestUri.Port == 2011;
 

@@ -131,9 +131,15 @@ namespace Galritec.Client
 
         public static bool Downloading { get; set; }
 
-        public static bool Staging { get; set; }
+        /// <summary>
+        /// Staging and Validation hold for the request that set them (EnvironmentHandler) and what it calls, not for the
+        /// whole process.
+        /// </summary>
+        private static readonly AsyncLocal<bool> _Staging = new AsyncLocal<bool>();
+        public static bool Staging { get { return _Staging.Value; } set { _Staging.Value = value; } }
 
-        public static bool Validation { get; set; }
+        private static readonly AsyncLocal<bool> _Validation = new AsyncLocal<bool>();
+        public static bool Validation { get { return _Validation.Value; } set { _Validation.Value = value; } }
 
         public static int LoadId { get; set; }
 

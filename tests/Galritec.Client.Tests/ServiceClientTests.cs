@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Galritec.Model;
 using Xunit;
 
@@ -109,6 +110,20 @@ namespace Galritec.Client.Tests
             Assert.Equal("password", form["grant_type"]);
             Assert.Equal(TestHost.User, form["username"]);
             Assert.Equal("a&b=c+d%e f", form["password"]);
+        }
+
+        [Fact]
+        public void ThePortOfAPosRequestSetsTheEnvironmentOfThatRequestOnly()
+        {
+            _Body = "true";
+
+            Task.Run(() => { using (var api = TestHost.Api(2011)) api.GetAsync("api/Client/GetBooleanParameter?parameter=X").Wait(); }).Wait();
+            var fromValidationPort = _Received["GetBooleanParameter"].Item1["Validation"];
+            // A background job's call afterwards, away from that request.
+            Program.ServiceClient.GetSettings("c1", "1.0.0", "0001", "01", "Client", "", 0, 10);
+
+            Assert.Equal("True", fromValidationPort);
+            Assert.Equal("False", _Received["GetSettings"].Item1["Validation"]);
         }
 
         [Fact]
