@@ -7,8 +7,10 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Galritec.Client.Model.WebApi;
 using Galritec.Model;
 using Xunit;
+using static Galritec.Client.Tests.ClientTests;
 
 namespace Galritec.Client.Tests
 {
@@ -20,7 +22,8 @@ namespace Galritec.Client.Tests
         private readonly HttpListener _Listener = new HttpListener();
         private int _Status = 200;
         private string _Body = "{}";
-        /// <summary>What was received, by the last segment of the path.</summary>
+        /// <summary>Statuses other than _Status, and what was received, by the last segment of the path.</summary>
+        private readonly ConcurrentDictionary<string, int> _Statuses = new ConcurrentDictionary<string, int>();
         private readonly ConcurrentDictionary<string, Tuple<NameValueCollection, string>> _Received = new ConcurrentDictionary<string, Tuple<NameValueCollection, string>>();
 
         public ServiceClientTests()
@@ -48,7 +51,7 @@ namespace Galritec.Client.Tests
                 var path = context.Request.Url.AbsolutePath;
                 var name = path.Substring(path.LastIndexOf('/') + 1);
                 using (var reader = new StreamReader(context.Request.InputStream)) _Received[name] = Tuple.Create(context.Request.Headers, reader.ReadToEnd());
-                var status = path.EndsWith("/generate_204") ? 204 : path.EndsWith("/Token") ? 200 : _Status;
+                var status = path.EndsWith("/generate_204") ? 204 : path.EndsWith("/Token") ? 200 : _Statuses.TryGetValue(name, out var named) ? named : _Status;
                 var body = status == 204 ? "" : path.EndsWith("/Token") ? "{\"access_token\":\"abc\",\"ExpiresDateTime\":\"" + DateTime.Now.AddHours(1).ToString("s") + "\"}" : _Body;
                 var bytes = Encoding.UTF8.GetBytes(body);
                 context.Response.StatusCode = status;
@@ -124,6 +127,25 @@ namespace Galritec.Client.Tests
 
             Assert.Equal("True", fromValidationPort);
             Assert.Equal("False", _Received["GetSettings"].Item1["Validation"]);
+        }
+
+        [Theory]
+        [InlineData("uploadfile-000000005.zip", 403)]
+        [InlineData("FinishUpload", 500)]
+        public void IntegrationUploadFailsWhenTheBlobOrTheFinishCallFails(string failing, int status)
+        {
+            _Body = "{\"CargaId\":5,\"Account\":\"sv=2018-03-28&sig=x\",\"Uri\":\"" + TestHost.CloudUrl + "blob\"}";
+            _Statuses["uploadfile-000000005.zip"] = 201;
+            _Statuses[failing] = status;
+            var request = new IntegradorCustomerRequest();
+            request.Customer.Add(new IntegradorCustomerRequestItem { CustomerDocument = "52998224725", CustomerName = "Ana Souza" });
+
+            GalritecApiResult result;
+            using (var api = TestHost.Api())
+                result = Post<GalritecApiResult>(api, "api/Integrador/UploadCustomer", request);
+
+            Assert.True(_Received.ContainsKey(failing));
+            Assert.False(result.Result);
         }
 
         [Fact]

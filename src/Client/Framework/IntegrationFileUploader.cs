@@ -15,8 +15,8 @@ namespace Galritec.Client.Framework
     public class IntegrationFileUploader
     {
         /// <summary>
-        /// Result stays true once the upload slot is granted, even if the blob upload or the finish
-        /// call later fails silently.
+        /// Result turns false when the upload slot is refused, or when the blob upload or the finish
+        /// call fails.
         /// </summary>
         public static GalritecApiResult SendFiles(IntegrationFileGenerator fileGenerator, Byte integrationType, Boolean updateSalePoints = false)
         {
@@ -44,24 +44,32 @@ namespace Galritec.Client.Framework
                 return result;
             }
 
-            SendFileToBlob(fileGenerator.ZipPath, integrationType, sendResponse.Blob, updateSalePoints);
+            SendFileToBlob(fileGenerator.ZipPath, integrationType, sendResponse.Blob, updateSalePoints, result);
 
             return result;
         }
 
-        private static void SendFileToBlob(String zipPath, byte type, CloudBlockBlob blockBlob, Boolean updateSalePoints)
+        private static void SendFileToBlob(String zipPath, byte type, CloudBlockBlob blockBlob, Boolean updateSalePoints, GalritecApiResult result)
         {
             try
             {
                 // FinishUpload runs only after the blob upload returns, and the local zip is
-                // deleted only after both succeed; any failure leaves the zip in place.
+                // deleted only after both return; a failed upload leaves the zip in place. A
+                // failure of either goes to the result.
                 blockBlob.UploadFromFile(zipPath);
 
-                Program.ServiceClient.FinishUpload(type, Program.ClientInfo.ClientId, updateSalePoints, Program.LoadId.ToString());
+                var finish = Program.ServiceClient.FinishUpload(type, Program.ClientInfo.ClientId, updateSalePoints, Program.LoadId.ToString());
+                if (!finish.Result)
+                {
+                    result.AddError("Falha ao finalizar upload de arquivo: " + finish.Message);
+                }
 
                 System.IO.File.Delete(zipPath);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                result.AddError("Falha ao enviar arquivo: " + ex.GetCompleteExceptionMessage());
+            }
         }
 
         private static NotifyStartingUploadFileResult NotifyStartingUploadFile(byte type, bool updateSalePoints)
