@@ -108,7 +108,7 @@ namespace Galritec.Client.Framework
                     }
                 }
 
-                registryKey = winRegKey.OpenSubKey("Software\\Único Sistemas\\" + folder + "\\" + key, RegistryKeyPermissionCheck.ReadWriteSubTree);
+                registryKey = winRegKey.OpenSubKey("Software\\Único Sistemas\\" + folder + "\\" + key, RegistryKeyPermissionCheck.ReadSubTree);
 
                 if (registryKey == null)
                 {
@@ -236,7 +236,7 @@ namespace Galritec.Client.Framework
                 {
                     registryKey.DeleteValue(value, false);
 
-                    Registry.CurrentUser.Flush();
+                    registryKey.Flush();
                 }
             }
             catch (Exception ex)
