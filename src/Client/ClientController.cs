@@ -28,8 +28,9 @@ namespace Galritec.Client
                                                                 request.Path, request.ProductName, request.StoreCode, request.TerminalCode, request.Revision);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Program.LogInfo("Falha ao gravar os dados do produto: " + ex.GetCompleteExceptionMessage(), false, true);
                 }
             });
         }

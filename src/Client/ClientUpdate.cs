@@ -431,7 +431,8 @@ namespace Galritec.Client {
                     }
                 } catch {
                 }
-            } catch {
+            } catch (Exception e) {
+                Program.LogInfo("Error extracting Shared: " + e.GetCompleteExceptionMessage(true), false, true);
             }
         }
         public static void CleanOfflineData() {
