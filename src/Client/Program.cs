@@ -267,8 +267,10 @@ namespace Galritec.Client
                 {
                     if (!ex.GetCompleteExceptionMessage().Contains("database is locked") || ++tries > 10)
                         throw;
-                    else
-                        Thread.Sleep(Downloading ? 15000 : 2500);
+
+                    repeatSave = true;
+
+                    Thread.Sleep(Downloading ? 15000 : 2500);
                 }
             }
             while (repeatSave);

@@ -2,6 +2,7 @@ using System;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Galritec.Model;
 using Xunit;
 
@@ -57,6 +58,41 @@ namespace Galritec.Client.Tests
                 Assert.Null(row.StoreCode);
                 Assert.Equal(0, row.Revision);
             }
+        }
+
+        [Fact]
+        public void SaveChangesWaitsWhileAnotherWriterHoldsTheDatabaseAndThenSaves()
+        {
+            var folder = TestHost.UseNewDataDirectory();
+            TestHost.OpenDatabase(folder).Dispose();
+            var locked = new ManualResetEventSlim();
+            var writer = new Thread(() =>
+            {
+                using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(folder, "Galritec.db")))
+                {
+                    connection.Open();
+                    using (var transaction = connection.BeginTransaction())
+                    {
+                        locked.Set();
+                        Thread.Sleep(1500);
+                        transaction.Commit();
+                    }
+                }
+            });
+
+            using (var context = new GalritecDataModelContainer())
+            {
+                // The first try gives up on the lock after a second, and SaveChanges tries again once it has waited.
+                context.Database.Connection.ConnectionString += "Default Timeout=1;";
+                context.ClientInfo.Add(new ClientInfo { ClientId = "client-1", Environment = "moda" });
+                writer.Start();
+                locked.Wait();
+                Program.SaveChanges(context);
+            }
+
+            writer.Join();
+            using (var context = new GalritecDataModelContainer())
+                Assert.Equal(new[] { "client-1" }, context.ClientInfo.Select(it => it.ClientId).ToList());
         }
     }
 }
