@@ -287,6 +287,8 @@ namespace Galritec.Client
 
             do
             {
+                reconnect = false;
+
                 lock (_Lock)
                 {
                     try
@@ -297,7 +299,7 @@ namespace Galritec.Client
                     {
                         reconnect = true;
 
-                        context = new GalritecDataModelContainer();
+                        context.Database.Connection.Close();
 
                         Thread.Sleep(500);
                     }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.Entity.Infrastructure.Interception;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
@@ -60,6 +63,19 @@ namespace Galritec.Client.Tests
             }
         }
 
+        private static void Execute(string folder, string sql)
+        {
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(folder, "Galritec.db")))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
         [Fact]
         public void SaveChangesWaitsWhileAnotherWriterHoldsTheDatabaseAndThenSaves()
         {
@@ -93,6 +109,46 @@ namespace Galritec.Client.Tests
             writer.Join();
             using (var context = new GalritecDataModelContainer())
                 Assert.Equal(new[] { "client-1" }, context.ClientInfo.Select(it => it.ClientId).ToList());
+        }
+
+        /// <summary>
+        /// Notes the contexts whose Tenant queries answered, and puts the table back once one has failed.
+        /// </summary>
+        private class TenantQueries : DbCommandInterceptor
+        {
+            public string Folder;
+            public readonly List<System.Data.Entity.DbContext> Answered = new List<System.Data.Entity.DbContext>();
+
+            public override void ReaderExecuted(DbCommand command, DbCommandInterceptionContext<DbDataReader> interceptionContext)
+            {
+                if (!command.CommandText.Contains("[Tenant]")) return;
+                if (interceptionContext.Exception == null) Answered.AddRange(interceptionContext.DbContexts);
+                else Execute(Folder, "ALTER TABLE TenantOld RENAME TO Tenant");
+            }
+        }
+
+        [Fact]
+        public void EnsureConnectionTriesTheCallersContextAgainUntilItAnswers()
+        {
+            var folder = TestHost.UseNewDataDirectory();
+            TestHost.OpenDatabase(folder).Dispose();
+            // The database file is being replaced: its tables are not there yet.
+            Execute(folder, "ALTER TABLE Tenant RENAME TO TenantOld");
+            var queries = new TenantQueries { Folder = folder };
+            DbInterception.Add(queries);
+            try
+            {
+                using (var context = new GalritecDataModelContainer())
+                {
+                    Program.EnsureConnection(context);
+
+                    Assert.Equal(new[] { context }, queries.Answered);
+                }
+            }
+            finally
+            {
+                DbInterception.Remove(queries);
+            }
         }
     }
 }
