@@ -1655,13 +1655,15 @@ namespace Galritec.Client
 
                         LogInfo("Início do envio de transações.", true, false);
 
+                        using var context = new GalritecDataModelContainer();
+
                         try
                         {
                             // Garantia para que antes de qualquer operação de upload de transações o campo ItemNumber não contenha valor nulo
-                            GalritecDbContext.Database.ExecuteSqlCommand("UPDATE SaleItem SET ItemNumber = 0 WHERE ItemNumber IS NULL");
+                            context.Database.ExecuteSqlCommand("UPDATE SaleItem SET ItemNumber = 0 WHERE ItemNumber IS NULL");
 
                             // Garantia para que antes de qualquer operação de upload de transações o campo PaymentNumber não contenha valor nulo
-                            GalritecDbContext.Database.ExecuteSqlCommand("UPDATE SalePayment SET PaymentNumber = 0 WHERE PaymentNumber IS NULL");
+                            context.Database.ExecuteSqlCommand("UPDATE SalePayment SET PaymentNumber = 0 WHERE PaymentNumber IS NULL");
                         }
                         catch
                         {
@@ -1671,7 +1673,7 @@ namespace Galritec.Client
                         // Venda
                         List<Galritec.Model.ProgramTransaction> transactions;
 
-                        transactions = transactions = GalritecDbContext.ProgramTransaction
+                        transactions = transactions = context.ProgramTransaction
                             .Include(p => p.CampaignActivation)
                             .Include(p => p.CampaignActivation.Select(c => c.Campaign))
                             .Include(p => p.CampaignActivation.Select(c => c.Campaign.CampaignBenefitDiscount))
@@ -1890,13 +1892,13 @@ namespace Galritec.Client
 
                                 if (!SyncClient.Authorized) break;
 
-                                var transaction = GalritecDbContext.ProgramTransaction.Find(tr.Id);
+                                var transaction = context.ProgramTransaction.Find(tr.Id);
 
                                 transaction.Retries++;
 
-                                GalritecDbContext.Entry(transaction).State = EntityState.Modified;
+                                context.Entry(transaction).State = EntityState.Modified;
 
-                                SaveChanges(GalritecDbContext);
+                                SaveChanges(context);
 
                                 if (startSubmitTransaction.Result)
                                 {
@@ -1907,9 +1909,9 @@ namespace Galritec.Client
 
                                         if (transaction.Sale != null) transaction.Sale.Uploaded = true;
 
-                                        GalritecDbContext.Entry(transaction).State = EntityState.Modified;
+                                        context.Entry(transaction).State = EntityState.Modified;
 
-                                        SaveChanges(GalritecDbContext);
+                                        SaveChanges(context);
                                     }
                                     else
                                     {
@@ -1946,7 +1948,7 @@ namespace Galritec.Client
                         }
 
                         // Vendas sem transação de programa
-                        sales = GalritecDbContext.Sale.Include(p => p.SaleItem)
+                        sales = context.Sale.Include(p => p.SaleItem)
                             .Include(p => p.SalePayment)
                             .Where(it => (!(it.Uploaded ?? false)
                                 && !(it.Pending ?? false)
@@ -2027,7 +2029,7 @@ namespace Galritec.Client
 
                                 if (!SyncClient.Authorized) break;
 
-                                var sale1 = GalritecDbContext.Sale.Find(submitSale.Id);
+                                var sale1 = context.Sale.Find(submitSale.Id);
 
                                 if (submitSale.ServerSaleId == null)
                                 {
@@ -2038,9 +2040,9 @@ namespace Galritec.Client
                                     sale1.Uploaded = true;
                                     sale1.ServerSaleId = submitSale.ServerSaleId;
                                 }
-                                GalritecDbContext.Entry(sale1).State = EntityState.Modified;
+                                context.Entry(sale1).State = EntityState.Modified;
 
-                                SaveChanges(GalritecDbContext);
+                                SaveChanges(context);
                             }
                         }
 
@@ -2289,7 +2291,9 @@ namespace Galritec.Client
                 {
                     try
                     {
-                        var unsentConfirmOperations = GalritecDbContext.ConfirmTransaction.Where(it => it.DateTime == null && it.Retries < 10).ToList();
+                        using var context = new GalritecDataModelContainer();
+
+                        var unsentConfirmOperations = context.ConfirmTransaction.Where(it => it.DateTime == null && it.Retries < 10).ToList();
 
                         foreach (var confirmTransaction in unsentConfirmOperations)
                         {
@@ -2299,7 +2303,7 @@ namespace Galritec.Client
                             }
                             else
                             {
-                                if (GalritecDbContext.ConfirmTransaction.Count(it => it.TransactionNumber == confirmTransaction.TransactionNumber && it.Confirm == confirmTransaction.Confirm && it.Cancel == confirmTransaction.Cancel && it.DateTime != null) > 0)
+                                if (context.ConfirmTransaction.Count(it => it.TransactionNumber == confirmTransaction.TransactionNumber && it.Confirm == confirmTransaction.Confirm && it.Cancel == confirmTransaction.Cancel && it.DateTime != null) > 0)
                                 {
                                     confirmTransaction.DateTime = DateTimeBrazil.Now;
                                 }
@@ -2330,9 +2334,9 @@ namespace Galritec.Client
                                 }
                             }
 
-                            GalritecDbContext.Entry(confirmTransaction).State = EntityState.Modified;
+                            context.Entry(confirmTransaction).State = EntityState.Modified;
 
-                            SaveChanges(GalritecDbContext);
+                            SaveChanges(context);
 
                             if (Offline) break;
                         }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Data.Entity.Infrastructure.Interception;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -51,7 +54,7 @@ namespace Galritec.Client.Tests
 
     public class BackgroundJobsTests : IClassFixture<BackgroundJobsFixture>
     {
-        private static T Read<T>(Func<GalritecDataModelContainer, T> query)
+        internal static T Read<T>(Func<GalritecDataModelContainer, T> query)
         {
             using (var context = new GalritecDataModelContainer()) return query(context);
         }
@@ -92,6 +95,57 @@ namespace Galritec.Client.Tests
             Assert.NotEmpty(Read(c => c.LoyaltyProgram.ToList()));
             Assert.NotEmpty(Read(c => c.Product.ToList()));
             Assert.Equal("0001", Read(c => c.Store.Single().StoreCode));
+        }
+    }
+
+    /// <summary>
+    /// The upload and confirmation threads beside the window, which keeps Program.GalritecDbContext for itself.
+    /// </summary>
+    public class WorkerContextTests
+    {
+        /// <summary>
+        /// Counts the commands that threads other than the test's own run on Program.GalritecDbContext.
+        /// </summary>
+        private class SharedContextUse : DbCommandInterceptor
+        {
+            private readonly Thread _TestThread = Thread.CurrentThread;
+            public int Count;
+
+            private void Note(DbCommandInterceptionContext context)
+            {
+                if (Thread.CurrentThread != _TestThread && context.DbContexts.Contains(Program.GalritecDbContext)) Interlocked.Increment(ref Count);
+            }
+
+            public override void ReaderExecuting(DbCommand command, DbCommandInterceptionContext<DbDataReader> context) => Note(context);
+            public override void NonQueryExecuting(DbCommand command, DbCommandInterceptionContext<int> context) => Note(context);
+            public override void ScalarExecuting(DbCommand command, DbCommandInterceptionContext<object> context) => Note(context);
+        }
+
+        [Fact]
+        public void UploadAndConfirmationRoundsUseContextsOfTheirOwn()
+        {
+            TestHost.StartCloud();
+            TestHost.StartProgram();
+            Program.GalritecDbContext.Sale.Add(new Sale { Id = 1, TenantId = 1, StoreCode = "0001", SaleType = SaleTypeEnum.Venda, SaleNumber = "201", TransactionNumber = "2612140001", DateTime = DateTimeBrazil.Now, Total = 80m, Confirmed = true, Pending = false });
+            Program.GalritecDbContext.ConfirmTransaction.Add(new ConfirmTransaction { Id = 1, TenantId = 1, StoreCode = "0001", TransactionNumber = "2612140002", Confirm = true, SaleNumber = "202" });
+            Program.SaveChanges(Program.GalritecDbContext);
+            var use = new SharedContextUse();
+            DbInterception.Add(use);
+            var threads = new List<Thread>();
+            try
+            {
+                threads.Add(TestHost.StartThread("UploadThread", () => Program.UploadStart = DateTime.MinValue));
+                Assert.True(TestHost.WaitFor(() => BackgroundJobsTests.Read(c => c.Sale.Single().ServerSaleId) != null, 60));
+                threads.Add(TestHost.StartThread("ConfirmTransactionThread", () => Program.ConfirmTransactionStart = DateTime.MinValue));
+                Assert.True(TestHost.WaitFor(() => BackgroundJobsTests.Read(c => c.ConfirmTransaction.Single().DateTime) != null, 60));
+
+                Assert.Equal(0, use.Count);
+            }
+            finally
+            {
+                DbInterception.Remove(use);
+                foreach (var thread in threads) thread.Abort();
+            }
         }
     }
 }
