@@ -1551,12 +1551,9 @@ namespace Galritec.Client
 
                                 SyncClient.EndSync(ClientInfo.ClientId, id, false);
 
-                                if (!ex.GetCompleteExceptionMessage().Contains("database disk image is malformed") && !ex.GetCompleteExceptionMessage().Contains("disk I/O error") && !ex.GetCompleteExceptionMessage().Contains("disk is full"))
-                                {
-                                    Downloading = false;
+                                Downloading = false;
 
-                                    throw;
-                                }
+                                throw;
                             }
 
                             dbconnection.Close();
