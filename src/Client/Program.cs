@@ -463,6 +463,8 @@ namespace Galritec.Client
                 {
                     MessageBox.Show("A aplicação precisa da versão 4.0 do .NET Framework.", "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
+                    _StartupFailure = true;
+
                     return;
                 }
 
@@ -487,6 +489,8 @@ namespace Galritec.Client
                 catch (Exception ex)
                 {
                     MessageBox.Show("A aplicação precisa ser executada com privilégios de administrador.\r\n" + ex.GetCompleteExceptionMessage(), "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                    _StartupFailure = true;
 
                     return;
                 }
