@@ -336,7 +336,7 @@ namespace Galritec.Client
 
                     if (versionKeyName.StartsWith("v")) //Novas versões do .NET estão localizados em subchaves dentro do NDP
                     {
-                        Microsoft.Win32.RegistryKey versionKey = ndpKey.OpenSubKey(versionKeyName);
+                        using Microsoft.Win32.RegistryKey versionKey = ndpKey.OpenSubKey(versionKeyName);
                         string productVersion = (string)versionKey.GetValue("Version", "");
                         string servicePack = versionKey.GetValue("SP", "").ToString();
                         string install = versionKey.GetValue("Install", "").ToString();
@@ -344,7 +344,7 @@ namespace Galritec.Client
                         {
                             foreach (string subKeyName in versionKey.GetSubKeyNames())
                             {
-                                Microsoft.Win32.RegistryKey subKey = versionKey.OpenSubKey(subKeyName);
+                                using Microsoft.Win32.RegistryKey subKey = versionKey.OpenSubKey(subKeyName);
                                 productVersion = (string)subKey.GetValue("Version", "");
                                 if (productVersion != "")
                                     servicePack = subKey.GetValue("SP", "").ToString();
@@ -405,11 +405,11 @@ namespace Galritec.Client
 
                 SaveChanges(GalritecDbContext);
 
-                GalritecDbContext.Entry(ClientInfo).GetDatabaseValues();
+                GalritecDbContext.Entry(ClientInfo).Reload();
             }
             else
             {
-                GalritecDbContext.Entry(ClientInfo).GetDatabaseValues();
+                GalritecDbContext.Entry(ClientInfo).Reload();
             }
 
             if (ClientInfo.UploadInterval < 2)
@@ -561,7 +561,7 @@ namespace Galritec.Client
                     {
                         _StageServer = new HttpSelfHostServer(stageConfig);
 
-                        _StageServer.OpenAsync();
+                        _StageServer.OpenAsync().Wait();
 
                         break;
                     }
@@ -1601,9 +1601,9 @@ namespace Galritec.Client
                         File.Delete(AppDomain.CurrentDomain.BaseDirectory + name);
                     }
 
-                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "PosData.sql"))
+                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "PosDataV2.sql"))
                     {
-                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "PosData.sql");
+                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "PosDataV2.sql");
                     }
 
                     LogInfo("Fim da atualização de informações cadastrais.", true, false);
@@ -2483,7 +2483,7 @@ namespace Galritec.Client
                                 var startResponse = SyncClient.StartUpload(7, false);
 
                                 if (!startResponse.Resultado)
-                                    return;
+                                    continue;
 
                                 var blob = new CloudBlockBlob(new Uri(startResponse.Uri.ToString() + string.Format("/uploadfile-{0:000000000}.zip", startResponse.CargaId)),
                                     new StorageCredentials(startResponse.Account));
@@ -2491,7 +2491,7 @@ namespace Galritec.Client
                                 blob.UploadFromFile(zipFile);
 
                                 if (!SyncClient.FinishUpload(7, ClientInfo.ClientId, false, startResponse.CargaId.ToString()).Resultado)
-                                    return;
+                                    continue;
 
                                 if (File.Exists(file)) File.Delete(file);
 
