@@ -273,8 +273,10 @@ namespace Galritec.Client
                 {
                     if (!ex.GetCompleteExceptionMessage().Contains("database is locked") || ++tries > 10)
                         throw;
-                    else
-                        Thread.Sleep(Downloading ? 15000 : 2500);
+
+                    repeatSave = true;
+
+                    Thread.Sleep(Downloading ? 15000 : 2500);
                 }
             }
             while (repeatSave);
@@ -291,6 +293,8 @@ namespace Galritec.Client
 
             do
             {
+                reconnect = false;
+
                 lock (_Lock)
                 {
                     try
@@ -301,7 +305,7 @@ namespace Galritec.Client
                     {
                         reconnect = true;
 
-                        context = new GalritecDataModelContainer();
+                        context.Database.Connection.Close();
 
                         Thread.Sleep(500);
                     }
@@ -338,7 +342,7 @@ namespace Galritec.Client
 
                     if (versionKeyName.StartsWith("v")) //Novas versões do .NET estão localizados em subchaves dentro do NDP
                     {
-                        Microsoft.Win32.RegistryKey versionKey = ndpKey.OpenSubKey(versionKeyName);
+                        using Microsoft.Win32.RegistryKey versionKey = ndpKey.OpenSubKey(versionKeyName);
                         string productVersion = (string)versionKey.GetValue("Version", "");
                         string servicePack = versionKey.GetValue("SP", "").ToString();
                         string install = versionKey.GetValue("Install", "").ToString();
@@ -346,7 +350,7 @@ namespace Galritec.Client
                         {
                             foreach (string subKeyName in versionKey.GetSubKeyNames())
                             {
-                                Microsoft.Win32.RegistryKey subKey = versionKey.OpenSubKey(subKeyName);
+                                using Microsoft.Win32.RegistryKey subKey = versionKey.OpenSubKey(subKeyName);
                                 productVersion = (string)subKey.GetValue("Version", "");
                                 if (productVersion != "")
                                     servicePack = subKey.GetValue("SP", "").ToString();
@@ -407,11 +411,11 @@ namespace Galritec.Client
 
                 SaveChanges(GalritecDbContext);
 
-                GalritecDbContext.Entry(ClientInfo).GetDatabaseValues();
+                GalritecDbContext.Entry(ClientInfo).Reload();
             }
             else
             {
-                GalritecDbContext.Entry(ClientInfo).GetDatabaseValues();
+                GalritecDbContext.Entry(ClientInfo).Reload();
             }
 
             if (ClientInfo.UploadInterval < 2)
@@ -465,6 +469,8 @@ namespace Galritec.Client
                 {
                     MessageBox.Show("A aplicação precisa da versão 4.0 do .NET Framework.", "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
+                    _StartupFailure = true;
+
                     return;
                 }
 
@@ -489,6 +495,8 @@ namespace Galritec.Client
                 catch (Exception ex)
                 {
                     MessageBox.Show("A aplicação precisa ser executada com privilégios de administrador.\r\n" + ex.GetCompleteExceptionMessage(), "Atenção", MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+                    _StartupFailure = true;
 
                     return;
                 }
@@ -559,7 +567,7 @@ namespace Galritec.Client
                     {
                         _StageServer = new HttpSelfHostServer(stageConfig);
 
-                        _StageServer.OpenAsync();
+                        _StageServer.OpenAsync().Wait();
 
                         break;
                     }
@@ -1553,12 +1561,9 @@ namespace Galritec.Client
 
                                 SyncClient.EndSync(ClientInfo.ClientId, id, false);
 
-                                if (!ex.GetCompleteExceptionMessage().Contains("database disk image is malformed") && !ex.GetCompleteExceptionMessage().Contains("disk I/O error") && !ex.GetCompleteExceptionMessage().Contains("disk is full"))
-                                {
-                                    Downloading = false;
+                                Downloading = false;
 
-                                    throw;
-                                }
+                                throw;
                             }
 
                             dbconnection.Close();
@@ -1602,9 +1607,9 @@ namespace Galritec.Client
                         File.Delete(AppDomain.CurrentDomain.BaseDirectory + name);
                     }
 
-                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "PosData.sql"))
+                    if (System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "PosDataV2.sql"))
                     {
-                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "PosData.sql");
+                        System.IO.File.Delete(AppDomain.CurrentDomain.BaseDirectory + "PosDataV2.sql");
                     }
 
                     LogInfo("Fim da atualização de informações cadastrais.", true, false);
@@ -1657,13 +1662,15 @@ namespace Galritec.Client
 
                         LogInfo("Início do envio de transações.", true, false);
 
+                        using var context = new GalritecDataModelContainer();
+
                         try
                         {
                             // Garantia para que antes de qualquer operação de upload de transações o campo ItemNumber não contenha valor nulo
-                            GalritecDbContext.Database.ExecuteSqlCommand("UPDATE SaleItem SET ItemNumber = 0 WHERE ItemNumber IS NULL");
+                            context.Database.ExecuteSqlCommand("UPDATE SaleItem SET ItemNumber = 0 WHERE ItemNumber IS NULL");
 
                             // Garantia para que antes de qualquer operação de upload de transações o campo PaymentNumber não contenha valor nulo
-                            GalritecDbContext.Database.ExecuteSqlCommand("UPDATE SalePayment SET PaymentNumber = 0 WHERE PaymentNumber IS NULL");
+                            context.Database.ExecuteSqlCommand("UPDATE SalePayment SET PaymentNumber = 0 WHERE PaymentNumber IS NULL");
                         }
                         catch
                         {
@@ -1673,7 +1680,7 @@ namespace Galritec.Client
                         // Venda
                         List<Galritec.Model.ProgramTransaction> transactions;
 
-                        transactions = transactions = GalritecDbContext.ProgramTransaction
+                        transactions = transactions = context.ProgramTransaction
                             .Include(p => p.CampaignActivation)
                             .Include(p => p.CampaignActivation.Select(c => c.Campaign))
                             .Include(p => p.CampaignActivation.Select(c => c.Campaign.CampaignBenefitDiscount))
@@ -1892,13 +1899,13 @@ namespace Galritec.Client
 
                                 if (!SyncClient.Authorized) break;
 
-                                var transaction = GalritecDbContext.ProgramTransaction.Find(tr.Id);
+                                var transaction = context.ProgramTransaction.Find(tr.Id);
 
                                 transaction.Retries++;
 
-                                GalritecDbContext.Entry(transaction).State = EntityState.Modified;
+                                context.Entry(transaction).State = EntityState.Modified;
 
-                                SaveChanges(GalritecDbContext);
+                                SaveChanges(context);
 
                                 if (startSubmitTransaction.Result)
                                 {
@@ -1909,9 +1916,9 @@ namespace Galritec.Client
 
                                         if (transaction.Sale != null) transaction.Sale.Uploaded = true;
 
-                                        GalritecDbContext.Entry(transaction).State = EntityState.Modified;
+                                        context.Entry(transaction).State = EntityState.Modified;
 
-                                        SaveChanges(GalritecDbContext);
+                                        SaveChanges(context);
                                     }
                                     else
                                     {
@@ -1948,7 +1955,7 @@ namespace Galritec.Client
                         }
 
                         // Vendas sem transação de programa
-                        sales = GalritecDbContext.Sale.Include(p => p.SaleItem)
+                        sales = context.Sale.Include(p => p.SaleItem)
                             .Include(p => p.SalePayment)
                             .Where(it => (!(it.Uploaded ?? false)
                                 && !(it.Pending ?? false)
@@ -2029,7 +2036,7 @@ namespace Galritec.Client
 
                                 if (!SyncClient.Authorized) break;
 
-                                var sale1 = GalritecDbContext.Sale.Find(submitSale.Id);
+                                var sale1 = context.Sale.Find(submitSale.Id);
 
                                 if (submitSale.ServerSaleId == null)
                                 {
@@ -2040,9 +2047,9 @@ namespace Galritec.Client
                                     sale1.Uploaded = true;
                                     sale1.ServerSaleId = submitSale.ServerSaleId;
                                 }
-                                GalritecDbContext.Entry(sale1).State = EntityState.Modified;
+                                context.Entry(sale1).State = EntityState.Modified;
 
-                                SaveChanges(GalritecDbContext);
+                                SaveChanges(context);
                             }
                         }
 
@@ -2291,7 +2298,9 @@ namespace Galritec.Client
                 {
                     try
                     {
-                        var unsentConfirmOperations = GalritecDbContext.ConfirmTransaction.Where(it => it.DateTime == null && it.Retries < 10).ToList();
+                        using var context = new GalritecDataModelContainer();
+
+                        var unsentConfirmOperations = context.ConfirmTransaction.Where(it => it.DateTime == null && it.Retries < 10).ToList();
 
                         foreach (var confirmTransaction in unsentConfirmOperations)
                         {
@@ -2301,7 +2310,7 @@ namespace Galritec.Client
                             }
                             else
                             {
-                                if (GalritecDbContext.ConfirmTransaction.Count(it => it.TransactionNumber == confirmTransaction.TransactionNumber && it.Confirm == confirmTransaction.Confirm && it.Cancel == confirmTransaction.Cancel && it.DateTime != null) > 0)
+                                if (context.ConfirmTransaction.Count(it => it.TransactionNumber == confirmTransaction.TransactionNumber && it.Confirm == confirmTransaction.Confirm && it.Cancel == confirmTransaction.Cancel && it.DateTime != null) > 0)
                                 {
                                     confirmTransaction.DateTime = DateTimeBrazil.Now;
                                 }
@@ -2332,9 +2341,9 @@ namespace Galritec.Client
                                 }
                             }
 
-                            GalritecDbContext.Entry(confirmTransaction).State = EntityState.Modified;
+                            context.Entry(confirmTransaction).State = EntityState.Modified;
 
-                            SaveChanges(GalritecDbContext);
+                            SaveChanges(context);
 
                             if (Offline) break;
                         }
@@ -2480,7 +2489,7 @@ namespace Galritec.Client
                                 var startResponse = SyncClient.StartUpload(7, false);
 
                                 if (!startResponse.Resultado)
-                                    return;
+                                    continue;
 
                                 var blob = new CloudBlockBlob(new Uri(startResponse.Uri.ToString() + string.Format("/uploadfile-{0:000000000}.zip", startResponse.CargaId)),
                                     new StorageCredentials(startResponse.Account));
@@ -2488,7 +2497,7 @@ namespace Galritec.Client
                                 blob.UploadFromFile(zipFile);
 
                                 if (!SyncClient.FinishUpload(7, ClientInfo.ClientId, false, startResponse.CargaId.ToString()).Resultado)
-                                    return;
+                                    continue;
 
                                 if (File.Exists(file)) File.Delete(file);
 
