@@ -2120,9 +2120,9 @@ namespace Galritec
         public GalritecApiResult SetSkuPurchased(int giftListId, string sku, decimal qty, int? orderId)
         {
             #region Chamada_
-            // These quantities use the machine culture, so on a pt-BR machine 1.5 is sent as
-            // "1,5". A null orderId is sent as 0.
-            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/SetSkuPurchased?giftListId={0}&sku={1}&qty={2}&orderId={3}", giftListId.ToString(), sku, qty.ToString(), (orderId ?? 0).ToString()));
+            // These quantities use en-US, so 1.5 is sent as "1.5" whatever the machine culture.
+            // A null orderId is sent as 0.
+            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/SetSkuPurchased?giftListId={0}&sku={1}&qty={2}&orderId={3}", giftListId.ToString(), sku, qty.ToString(CultureInfo.CreateSpecificCulture("en-US")), (orderId ?? 0).ToString()));
             #endregion
         }
 
@@ -2136,7 +2136,7 @@ namespace Galritec
         public GalritecApiResult AddItemGiftList(int giftListId, string sku, decimal qty, int? vtexClientId = null)
         {
             #region Chamada_
-            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/AddItemGiftList?giftListId={0}&sku={1}&qty={2}&vtexClientId={3}", giftListId.ToString(), sku, qty.ToString(), (vtexClientId ?? 0).ToString()));
+            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/AddItemGiftList?giftListId={0}&sku={1}&qty={2}&vtexClientId={3}", giftListId.ToString(), sku, qty.ToString(CultureInfo.CreateSpecificCulture("en-US")), (vtexClientId ?? 0).ToString()));
             #endregion
         }
 
@@ -2150,7 +2150,7 @@ namespace Galritec
         public GalritecApiResult RemoveItemGiftList(int giftListId, string sku, decimal qty)
         {
             #region Chamada_
-            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/RemoveItemGiftList?giftListId={0}&sku={1}&qty={2}", giftListId.ToString(), sku, qty.ToString()));
+            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/RemoveItemGiftList?giftListId={0}&sku={1}&qty={2}", giftListId.ToString(), sku, qty.ToString(CultureInfo.CreateSpecificCulture("en-US"))));
             #endregion
         }
 
@@ -2310,12 +2310,12 @@ namespace Galritec
         {
             #region Chamada_
 
-            // productType is sent as its byte value. qty uses the machine culture's decimal
-            // separator.
+            // productType is sent as its byte value. qty uses en-US, so its decimal separator is
+            // a dot.
             return GetAsync<AddItemResult>(String.Format("api/PreSale/AddItem?preSaleId={0}&sku={1}&qty={2}&productType={3}&getPreSale={4}&vitrine={5}&giftListId={6}"
                                                         , preSaleId.ToString()
                                                         , sku
-                                                        , qty.ToString()
+                                                        , qty.ToString(CultureInfo.CreateSpecificCulture("en-US"))
                                                         , (byte)productType
                                                         , getPreSale.ToString()
                                                         , vitrine.ToString()
@@ -2336,7 +2336,7 @@ namespace Galritec
         {
             #region Chamada_
 
-            return GetAsync<PreSaleResult>(String.Format("api/PreSale/ChangeItemQuantity?preSaleId={0}&saleItemId={1}&qty={2}&getPreSale={3}", preSaleId.ToString(), saleItemId.ToString(), qty.ToString(), getPreSale.ToString()));
+            return GetAsync<PreSaleResult>(String.Format("api/PreSale/ChangeItemQuantity?preSaleId={0}&saleItemId={1}&qty={2}&getPreSale={3}", preSaleId.ToString(), saleItemId.ToString(), qty.ToString(CultureInfo.CreateSpecificCulture("en-US")), getPreSale.ToString()));
 
             #endregion
         }
@@ -2763,7 +2763,7 @@ namespace Galritec
             #region Chamada_
             // Null coordinates are sent as 0. The parameter names must match the server exactly,
             // including the spelling "logintude".
-            return GetAsync<GetDashboardResult>("api/SalesmanApp/GetDashboard?userId=" + userId + "&latitude=" + (latitude ?? 0) + "&logintude=" + (logintude ?? 0));
+            return GetAsync<GetDashboardResult>("api/SalesmanApp/GetDashboard?userId=" + userId + "&latitude=" + (latitude ?? 0).ToString(CultureInfo.CreateSpecificCulture("en-US")) + "&logintude=" + (logintude ?? 0).ToString(CultureInfo.CreateSpecificCulture("en-US")));
             #endregion
         }
 

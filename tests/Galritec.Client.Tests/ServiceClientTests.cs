@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Specialized;
+using System.Globalization;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -15,6 +19,7 @@ namespace Galritec.Client.Tests
         private readonly HttpListener _Listener = new HttpListener();
         private int _Status = 200;
         private string _Body = "{}";
+        private readonly ConcurrentQueue<NameValueCollection> _Queries = new ConcurrentQueue<NameValueCollection>();
 
         public ServiceClientTests()
         {
@@ -39,6 +44,7 @@ namespace Galritec.Client.Tests
                 try { context = _Listener.GetContext(); } catch { return; }
 
                 var path = context.Request.Url.AbsolutePath;
+                _Queries.Enqueue(context.Request.QueryString);
                 var status = path.EndsWith("/generate_204") ? 204 : path.EndsWith("/Token") ? 200 : _Status;
                 var body = status == 204 ? "" : path.EndsWith("/Token") ? "{\"access_token\":\"abc\",\"ExpiresDateTime\":\"" + DateTime.Now.AddHours(1).ToString("s") + "\"}" : _Body;
                 var bytes = Encoding.UTF8.GetBytes(body);
@@ -99,6 +105,29 @@ namespace Galritec.Client.Tests
             Assert.False(failed.Result);
             Assert.StartsWith("A comunicação com o Beltaro Reshop está indisponível.", failed.Message);
             Assert.EndsWith("Não será possível efetuar a operação.", failed.Message);
+        }
+
+        [Fact]
+        public void QuantitiesAndCoordinatesGoWithADotWhateverTheMachineCulture()
+        {
+            var previous = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                Program.ServiceClient.AddItem(1, "CAM001", 1.5m, ItemSaleTypeEnum.Product);
+                Program.ServiceClient.ChangeItemQuantity(1, 2, 2.5m);
+                Program.ServiceClient.AddItemGiftList(3, "CAM001", 0.5m);
+                Program.ServiceClient.SetSkuPurchased(3, "CAM001", 0.25m, null);
+                Program.ServiceClient.RemoveItemGiftList(3, "CAM001", 0.75m);
+                Program.ServiceClient.GetDashboard(0, -23.5f, -46.6f);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
+
+            var sent = _Queries.Where(q => q["qty"] != null || q["latitude"] != null).Select(q => q["qty"] ?? q["latitude"] + " " + q["logintude"]);
+            Assert.Equal(new[] { "1.5", "2.5", "0.5", "0.25", "0.75", "-23.5 -46.6" }, sent);
         }
     }
 }
