@@ -87,6 +87,16 @@ namespace Galritec.Client.Tests
             Assert.Equal(("Bermuda 40", "129.00", "1"), (sku.displayName, sku.value, sku.reservedStock));
         }
 
+        /// <summary>
+        /// The stand-in has no PesquisaProdutoV2 page and answers its product search with a SOAP fault.
+        /// </summary>
+        [Fact]
+        public void ProductSearchV2FailureIsThrownNotAnsweredAsAnEmptyProduct()
+        {
+            var error = Assert.Throws<Exception>(() => new RennoDex.OmniProduto.OmniProdutoV2(Address.Value).GetProdutoOmni("sku101", "1"));
+            Assert.IsType<System.Web.Services.Protocols.SoapException>(error.InnerException);
+        }
+
         [Fact]
         public void ShippingIsPricedByWeightAndTimedByTheZipCodeRegion()
         {

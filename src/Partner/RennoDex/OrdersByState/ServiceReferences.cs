@@ -1274,8 +1274,7 @@ namespace Galritec.Partner.RennoDex.OmniProduto {
             // Same service path as OmniProduto except the V2 page, and the same SOAPAction. Only
             // the URL decides which version answers.
             this.Url = String.Format("http://{0}/IxmetoWebServiceGalritec/PesquisaProdutoV2.asmx", serverAddress);
-            // 10 seconds, but for this version a timeout surfaces as an empty ProdutoV2 rather
-            // than an exception.
+            // 10 seconds. As in OmniProduto, a timeout is wrapped by the catch in GetProdutoOmni.
             this.Timeout = 10000;
         }
 
@@ -1292,12 +1291,10 @@ namespace Galritec.Partner.RennoDex.OmniProduto {
                     return ((ProdutoV2)(this.Invoke("GetProdutoOmni", new object[] {
                                 skuId,
                                 tabPreco})[0]));
-                } catch {
-                    // On any failure, including a timeout or a SOAP fault, this returns an empty
-                    // ProdutoV2 instead of throwing, so callers cannot tell an error from a real
-                    // answer. They see null strings, Preco 0, and Oficina and Bazar false. By
-                    // contrast, OmniProduto.GetProdutoOmni wraps the failure and rethrows it.
-                    return new ProdutoV2();
+                } catch(Exception exUser) {
+                    // Any failure, including a timeout or a SOAP fault, is rethrown as in
+                    // OmniProduto.GetProdutoOmni, with the original kept as InnerException.
+                    throw new Exception("Erro no método IXMETO IxmetoWebServiceGalritec/PesquisaProdutoV2.", exUser);
                 }
         }
     }
@@ -1309,8 +1306,7 @@ namespace Galritec.Partner.RennoDex.OmniProduto {
         private bool bazarField;
         
         /// <summary>
-        /// A missing element reads as false, which is also what the empty fallback object from
-        /// OmniProdutoV2 returns.
+        /// A missing element reads as false.
         /// </summary>
         public bool Bazar {
             get {
