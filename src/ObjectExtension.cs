@@ -174,7 +174,7 @@ namespace Galritec
 				memoryStream.Position = 0;
 				byte[] bytes = new byte[memoryStream.Length];
 				memoryStream.Read(bytes, 0, (int)memoryStream.Length);
-				return Encoding.UTF8.GetString(bytes, 0, (int)memoryStream.Length);
+				return Encoding.UTF8.GetString(bytes, 0, (int)memoryStream.Length).TrimStart('\uFEFF');
 			}
 		}
 
@@ -199,7 +199,7 @@ namespace Galritec
 			{
 				foreach(var field in (string[])fieldsList)
 				{
-					result += instance.GetPropertyValue(field).ToString() + character.ToString();
+					result += instance.GetPropertyValueAsString(field) + character.ToString();
 				}
 			}
 			else
@@ -209,17 +209,13 @@ namespace Galritec
 				if (attributes == null || attributes.Count() <= 0)
 				{
 
-					if(instance.GetPropertyValue(property.Name) == null)
-					{
-						result += character.ToString();
-					}
-					else if (instance.GetType() == property.DeclaringType)
+					if (instance.GetType() == property.DeclaringType)
 						if (!typeof(IList).GetTypeInfo().IsAssignableFrom(property.PropertyType) && property.PropertyType.Namespace.Contains("System"))		
-							result += instance.GetPropertyValue(property.Name).ToString() + character.ToString();
+							result += instance.GetPropertyValueAsString(property.Name) + character.ToString();
 				}
 			}
 
-			if(!includeCharacterOnEnd)return result.Substring(0, result.Length - 1);
+			if(!includeCharacterOnEnd && result.Length > 0)return result.Substring(0, result.Length - 1);
 			return result;
 		}
 
@@ -427,10 +423,10 @@ namespace Galritec
 								}
 								else
 								{
-									ref_list_first_item = result;
+									ref_list_first_item = list[i];
 								}
 
-								if (ref_list_first_item.GetType().IsPrimitive || ref_list_first_item.GetType() == typeof(string))
+								if (ref_list_first_item.GetType().IsPrimitive || ref_list_first_item.GetType() == typeof(decimal) || ref_list_first_item.GetType() == typeof(string))
 								{
 									ref_object = ref_list_first_item;
 								}
@@ -448,7 +444,7 @@ namespace Galritec
 									if (source.GetPropertyValue("Id") != null)
 									{
 										var propTo = new { Key = source.GetPropertyValue("Id") };
-										if (skipProperty == null && skipProperty.Count(it => it.PropertyName == propertyReferenceTo.Name && it.Key == propTo.Key) > 0)
+										if (skipProperty != null && skipProperty.Count(it => it.PropertyName == propertyReferenceTo.Name && it.Key == propTo.Key) > 0)
 											continue;
 									}
 

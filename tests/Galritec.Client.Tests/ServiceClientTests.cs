@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Globalization;
 using System.Linq;
@@ -128,6 +129,41 @@ namespace Galritec.Client.Tests
 
             var sent = _Queries.Where(q => q["qty"] != null || q["latitude"] != null).Select(q => q["qty"] ?? q["latitude"] + " " + q["logintude"]);
             Assert.Equal(new[] { "1.5", "2.5", "0.5", "0.25", "0.75", "-23.5 -46.6" }, sent);
+        }
+
+        public class CsvRow
+        {
+            public string[] FieldsList { get; set; }
+            public string Code { get; set; }
+            public int? Quantity { get; set; }
+            public CsvRow Parent { get; set; }
+        }
+
+        public class ListHolder
+        {
+            public List<string> Codes { get; set; }
+            public List<int> Quantities { get; set; }
+            public List<decimal> Prices { get; set; }
+        }
+
+        [Fact]
+        public void CsvHasAColumnForEachListedFieldOrOwnSimplePropertyWhetherNullOrNot()
+        {
+            Assert.Equal(";2", new CsvRow { FieldsList = new[] { "Code", "Quantity" }, Quantity = 2 }.AsCsv(';'));
+            Assert.Equal("A;1", new CsvRow { Code = "A", Quantity = 1 }.AsCsv(';'));
+            Assert.Equal("A;1", new CsvRow { Code = "A", Quantity = 1, Parent = new CsvRow() }.AsCsv(';'));
+        }
+
+        [Fact]
+        public void CopiedListsKeepTheirStringsAndNumbers()
+        {
+            var source = new ListHolder { Codes = new List<string> { "CAM001", "TEN001" }, Quantities = new List<int> { 2, 3 }, Prices = new List<decimal> { 89.90m, 299.90m } };
+
+            var copy = (ListHolder)new ListHolder().CopyPropertiesFrom(source, false);
+
+            Assert.Equal(source.Codes, copy.Codes);
+            Assert.Equal(source.Quantities, copy.Quantities);
+            Assert.Equal(source.Prices, copy.Prices);
         }
     }
 }
