@@ -109,13 +109,14 @@ namespace Galritec
 
             try
             {
-                var mos = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
-
-                foreach (System.Management.ManagementObject mo in mos.Get())
+                using (var mos = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+                using (var results = mos.Get())
+                foreach (System.Management.ManagementObject mo in results)
                 {
                     // When there are several results, the last one wins. A null CSDVersion leaves
                     // just the Caption, and the outer Trim removes the trailing space.
                     osVersion = (mo.GetPropertyValue("Caption").ToString().Trim() + " " + (mo.GetPropertyValue("CSDVersion") == null ? "" : mo.GetPropertyValue("CSDVersion").ToString().Trim())).Trim();
+                    mo.Dispose();
                 }
             }
             catch
@@ -2655,10 +2656,10 @@ namespace Galritec
         {
             #region Chamada_
 
-            // Null ids are sent as 0. The text values are not URL-encoded, so spaces or & in
-            // description change the query.
+            // Null ids are sent as 0. Only description is URL-encoded, so spaces or & in code or
+            // barcode change the query.
             return GetAsync<ProductResult>("api/Product/GetProduct?code=" + code + "&productId=" + (productId ?? 0) + "&barcodeId=" + (barcodeId ?? 0) 
-                + "&includeRelation=" + includeRelation + "&includeImage=" + includeImage + "&barcode=" + barcode + "&description=" + description
+                + "&includeRelation=" + includeRelation + "&includeImage=" + includeImage + "&barcode=" + barcode + "&description=" + Uri.EscapeDataString(description ?? "")
                 + "&numberLines=" + numberLines);
 
             #endregion
@@ -2827,7 +2828,7 @@ namespace Galritec
             #region Chamada_
             // offset is used only when rows is greater than 0. The default rows = 0 means no
             // paging.
-            return GetAsync<SearchCustomerResult>("api/SalesmanApp/SearchCustomer?searchText=" + searchText + "&offset=" + offset + "&rows=" + rows);
+            return GetAsync<SearchCustomerResult>("api/SalesmanApp/SearchCustomer?searchText=" + Uri.EscapeDataString(searchText ?? "") + "&offset=" + offset + "&rows=" + rows);
             #endregion
         }
 
@@ -3373,16 +3374,16 @@ namespace Galritec
         /// <returns></returns>
         public CoreMethods GetMethodFromUrl(string url)
         {
-            // Order matters: "consultaclientecampanha" also contains "consultacliente". So
-            // ConsultaClienteCampanha and ConsultaClienteCampanhaVencida are reported as
-            // ConsultaCliente, not ConsultaCampanha.
+            // Order matters: "consultaclientecampanha" also contains "consultacliente", so the
+            // campaign queries are tested first and ConsultaClienteCampanha and
+            // ConsultaClienteCampanhaVencida are reported as ConsultaCampanha.
+            if (url?.ToLower().Contains("consultacampanha") == true || url?.ToLower().Contains("consultaclientecampanha") == true)
+            {
+                return CoreMethods.ConsultaCampanha;
+            }
             if (url?.ToLower().Contains("consultacliente") == true)
             {
                 return CoreMethods.ConsultaCliente;
-            }
-            if (url?.ToLower().Contains("consultacampanha") == true)
-            {
-                return CoreMethods.ConsultaCampanha;
             }
             if (url?.ToLower().Contains("confirmaoperacao") == true)
             {

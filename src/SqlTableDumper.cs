@@ -49,7 +49,7 @@ namespace Galritec
                                             // Fractional seconds are dropped. For example
                                             // 2020-01-02 03:04:05.678 is written as 2020-01-02
                                             // 03:04:05.
-                                            return ((DateTime)reader.GetValue(i)).ToString("yyyy-MM-dd HH:mm:ss");
+                                            return ((DateTime)reader.GetValue(i)).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
                                          }
                                       else
                                          {
