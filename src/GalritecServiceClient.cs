@@ -109,13 +109,14 @@ namespace Galritec
 
             try
             {
-                var mos = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem");
-
-                foreach (System.Management.ManagementObject mo in mos.Get())
+                using (var mos = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+                using (var results = mos.Get())
+                foreach (System.Management.ManagementObject mo in results)
                 {
                     // When there are several results, the last one wins. A null CSDVersion leaves
                     // just the Caption, and the outer Trim removes the trailing space.
                     osVersion = (mo.GetPropertyValue("Caption").ToString().Trim() + " " + (mo.GetPropertyValue("CSDVersion") == null ? "" : mo.GetPropertyValue("CSDVersion").ToString().Trim())).Trim();
+                    mo.Dispose();
                 }
             }
             catch
@@ -2120,9 +2121,9 @@ namespace Galritec
         public GalritecApiResult SetSkuPurchased(int giftListId, string sku, decimal qty, int? orderId)
         {
             #region Chamada_
-            // These quantities use the machine culture, so on a pt-BR machine 1.5 is sent as
-            // "1,5". A null orderId is sent as 0.
-            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/SetSkuPurchased?giftListId={0}&sku={1}&qty={2}&orderId={3}", giftListId.ToString(), sku, qty.ToString(), (orderId ?? 0).ToString()));
+            // These quantities use en-US, so 1.5 is sent as "1.5" whatever the machine culture.
+            // A null orderId is sent as 0.
+            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/SetSkuPurchased?giftListId={0}&sku={1}&qty={2}&orderId={3}", giftListId.ToString(), sku, qty.ToString(CultureInfo.CreateSpecificCulture("en-US")), (orderId ?? 0).ToString()));
             #endregion
         }
 
@@ -2136,7 +2137,7 @@ namespace Galritec
         public GalritecApiResult AddItemGiftList(int giftListId, string sku, decimal qty, int? vtexClientId = null)
         {
             #region Chamada_
-            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/AddItemGiftList?giftListId={0}&sku={1}&qty={2}&vtexClientId={3}", giftListId.ToString(), sku, qty.ToString(), (vtexClientId ?? 0).ToString()));
+            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/AddItemGiftList?giftListId={0}&sku={1}&qty={2}&vtexClientId={3}", giftListId.ToString(), sku, qty.ToString(CultureInfo.CreateSpecificCulture("en-US")), (vtexClientId ?? 0).ToString()));
             #endregion
         }
 
@@ -2150,7 +2151,7 @@ namespace Galritec
         public GalritecApiResult RemoveItemGiftList(int giftListId, string sku, decimal qty)
         {
             #region Chamada_
-            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/RemoveItemGiftList?giftListId={0}&sku={1}&qty={2}", giftListId.ToString(), sku, qty.ToString()));
+            return GetAsync<GalritecApiResult>(String.Format("api/GiftList/RemoveItemGiftList?giftListId={0}&sku={1}&qty={2}", giftListId.ToString(), sku, qty.ToString(CultureInfo.CreateSpecificCulture("en-US"))));
             #endregion
         }
 
@@ -2310,12 +2311,12 @@ namespace Galritec
         {
             #region Chamada_
 
-            // productType is sent as its byte value. qty uses the machine culture's decimal
-            // separator.
+            // productType is sent as its byte value. qty uses en-US, so its decimal separator is
+            // a dot.
             return GetAsync<AddItemResult>(String.Format("api/PreSale/AddItem?preSaleId={0}&sku={1}&qty={2}&productType={3}&getPreSale={4}&vitrine={5}&giftListId={6}"
                                                         , preSaleId.ToString()
                                                         , sku
-                                                        , qty.ToString()
+                                                        , qty.ToString(CultureInfo.CreateSpecificCulture("en-US"))
                                                         , (byte)productType
                                                         , getPreSale.ToString()
                                                         , vitrine.ToString()
@@ -2336,7 +2337,7 @@ namespace Galritec
         {
             #region Chamada_
 
-            return GetAsync<PreSaleResult>(String.Format("api/PreSale/ChangeItemQuantity?preSaleId={0}&saleItemId={1}&qty={2}&getPreSale={3}", preSaleId.ToString(), saleItemId.ToString(), qty.ToString(), getPreSale.ToString()));
+            return GetAsync<PreSaleResult>(String.Format("api/PreSale/ChangeItemQuantity?preSaleId={0}&saleItemId={1}&qty={2}&getPreSale={3}", preSaleId.ToString(), saleItemId.ToString(), qty.ToString(CultureInfo.CreateSpecificCulture("en-US")), getPreSale.ToString()));
 
             #endregion
         }
@@ -2655,10 +2656,10 @@ namespace Galritec
         {
             #region Chamada_
 
-            // Null ids are sent as 0. The text values are not URL-encoded, so spaces or & in
-            // description change the query.
+            // Null ids are sent as 0. Only description is URL-encoded, so spaces or & in code or
+            // barcode change the query.
             return GetAsync<ProductResult>("api/Product/GetProduct?code=" + code + "&productId=" + (productId ?? 0) + "&barcodeId=" + (barcodeId ?? 0) 
-                + "&includeRelation=" + includeRelation + "&includeImage=" + includeImage + "&barcode=" + barcode + "&description=" + description
+                + "&includeRelation=" + includeRelation + "&includeImage=" + includeImage + "&barcode=" + barcode + "&description=" + Uri.EscapeDataString(description ?? "")
                 + "&numberLines=" + numberLines);
 
             #endregion
@@ -2763,7 +2764,7 @@ namespace Galritec
             #region Chamada_
             // Null coordinates are sent as 0. The parameter names must match the server exactly,
             // including the spelling "logintude".
-            return GetAsync<GetDashboardResult>("api/SalesmanApp/GetDashboard?userId=" + userId + "&latitude=" + (latitude ?? 0) + "&logintude=" + (logintude ?? 0));
+            return GetAsync<GetDashboardResult>("api/SalesmanApp/GetDashboard?userId=" + userId + "&latitude=" + (latitude ?? 0).ToString(CultureInfo.CreateSpecificCulture("en-US")) + "&logintude=" + (logintude ?? 0).ToString(CultureInfo.CreateSpecificCulture("en-US")));
             #endregion
         }
 
@@ -2827,7 +2828,7 @@ namespace Galritec
             #region Chamada_
             // offset is used only when rows is greater than 0. The default rows = 0 means no
             // paging.
-            return GetAsync<SearchCustomerResult>("api/SalesmanApp/SearchCustomer?searchText=" + searchText + "&offset=" + offset + "&rows=" + rows);
+            return GetAsync<SearchCustomerResult>("api/SalesmanApp/SearchCustomer?searchText=" + Uri.EscapeDataString(searchText ?? "") + "&offset=" + offset + "&rows=" + rows);
             #endregion
         }
 
@@ -3373,16 +3374,16 @@ namespace Galritec
         /// <returns></returns>
         public CoreMethods GetMethodFromUrl(string url)
         {
-            // Order matters: "consultaclientecampanha" also contains "consultacliente". So
-            // ConsultaClienteCampanha and ConsultaClienteCampanhaVencida are reported as
-            // ConsultaCliente, not ConsultaCampanha.
+            // Order matters: "consultaclientecampanha" also contains "consultacliente", so the
+            // campaign queries are tested first and ConsultaClienteCampanha and
+            // ConsultaClienteCampanhaVencida are reported as ConsultaCampanha.
+            if (url?.ToLower().Contains("consultacampanha") == true || url?.ToLower().Contains("consultaclientecampanha") == true)
+            {
+                return CoreMethods.ConsultaCampanha;
+            }
             if (url?.ToLower().Contains("consultacliente") == true)
             {
                 return CoreMethods.ConsultaCliente;
-            }
-            if (url?.ToLower().Contains("consultacampanha") == true)
-            {
-                return CoreMethods.ConsultaCampanha;
             }
             if (url?.ToLower().Contains("confirmaoperacao") == true)
             {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -25,6 +27,7 @@ namespace Galritec.Client.Tests
         /// <summary>Statuses other than _Status, and what was received, by the last segment of the path.</summary>
         private readonly ConcurrentDictionary<string, int> _Statuses = new ConcurrentDictionary<string, int>();
         private readonly ConcurrentDictionary<string, Tuple<NameValueCollection, string>> _Received = new ConcurrentDictionary<string, Tuple<NameValueCollection, string>>();
+        private readonly ConcurrentQueue<NameValueCollection> _Queries = new ConcurrentQueue<NameValueCollection>();
 
         public ServiceClientTests()
         {
@@ -52,6 +55,7 @@ namespace Galritec.Client.Tests
                 var name = path.Substring(path.LastIndexOf('/') + 1);
                 using (var reader = new StreamReader(context.Request.InputStream)) _Received[name] = Tuple.Create(context.Request.Headers, reader.ReadToEnd());
                 var status = path.EndsWith("/generate_204") ? 204 : path.EndsWith("/Token") ? 200 : _Statuses.TryGetValue(name, out var named) ? named : _Status;
+                _Queries.Enqueue(context.Request.QueryString);
                 var body = status == 204 ? "" : path.EndsWith("/Token") ? "{\"access_token\":\"abc\",\"ExpiresDateTime\":\"" + DateTime.Now.AddHours(1).ToString("s") + "\"}" : _Body;
                 var bytes = Encoding.UTF8.GetBytes(body);
                 context.Response.StatusCode = status;
@@ -159,6 +163,64 @@ namespace Galritec.Client.Tests
             Assert.False(failed.Result);
             Assert.StartsWith("A comunicação com o Beltaro Reshop está indisponível.", failed.Message);
             Assert.EndsWith("Não será possível efetuar a operação.", failed.Message);
+        }
+
+        [Fact]
+        public void QuantitiesAndCoordinatesGoWithADotWhateverTheMachineCulture()
+        {
+            var previous = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                Program.ServiceClient.AddItem(1, "CAM001", 1.5m, ItemSaleTypeEnum.Product);
+                Program.ServiceClient.ChangeItemQuantity(1, 2, 2.5m);
+                Program.ServiceClient.AddItemGiftList(3, "CAM001", 0.5m);
+                Program.ServiceClient.SetSkuPurchased(3, "CAM001", 0.25m, null);
+                Program.ServiceClient.RemoveItemGiftList(3, "CAM001", 0.75m);
+                Program.ServiceClient.GetDashboard(0, -23.5f, -46.6f);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
+
+            var sent = _Queries.Where(q => q["qty"] != null || q["latitude"] != null).Select(q => q["qty"] ?? q["latitude"] + " " + q["logintude"]);
+            Assert.Equal(new[] { "1.5", "2.5", "0.5", "0.25", "0.75", "-23.5 -46.6" }, sent);
+        }
+
+        public class CsvRow
+        {
+            public string[] FieldsList { get; set; }
+            public string Code { get; set; }
+            public int? Quantity { get; set; }
+            public CsvRow Parent { get; set; }
+        }
+
+        public class ListHolder
+        {
+            public List<string> Codes { get; set; }
+            public List<int> Quantities { get; set; }
+            public List<decimal> Prices { get; set; }
+        }
+
+        [Fact]
+        public void CsvHasAColumnForEachListedFieldOrOwnSimplePropertyWhetherNullOrNot()
+        {
+            Assert.Equal(";2", new CsvRow { FieldsList = new[] { "Code", "Quantity" }, Quantity = 2 }.AsCsv(';'));
+            Assert.Equal("A;1", new CsvRow { Code = "A", Quantity = 1 }.AsCsv(';'));
+            Assert.Equal("A;1", new CsvRow { Code = "A", Quantity = 1, Parent = new CsvRow() }.AsCsv(';'));
+        }
+
+        [Fact]
+        public void CopiedListsKeepTheirStringsAndNumbers()
+        {
+            var source = new ListHolder { Codes = new List<string> { "CAM001", "TEN001" }, Quantities = new List<int> { 2, 3 }, Prices = new List<decimal> { 89.90m, 299.90m } };
+
+            var copy = (ListHolder)new ListHolder().CopyPropertiesFrom(source, false);
+
+            Assert.Equal(source.Codes, copy.Codes);
+            Assert.Equal(source.Quantities, copy.Quantities);
+            Assert.Equal(source.Prices, copy.Prices);
         }
     }
 }
