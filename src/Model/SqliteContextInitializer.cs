@@ -329,8 +329,7 @@ namespace Galritec.Model
                 using (var txn = database.BeginTransaction())
                 {
                     // The order of these statements matters. All the columns are added before any
-                    // UPDATE reads them. The column order is also the physical order that the
-                    // rewritten Campaign schema further down depends on.
+                    // UPDATE reads them.
                     string[] commands = new[]
                     {
                         "ALTER TABLE Campaign ADD CalculatedRuleShoppingCartCount int NOT NULL DEFAULT 0",
@@ -1576,92 +1575,16 @@ namespace Galritec.Model
                             {
                                 using (var txn = database.BeginTransaction())
                                 {
-                                    // With writable_schema on, the CREATE TABLE text kept in
-                                    // sqlite_master is replaced directly, and no row in Campaign
-                                    // is copied or touched. SQLite reads stored rows by column
-                                    // position, so this column list must match the physical order
-                                    // in which the columns were created and added. Moving,
-                                    // inserting or dropping an entry here would shift every later
-                                    // column's values.
+                                    // With writable_schema on, NOT NULL is taken off
+                                    // LoyaltyProgramId in the CREATE TABLE text kept in
+                                    // sqlite_master, and no row in Campaign is copied or touched.
+                                    // SQLite reads stored rows by column position, so the rest of
+                                    // the text, with every column in the physical order in which
+                                    // it was created or added, is kept as it is.
                                     var cmds = new[]
                                     {
                                         "PRAGMA writable_schema = 1",
-                                        "UPDATE SQLITE_MASTER SET SQL = '" +
-                                        "CREATE TABLE Campaign (\r\n" +
-                                        "                                                Id                               INT      NOT NULL,\r\n" +
-                                        "                                                LoyaltyProgramId                 INT,\r\n" +
-                                        "                                                Name                             VARCHAR,\r\n" +
-                                        "                                                Description                      VARCHAR,\r\n" +
-                                        "                                                CampaignType                     TINYINT  NOT NULL,\r\n" +
-                                        "                                                CreationDate                     DATETIME NOT NULL,\r\n" +
-                                        "                                                StartDate                        DATETIME,\r\n" +
-                                        "                                                EndDate                          DATETIME,\r\n" +
-                                        "                                                PriorityOrder                    TINYINT  NOT NULL,\r\n" +
-                                        "                                                [Exclusive]                      BIT      NOT NULL,\r\n" +
-                                        "                                                MinimumQty                       DECIMAL  NOT NULL,\r\n" +
-                                        "                                                MinimumValue                     DECIMAL  NOT NULL,\r\n" +
-                                        "                                                MinimumValueUseRule              BIT,\r\n" +
-                                        "                                                CustomerRuleOperator             TINYINT  NOT NULL,\r\n" +
-                                        "                                                ShoppingCartRuleOperator         TINYINT  NOT NULL,\r\n" +
-                                        "                                                PaymentRuleOperator              TINYINT  NOT NULL,\r\n" +
-                                        "                                                ReceiptText                      VARCHAR,\r\n" +
-                                        "                                                TotalActivationQty               INT      NOT NULL,\r\n" +
-                                        "                                                CustomerActivationQty            INT      NOT NULL,\r\n" +
-                                        "                                                DestinationCampaignId            INT,\r\n" +
-                                        "                                                DestinationDayLimit              INT,\r\n" +
-                                        "                                                DestinationConvertPercent        BIT,\r\n" +
-                                        "                                                ChangedDate                      DATETIME,\r\n" +
-                                        "                                                RequestAuthorization             BIT,\r\n" +
-                                        "                                                Optional                         BIT,\r\n" +
-                                        "                                                LoyalCustomerOnly                BIT,\r\n" +
-                                        "                                                ValidCustomerOnly                BIT,\r\n" +
-                                        "                                                HasEmailMarketing                BIT,\r\n" +
-                                        "                                                ActivationRecurrence             TINYINT,\r\n" +
-                                        "                                                NoRule                           BIT,\r\n" +
-                                        "                                                NoBenefit                        BIT,\r\n" +
-                                        "                                                NoSaleDiscountOnly               BIT,\r\n" +
-                                        "                                                DestinationSameStore             BIT,\r\n" +
-                                        "                                                BenefitBehavior                  TINYINT,\r\n" +
-                                        "                                                FirstLogonLocation               TINYINT,\r\n" +
-                                        "                                                AutoExpireCustomerBenefit        BIT,\r\n" +
-                                        "                                                ShoppingCartRestrictiveRuleOnly  BIT,\r\n" +
-                                        "                                                CommercialDescription            VARCHAR,\r\n" +
-                                        "                                                BenefitOnShoppingCartOnly        BIT,\r\n" +
-                                        "                                                BenefitUseGrossValue             BIT,\r\n" +
-                                        "                                                DisableLoyaltyCredit             BIT,\r\n" +
-                                        "                                                DisableLoyaltyDebit              BIT,\r\n" +
-                                        "                                                SaleCategoryCode                 VARCHAR,\r\n" +
-                                        "                                                MobileAppOnly                    BIT,\r\n" +
-                                        "                                                RequestMobileToken               BIT,\r\n" +
-                                        "                                                UseOriginalPrice                 BIT,\r\n" +
-                                        "                                                MinimumQtyExceptRule             BIT,\r\n" +
-                                        "                                                CalculatedRuleShoppingCartCount  INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRuleShoppingCartQtySum INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRulePaymentCount       INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRulePromocodeCount     INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRuleCustomerCount      INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRuleStoreCount         INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRuleTimeCount          INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedBenefitLoyaltyCount    INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedBenefitDiscountCount   INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedBenefitScaleCount      INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedBenefitProductCount    INT      NOT NULL,\r\n" +
-                                        "                                                ConflictBehavior                 TINYINT,\r\n" +
-                                        "                                                CalculatedRequestCustomerData    BIT,\r\n" +
-                                        "                                                NoReturnSaleOnly                 BIT,\r\n" +
-                                        "                                                PromocodeSingleUse               BIT,\r\n" +
-                                        "                                                NoPreviousBenefitItem            BIT,\r\n" +
-                                        "                                                MarkedUpProductOnly              BIT,\r\n" +
-                                        "                                                MinimumQtyUseRule                BIT,\r\n" +
-                                        "                                                PRIMARY KEY (\r\n" +
-                                        "                                                    Id\r\n" +
-                                        "                                                ),\r\n" +
-                                        "                                                FOREIGN KEY (\r\n" +
-                                        "                                                    LoyaltyProgramId\r\n" +
-                                        "                                                )\r\n" +
-                                        "                                                REFERENCES LoyaltyProgram (Id) \r\n" +
-                                        "                                            )'" +
-                                        " WHERE NAME = 'Campaign'",
+                                        "UPDATE SQLITE_MASTER SET SQL = REPLACE(SQL, '[LoyaltyProgramId] int NOT NULL', '[LoyaltyProgramId] int') WHERE NAME = 'Campaign'",
                                         "PRAGMA writable_schema = 0"
                                     };
 
@@ -1692,6 +1615,12 @@ namespace Galritec.Model
                         }
                     }
                 }
+
+                // The connection keeps the schema it read when it opened, so it is opened again to
+                // read the rewritten text. Otherwise the next ALTER TABLE on Campaign would insert
+                // its column at an offset of the old text.
+                database.Connection.Close();
+                database.Connection.Open();
             }
             catch (Exception)
             {

@@ -58,5 +58,58 @@ namespace Galritec.Client.Tests
                 Assert.Equal(0, row.Revision);
             }
         }
+
+        private static void Execute(string file, string sql)
+        {
+            using (var connection = new SQLiteConnection("Data Source=" + file))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = sql;
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
+        [Fact]
+        public void OldCampaignKeepsItsValuesWhenItsProgramBecomesOptional()
+        {
+            var folder = TestHost.UseNewDataDirectory();
+            TestHost.OpenDatabase(folder).Dispose();
+            var file = Path.Combine(folder, "Galritec.db");
+
+            // A Campaign as an old version created it, with LoyaltyProgramId NOT NULL, and the older forms of the tables that
+            // the migration steps adding Campaign's columns alter too. BenefitPromocode is added by the step after the rewrite.
+            Execute(file, "DROP TABLE Campaign; DROP TABLE CustomerLoyalty; DROP TABLE CampaignBenefitDiscount; DROP TABLE CampaignRuleCustomer; DROP TABLE CampaignBenefitScale; DROP TABLE CampaignBenefitProduct; DROP TABLE SaleItem; "
+                + "CREATE TABLE [Campaign] ([Id] int NOT NULL, [LoyaltyProgramId] int NOT NULL, [Name] varchar, [Description] varchar, [CampaignType] tinyint NOT NULL, [CreationDate] datetime NOT NULL, [StartDate] datetime, [EndDate] datetime, "
+                + "[PriorityOrder] tinyint NOT NULL, [Exclusive] bit NOT NULL, [MinimumQty] decimal NOT NULL, [MinimumValue] decimal NOT NULL, [MinimumValueUseRule] bit, [CustomerRuleOperator] tinyint NOT NULL, [ShoppingCartRuleOperator] tinyint NOT NULL, "
+                + "[PaymentRuleOperator] tinyint NOT NULL, [ReceiptText] varchar, [TotalActivationQty] int NOT NULL, [CustomerActivationQty] int NOT NULL, [DestinationCampaignId] int, [DestinationDayLimit] int, [DestinationConvertPercent] bit, "
+                + "[ChangedDate] datetime, [RequestAuthorization] bit, PRIMARY KEY (Id), FOREIGN KEY (LoyaltyProgramId) REFERENCES LoyaltyProgram (Id)); "
+                + "CREATE TABLE CampaignBenefitDiscount (Id int NOT NULL PRIMARY KEY, CampaignId int NOT NULL); CREATE TABLE CampaignRuleCustomer (Id int NOT NULL PRIMARY KEY, CampaignId int NOT NULL); "
+                + "CREATE TABLE CampaignBenefitScale (Id int NOT NULL PRIMARY KEY, CampaignId int NOT NULL); CREATE TABLE CampaignBenefitProduct (Id int NOT NULL PRIMARY KEY, CampaignId int NOT NULL); CREATE TABLE SaleItem (Id int NOT NULL PRIMARY KEY, SaleId int NOT NULL); "
+                + "INSERT INTO Campaign VALUES (7, 1, 'Antiga', NULL, 1, '2016-01-01', NULL, NULL, 1, 0, 0, 100, NULL, 1, 1, 1, NULL, 0, 0, NULL, NULL, NULL, NULL, NULL); "
+                + "INSERT INTO CampaignRuleShoppingCart (Id, CampaignId, Quantity, Exclude) VALUES (1, 7, 3, 0)");
+
+            TestHost.OpenDatabase(folder).Dispose();
+
+            using (var connection = new SQLiteConnection("Data Source=" + file))
+            {
+                connection.Open();
+                using (var command = connection.CreateCommand())
+                {
+                    command.CommandText = "SELECT Name, CalculatedRuleShoppingCartCount, CalculatedRuleShoppingCartQtySum, ValidCustomerOnly, BenefitPromocode, (SELECT [notnull] FROM pragma_table_info('Campaign') WHERE name = 'LoyaltyProgramId') FROM Campaign";
+                    using (var reader = command.ExecuteReader())
+                    {
+                        Assert.True(reader.Read());
+                        Assert.Equal("Antiga", reader.GetString(0));
+                        Assert.Equal(1, reader.GetInt32(1));
+                        Assert.Equal(3, reader.GetInt32(2));
+                        Assert.True(reader.IsDBNull(3) && reader.IsDBNull(4));
+                        Assert.Equal(0L, reader.GetInt64(5));
+                    }
+                }
+            }
+        }
     }
 }
