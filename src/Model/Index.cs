@@ -11,12 +11,14 @@ using System.Data.SQLite;
 namespace Galritec.Model
 {
     /// <summary>
-    /// Holds an index name, the table it belongs to and its column names in list order.
+    /// Holds an index name, the table it belongs to, its column names in list order and whether
+    /// it is unique.
     /// </summary>
     class Index
     {
         public string Name { get; set; }
         public string Table { get; set; }
         public List<string> Columns { get; set; }
+        public bool IsUnique { get; set; }
     }
 }

@@ -3222,7 +3222,8 @@ namespace Galritec.Model
         }
 
         /// <summary>
-        /// This writes one CREATE TABLE per store entity and then one CREATE INDEX per named index.
+        /// This writes one CREATE TABLE per store entity and then one CREATE INDEX (CREATE UNIQUE
+        /// INDEX for a unique one) per named index.
         /// All the indexes are created after all the tables, so every table they refer to exists.
         /// </summary>
         private void CreateDatabase(Database database, DbModel model)
@@ -3238,7 +3239,7 @@ namespace Galritec.Model
                 foreach (EdmProperty property in entityType.Properties)
                 {
                     // A HashSet is used so that UNIQUE is written once even when a property
-                    // belongs to several unique indexes.
+                    // belongs to several unique indexes without a name.
                     var attributes = new HashSet<string>();
 
                     if (!property.Nullable)
@@ -3254,9 +3255,10 @@ namespace Galritec.Model
                     {
                         foreach (IndexAttribute indexAttribute in indexAnnotation.Indexes)
                         {
-                            // Uniqueness is applied to the single column. A named unique index
-                            // also becomes a plain CREATE INDEX below.
-                            if (indexAttribute.IsUnique)
+                            // Uniqueness of an index without a name is applied to the single
+                            // column. A named unique index becomes a CREATE UNIQUE INDEX below,
+                            // over all its columns together.
+                            if (indexAttribute.IsUnique && String.IsNullOrEmpty(indexAttribute.Name))
                             {
                                 attributes.Add("UNIQUE");
                             }
@@ -3269,7 +3271,7 @@ namespace Galritec.Model
                                 if (!indexes.TryGetValue(indexAttribute.Name, out index))
                                 {
                                     // The index is tied to the table where its name first appears.
-                                    index = new Index { Name = indexAttribute.Name, Table = entityType.Name, Columns = new List<string>() };
+                                    index = new Index { Name = indexAttribute.Name, Table = entityType.Name, Columns = new List<string>(), IsUnique = indexAttribute.IsUnique };
                                     indexes.Add(index.Name, index);
                                 }
 
@@ -3319,7 +3321,7 @@ namespace Galritec.Model
             {
                 var columns = String.Join(", ", index.Columns);
                 // Index and table names are written without brackets here.
-                var indexSql = String.Format("CREATE INDEX {0} ON {1} ({2});", index.Name, index.Table, columns);
+                var indexSql = String.Format("CREATE {0}INDEX {1} ON {2} ({3});", index.IsUnique ? "UNIQUE " : "", index.Name, index.Table, columns);
                 database.ExecuteSqlCommand(indexSql);
             }
         }

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Data.Entity;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
@@ -110,6 +112,42 @@ namespace Galritec.Client.Tests
                     }
                 }
             }
+        }
+
+        public class IndexedPair
+        {
+            [DatabaseGenerated(DatabaseGeneratedOption.None)]
+            public int Id { get; set; }
+            [Index("IX_IndexedPair", 1, IsUnique = true)]
+            public int First { get; set; }
+            [Index("IX_IndexedPair", 2, IsUnique = true)]
+            public int Second { get; set; }
+        }
+
+        public class IndexedPairContext : DbContext
+        {
+            public IndexedPairContext(string file) : base(new SQLiteConnection("Data Source=" + file), true) { }
+
+            public DbSet<IndexedPair> IndexedPair { get; set; }
+
+            protected override void OnModelCreating(DbModelBuilder modelBuilder)
+            {
+                modelBuilder.Conventions.Remove<System.Data.Entity.ModelConfiguration.Conventions.PluralizingTableNameConvention>();
+                Database.SetInitializer(new SqliteContextInitializer<IndexedPairContext>(Database.Connection.ConnectionString, modelBuilder));
+            }
+        }
+
+        [Fact]
+        public void UniqueIndexOverTwoColumnsRefusesOnlyARepeatedPair()
+        {
+            var file = Path.Combine(TestHost.UseNewDataDirectory(), "IndexedPair.db");
+            File.Delete(file);
+            using (var context = new IndexedPairContext(file)) context.Database.Initialize(true);
+
+            Execute(file, "INSERT INTO IndexedPair (Id, First, Second) VALUES (1, 1, 1)");
+            Execute(file, "INSERT INTO IndexedPair (Id, First, Second) VALUES (2, 1, 2)");
+
+            Assert.Throws<SQLiteException>(() => Execute(file, "INSERT INTO IndexedPair (Id, First, Second) VALUES (3, 1, 2)"));
         }
     }
 }
