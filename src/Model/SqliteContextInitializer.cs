@@ -35,8 +35,8 @@ namespace Galritec.Model
         /// </summary>
         public static bool ExistingDatabase { get; set; }
         /// <summary>
-        /// This holds each failed statement and its error, separated by blank lines. It is empty
-        /// when every step succeeded.
+        /// This holds each failed statement and its error, separated by blank lines, or the error
+        /// that stopped the creation of a new database. It is empty when every step succeeded.
         /// </summary>
         public static string UpdateMessages { get; set; }
 
@@ -51,7 +51,7 @@ namespace Galritec.Model
         /// <summary>
         /// An existing file always goes through UpdateModel and never through CreateDatabase. A new
         /// file gets the full schema from the model. Exceptions from both paths are swallowed, so
-        /// the caller still gets a context.
+        /// the caller still gets a context; a failed creation leaves its error in UpdateMessages.
         /// </summary>
         public void InitializeDatabase(T context)
         {
@@ -76,7 +76,7 @@ namespace Galritec.Model
                 // Create any missing tables and indexes.
                 DbModel model = _ModelBuilder.Build(context.Database.Connection);
                 // All tables and indexes are created in one transaction. If any statement fails,
-                // nothing is created.
+                // nothing is created and the error is kept in UpdateMessages.
                 using (var txn = context.Database.BeginTransaction())
                 {
                     try
@@ -84,8 +84,9 @@ namespace Galritec.Model
                         CreateDatabase(context.Database, model);
                         txn.Commit();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        UpdateMessages = ex.GetCompleteExceptionMessage();
                         txn.Rollback();
                     }
                 }
@@ -126,9 +127,9 @@ namespace Galritec.Model
                     {
                         "ALTER TABLE ClientInfo ADD ClientVersion varchar",
                         "ALTER TABLE ClientInfo ADD SyncInterval int NOT NULL DEFAULT 30",
-                        "UPDATE ClientInfo SET SyncInterval = 60 WHERE SyncInterval IS NULL",
+                        "UPDATE ClientInfo SET SyncInterval = 60",
                         "ALTER TABLE ClientInfo ADD UploadInterval int NOT NULL DEFAULT 5",
-                        "UPDATE ClientInfo SET UploadInterval = 30 WHERE UploadInterval IS NULL",
+                        "UPDATE ClientInfo SET UploadInterval = 30",
                         "ALTER TABLE ClientInfo ADD LastPingTime datetime",
                         "ALTER TABLE ClientInfo ADD UpdateRequired bit NOT NULL DEFAULT 0",
                         "UPDATE ClientInfo SET UpdateRequired = 0 WHERE UpdateRequired IS NULL",
