@@ -35,12 +35,13 @@ namespace Galritec.WebApi
                         {
                             using (var dataModel = new GalritecDataModelContainer())
                             {
-                                Program.ClientInfo.StoreCode = operation.CodigoLoja;
-                                Program.ClientInfo.TerminalCode = operation.CodigoTerminal;
+                                // A blank code in the request keeps the stored one.
+                                Program.ClientInfo.StoreCode = string.IsNullOrWhiteSpace(operation.CodigoLoja) ? Program.ClientInfo.StoreCode : operation.CodigoLoja;
+                                Program.ClientInfo.TerminalCode = string.IsNullOrWhiteSpace(operation.CodigoTerminal) ? Program.ClientInfo.TerminalCode : operation.CodigoTerminal;
 
                                 var clientInfo = dataModel.ClientInfo.First();
-                                clientInfo.StoreCode = operation.CodigoLoja;
-                                clientInfo.TerminalCode = operation.CodigoTerminal;
+                                clientInfo.StoreCode = Program.ClientInfo.StoreCode;
+                                clientInfo.TerminalCode = Program.ClientInfo.TerminalCode;
                                 dataModel.Entry(clientInfo).State = EntityState.Modified;
                                 Program.SaveChanges(dataModel);
                             }
@@ -415,7 +416,7 @@ namespace Galritec.WebApi
 
                     Program.LogInfo("Erro ao processar operação: " + ex.GetCompleteExceptionMessage() + "\r\n\r\n" + obj);
 
-                    result = new ProcessaOperacaoResult { Resultado = true, Mensagem = "" };
+                    result = new ProcessaOperacaoResult { Resultado = false, Mensagem = "Erro ao processar operação offline." };
                 }
             }
 

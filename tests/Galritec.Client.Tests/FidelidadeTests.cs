@@ -121,6 +121,26 @@ namespace Galritec.Client.Tests
         }
 
         [Fact]
+        public void BlankTerminalKeepsTheStoredOneAndAnOfflineSaleThatIsNotStoredIsAFailure()
+        {
+            Program.ClientInfo.OfflineClient = true;
+            Program.ClientInfo.LastDownloadTime = DateTime.Now;
+            var venda = Venda();
+            venda.CodigoLoja = "0002";
+            venda.CodigoTerminal = "";
+            venda.Itens[0].Item = "A1";
+
+            var result = Send<ProcessaOperacaoResult>("api/Fidelidade/ProcessaOperacao", venda);
+
+            Assert.Equal("0002", Program.ClientInfo.StoreCode);
+            Assert.Equal("01", Program.ClientInfo.TerminalCode);
+            using (var db = new GalritecDataModelContainer())
+                Assert.Equal("01", db.ClientInfo.AsNoTracking().Single().TerminalCode);
+            Assert.False(result.Resultado);
+            Assert.True(string.IsNullOrEmpty(result.Nsu));
+        }
+
+        [Fact]
         public void OnlineSaleIsRegisteredInTheCloudAndNotLocally()
         {
             TestHost.StartCloud();
