@@ -101,18 +101,19 @@ namespace Galritec.WebApi
                 // ConfirmTransaction row is left with Retries = 0 and no DateTime.
                 if (!Program.Offline)
                 {
-                    // The HTTP reply does not wait for this work. The method returns the result
-                    // object as it stands at that moment.
+                    // The HTTP reply does not wait for this work. The work keeps the back end's
+                    // result in its own object, so the method returns its result unchanged.
                     ThreadPool.QueueUserWorkItem(c =>
                     {
+                        var serviceResult = new ConfirmaOperacaoResult();
                         // Up to 5 calls are made to the back end. A true Resultado ends the loop.
                         // A false Resultado without an exception retries at once, with no wait.
                         for (var i = 0; i < 5; i++)
                         {
                             try
                             {
-                                result = Program.ServiceClient.ConfirmaOperacao(codigoLoja, nsu, confirma, saleNumber);
-                                if (result.Resultado)
+                                serviceResult = Program.ServiceClient.ConfirmaOperacao(codigoLoja, nsu, confirma, saleNumber);
+                                if (serviceResult.Resultado)
                                     break;
                             }
                             catch (Exception ex)
@@ -122,8 +123,8 @@ namespace Galritec.WebApi
                                     Program.LogInfo("Exceção em ConfirmaOperacao (Service): " + ex.GetCompleteExceptionMessage(true), false, true);
                                 // The last failure wins. A later successful call overwrites this
                                 // result.
-                                result.Result = false;
-                                result.Message = "Serviço indisponível";
+                                serviceResult.Result = false;
+                                serviceResult.Message = "Serviço indisponível";
                             }
                         }
 
@@ -147,7 +148,7 @@ namespace Galritec.WebApi
                                                 // On success, setting DateTime marks the row as
                                                 // sent. Otherwise, Retries = 1 flags it for a later
                                                 // retry.
-                                                if (result.Resultado)
+                                                if (serviceResult.Resultado)
                                                 {
                                                     command.CommandText = "UPDATE ConfirmTransaction SET DateTime = @DateTime" +
                                                                 " WHERE TenantId = @TenantId AND StoreCode = @StoreCode AND TransactionNumber = @TransactionNumber";
@@ -164,7 +165,10 @@ namespace Galritec.WebApi
                                                 // @DateTime is bound for both statements, even
                                                 // though only the success statement uses it.
                                                 command.Parameters.Add(new SQLiteParameter("@DateTime", DateTimeBrazil.Now));
-                                                command.ExecuteNonQuery();
+                                                // No row yet means the insert work has not saved
+                                                // it: this tries again.
+                                                if (command.ExecuteNonQuery() == 0)
+                                                    throw new InvalidOperationException("Confirmação " + nsu + " ainda não gravada.");
                                             }
                                             connection.Close();
                                         }

@@ -115,7 +115,7 @@ namespace Galritec.WebApi
                     var today = currentDate.Date;
 
                     var transactionNumber = (!string.IsNullOrWhiteSpace(operation.TransacaoAssociada) ? operation.TransacaoAssociada : currentDate.ToString("yyMMddHHmmssffff"));
-                    if (string.IsNullOrWhiteSpace(operation.NumeroOperacao) || operation.NumeroOperacao.Length == 0)
+                    if (string.IsNullOrWhiteSpace(operation.NumeroOperacao) || operation.NumeroOperacao.Length > 20)
                     {
                         return new ProcessaOperacaoResult { Resultado = false, Mensagem = "O número da operação é obrigatório e não pode conter mais do que 20 caracteres.", Nsu = transactionNumber };
                     }
@@ -509,6 +509,9 @@ namespace Galritec.WebApi
                                             Program.SaveChanges(dataModel2);
                                             break;
                                         }
+
+                                        // No row yet means the add work has not saved it: this tries again.
+                                        throw new InvalidOperationException("Cancelamento " + nsu + " ainda não gravado.");
                                     }
                                 }
                                 catch (Exception ex)
