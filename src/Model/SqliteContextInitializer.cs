@@ -35,8 +35,8 @@ namespace Galritec.Model
         /// </summary>
         public static bool ExistingDatabase { get; set; }
         /// <summary>
-        /// This holds each failed statement and its error, separated by blank lines. It is empty
-        /// when every step succeeded.
+        /// This holds each failed statement and its error, separated by blank lines, or the error
+        /// that stopped the creation of a new database. It is empty when every step succeeded.
         /// </summary>
         public static string UpdateMessages { get; set; }
 
@@ -51,7 +51,7 @@ namespace Galritec.Model
         /// <summary>
         /// An existing file always goes through UpdateModel and never through CreateDatabase. A new
         /// file gets the full schema from the model. Exceptions from both paths are swallowed, so
-        /// the caller still gets a context.
+        /// the caller still gets a context; a failed creation leaves its error in UpdateMessages.
         /// </summary>
         public void InitializeDatabase(T context)
         {
@@ -76,7 +76,7 @@ namespace Galritec.Model
                 // Create any missing tables and indexes.
                 DbModel model = _ModelBuilder.Build(context.Database.Connection);
                 // All tables and indexes are created in one transaction. If any statement fails,
-                // nothing is created.
+                // nothing is created and the error is kept in UpdateMessages.
                 using (var txn = context.Database.BeginTransaction())
                 {
                     try
@@ -84,8 +84,9 @@ namespace Galritec.Model
                         CreateDatabase(context.Database, model);
                         txn.Commit();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        UpdateMessages = ex.GetCompleteExceptionMessage();
                         txn.Rollback();
                     }
                 }
@@ -126,9 +127,9 @@ namespace Galritec.Model
                     {
                         "ALTER TABLE ClientInfo ADD ClientVersion varchar",
                         "ALTER TABLE ClientInfo ADD SyncInterval int NOT NULL DEFAULT 30",
-                        "UPDATE ClientInfo SET SyncInterval = 60 WHERE SyncInterval IS NULL",
+                        "UPDATE ClientInfo SET SyncInterval = 60",
                         "ALTER TABLE ClientInfo ADD UploadInterval int NOT NULL DEFAULT 5",
-                        "UPDATE ClientInfo SET UploadInterval = 30 WHERE UploadInterval IS NULL",
+                        "UPDATE ClientInfo SET UploadInterval = 30",
                         "ALTER TABLE ClientInfo ADD LastPingTime datetime",
                         "ALTER TABLE ClientInfo ADD UpdateRequired bit NOT NULL DEFAULT 0",
                         "UPDATE ClientInfo SET UpdateRequired = 0 WHERE UpdateRequired IS NULL",
@@ -329,8 +330,7 @@ namespace Galritec.Model
                 using (var txn = database.BeginTransaction())
                 {
                     // The order of these statements matters. All the columns are added before any
-                    // UPDATE reads them. The column order is also the physical order that the
-                    // rewritten Campaign schema further down depends on.
+                    // UPDATE reads them.
                     string[] commands = new[]
                     {
                         "ALTER TABLE Campaign ADD CalculatedRuleShoppingCartCount int NOT NULL DEFAULT 0",
@@ -1576,92 +1576,16 @@ namespace Galritec.Model
                             {
                                 using (var txn = database.BeginTransaction())
                                 {
-                                    // With writable_schema on, the CREATE TABLE text kept in
-                                    // sqlite_master is replaced directly, and no row in Campaign
-                                    // is copied or touched. SQLite reads stored rows by column
-                                    // position, so this column list must match the physical order
-                                    // in which the columns were created and added. Moving,
-                                    // inserting or dropping an entry here would shift every later
-                                    // column's values.
+                                    // With writable_schema on, NOT NULL is taken off
+                                    // LoyaltyProgramId in the CREATE TABLE text kept in
+                                    // sqlite_master, and no row in Campaign is copied or touched.
+                                    // SQLite reads stored rows by column position, so the rest of
+                                    // the text, with every column in the physical order in which
+                                    // it was created or added, is kept as it is.
                                     var cmds = new[]
                                     {
                                         "PRAGMA writable_schema = 1",
-                                        "UPDATE SQLITE_MASTER SET SQL = '" +
-                                        "CREATE TABLE Campaign (\r\n" +
-                                        "                                                Id                               INT      NOT NULL,\r\n" +
-                                        "                                                LoyaltyProgramId                 INT,\r\n" +
-                                        "                                                Name                             VARCHAR,\r\n" +
-                                        "                                                Description                      VARCHAR,\r\n" +
-                                        "                                                CampaignType                     TINYINT  NOT NULL,\r\n" +
-                                        "                                                CreationDate                     DATETIME NOT NULL,\r\n" +
-                                        "                                                StartDate                        DATETIME,\r\n" +
-                                        "                                                EndDate                          DATETIME,\r\n" +
-                                        "                                                PriorityOrder                    TINYINT  NOT NULL,\r\n" +
-                                        "                                                [Exclusive]                      BIT      NOT NULL,\r\n" +
-                                        "                                                MinimumQty                       DECIMAL  NOT NULL,\r\n" +
-                                        "                                                MinimumValue                     DECIMAL  NOT NULL,\r\n" +
-                                        "                                                MinimumValueUseRule              BIT,\r\n" +
-                                        "                                                CustomerRuleOperator             TINYINT  NOT NULL,\r\n" +
-                                        "                                                ShoppingCartRuleOperator         TINYINT  NOT NULL,\r\n" +
-                                        "                                                PaymentRuleOperator              TINYINT  NOT NULL,\r\n" +
-                                        "                                                ReceiptText                      VARCHAR,\r\n" +
-                                        "                                                TotalActivationQty               INT      NOT NULL,\r\n" +
-                                        "                                                CustomerActivationQty            INT      NOT NULL,\r\n" +
-                                        "                                                DestinationCampaignId            INT,\r\n" +
-                                        "                                                DestinationDayLimit              INT,\r\n" +
-                                        "                                                DestinationConvertPercent        BIT,\r\n" +
-                                        "                                                ChangedDate                      DATETIME,\r\n" +
-                                        "                                                RequestAuthorization             BIT,\r\n" +
-                                        "                                                Optional                         BIT,\r\n" +
-                                        "                                                LoyalCustomerOnly                BIT,\r\n" +
-                                        "                                                ValidCustomerOnly                BIT,\r\n" +
-                                        "                                                HasEmailMarketing                BIT,\r\n" +
-                                        "                                                ActivationRecurrence             TINYINT,\r\n" +
-                                        "                                                NoRule                           BIT,\r\n" +
-                                        "                                                NoBenefit                        BIT,\r\n" +
-                                        "                                                NoSaleDiscountOnly               BIT,\r\n" +
-                                        "                                                DestinationSameStore             BIT,\r\n" +
-                                        "                                                BenefitBehavior                  TINYINT,\r\n" +
-                                        "                                                FirstLogonLocation               TINYINT,\r\n" +
-                                        "                                                AutoExpireCustomerBenefit        BIT,\r\n" +
-                                        "                                                ShoppingCartRestrictiveRuleOnly  BIT,\r\n" +
-                                        "                                                CommercialDescription            VARCHAR,\r\n" +
-                                        "                                                BenefitOnShoppingCartOnly        BIT,\r\n" +
-                                        "                                                BenefitUseGrossValue             BIT,\r\n" +
-                                        "                                                DisableLoyaltyCredit             BIT,\r\n" +
-                                        "                                                DisableLoyaltyDebit              BIT,\r\n" +
-                                        "                                                SaleCategoryCode                 VARCHAR,\r\n" +
-                                        "                                                MobileAppOnly                    BIT,\r\n" +
-                                        "                                                RequestMobileToken               BIT,\r\n" +
-                                        "                                                UseOriginalPrice                 BIT,\r\n" +
-                                        "                                                MinimumQtyExceptRule             BIT,\r\n" +
-                                        "                                                CalculatedRuleShoppingCartCount  INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRuleShoppingCartQtySum INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRulePaymentCount       INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRulePromocodeCount     INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRuleCustomerCount      INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRuleStoreCount         INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedRuleTimeCount          INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedBenefitLoyaltyCount    INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedBenefitDiscountCount   INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedBenefitScaleCount      INT      NOT NULL,\r\n" +
-                                        "                                                CalculatedBenefitProductCount    INT      NOT NULL,\r\n" +
-                                        "                                                ConflictBehavior                 TINYINT,\r\n" +
-                                        "                                                CalculatedRequestCustomerData    BIT,\r\n" +
-                                        "                                                NoReturnSaleOnly                 BIT,\r\n" +
-                                        "                                                PromocodeSingleUse               BIT,\r\n" +
-                                        "                                                NoPreviousBenefitItem            BIT,\r\n" +
-                                        "                                                MarkedUpProductOnly              BIT,\r\n" +
-                                        "                                                MinimumQtyUseRule                BIT,\r\n" +
-                                        "                                                PRIMARY KEY (\r\n" +
-                                        "                                                    Id\r\n" +
-                                        "                                                ),\r\n" +
-                                        "                                                FOREIGN KEY (\r\n" +
-                                        "                                                    LoyaltyProgramId\r\n" +
-                                        "                                                )\r\n" +
-                                        "                                                REFERENCES LoyaltyProgram (Id) \r\n" +
-                                        "                                            )'" +
-                                        " WHERE NAME = 'Campaign'",
+                                        "UPDATE SQLITE_MASTER SET SQL = REPLACE(SQL, '[LoyaltyProgramId] int NOT NULL', '[LoyaltyProgramId] int') WHERE NAME = 'Campaign'",
                                         "PRAGMA writable_schema = 0"
                                     };
 
@@ -1692,6 +1616,12 @@ namespace Galritec.Model
                         }
                     }
                 }
+
+                // The connection keeps the schema it read when it opened, so it is opened again to
+                // read the rewritten text. Otherwise the next ALTER TABLE on Campaign would insert
+                // its column at an offset of the old text.
+                database.Connection.Close();
+                database.Connection.Open();
             }
             catch (Exception)
             {
@@ -3293,7 +3223,8 @@ namespace Galritec.Model
         }
 
         /// <summary>
-        /// This writes one CREATE TABLE per store entity and then one CREATE INDEX per named index.
+        /// This writes one CREATE TABLE per store entity and then one CREATE INDEX (CREATE UNIQUE
+        /// INDEX for a unique one) per named index.
         /// All the indexes are created after all the tables, so every table they refer to exists.
         /// </summary>
         private void CreateDatabase(Database database, DbModel model)
@@ -3309,7 +3240,7 @@ namespace Galritec.Model
                 foreach (EdmProperty property in entityType.Properties)
                 {
                     // A HashSet is used so that UNIQUE is written once even when a property
-                    // belongs to several unique indexes.
+                    // belongs to several unique indexes without a name.
                     var attributes = new HashSet<string>();
 
                     if (!property.Nullable)
@@ -3325,9 +3256,10 @@ namespace Galritec.Model
                     {
                         foreach (IndexAttribute indexAttribute in indexAnnotation.Indexes)
                         {
-                            // Uniqueness is applied to the single column. A named unique index
-                            // also becomes a plain CREATE INDEX below.
-                            if (indexAttribute.IsUnique)
+                            // Uniqueness of an index without a name is applied to the single
+                            // column. A named unique index becomes a CREATE UNIQUE INDEX below,
+                            // over all its columns together.
+                            if (indexAttribute.IsUnique && String.IsNullOrEmpty(indexAttribute.Name))
                             {
                                 attributes.Add("UNIQUE");
                             }
@@ -3340,7 +3272,7 @@ namespace Galritec.Model
                                 if (!indexes.TryGetValue(indexAttribute.Name, out index))
                                 {
                                     // The index is tied to the table where its name first appears.
-                                    index = new Index { Name = indexAttribute.Name, Table = entityType.Name, Columns = new List<string>() };
+                                    index = new Index { Name = indexAttribute.Name, Table = entityType.Name, Columns = new List<string>(), IsUnique = indexAttribute.IsUnique };
                                     indexes.Add(index.Name, index);
                                 }
 
@@ -3390,7 +3322,7 @@ namespace Galritec.Model
             {
                 var columns = String.Join(", ", index.Columns);
                 // Index and table names are written without brackets here.
-                var indexSql = String.Format("CREATE INDEX {0} ON {1} ({2});", index.Name, index.Table, columns);
+                var indexSql = String.Format("CREATE {0}INDEX {1} ON {2} ({3});", index.IsUnique ? "UNIQUE " : "", index.Name, index.Table, columns);
                 database.ExecuteSqlCommand(indexSql);
             }
         }

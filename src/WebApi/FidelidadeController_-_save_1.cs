@@ -35,12 +35,13 @@ namespace Galritec.WebApi
                         {
                             using (var dataModel = new GalritecDataModelContainer())
                             {
-                                Program.ClientInfo.StoreCode = operation.CodigoLoja;
-                                Program.ClientInfo.TerminalCode = operation.CodigoTerminal;
+                                // A blank code in the request keeps the stored one.
+                                Program.ClientInfo.StoreCode = string.IsNullOrWhiteSpace(operation.CodigoLoja) ? Program.ClientInfo.StoreCode : operation.CodigoLoja;
+                                Program.ClientInfo.TerminalCode = string.IsNullOrWhiteSpace(operation.CodigoTerminal) ? Program.ClientInfo.TerminalCode : operation.CodigoTerminal;
 
                                 var clientInfo = dataModel.ClientInfo.First();
-                                clientInfo.StoreCode = operation.CodigoLoja;
-                                clientInfo.TerminalCode = operation.CodigoTerminal;
+                                clientInfo.StoreCode = Program.ClientInfo.StoreCode;
+                                clientInfo.TerminalCode = Program.ClientInfo.TerminalCode;
                                 dataModel.Entry(clientInfo).State = EntityState.Modified;
                                 Program.SaveChanges(dataModel);
                             }
@@ -114,7 +115,7 @@ namespace Galritec.WebApi
                     var today = currentDate.Date;
 
                     var transactionNumber = (!string.IsNullOrWhiteSpace(operation.TransacaoAssociada) ? operation.TransacaoAssociada : currentDate.ToString("yyMMddHHmmssffff"));
-                    if (string.IsNullOrWhiteSpace(operation.NumeroOperacao) || operation.NumeroOperacao.Length == 0)
+                    if (string.IsNullOrWhiteSpace(operation.NumeroOperacao) || operation.NumeroOperacao.Length > 20)
                     {
                         return new ProcessaOperacaoResult { Resultado = false, Mensagem = "O número da operação é obrigatório e não pode conter mais do que 20 caracteres.", Nsu = transactionNumber };
                     }
@@ -415,7 +416,7 @@ namespace Galritec.WebApi
 
                     Program.LogInfo("Erro ao processar operação: " + ex.GetCompleteExceptionMessage() + "\r\n\r\n" + obj);
 
-                    result = new ProcessaOperacaoResult { Resultado = true, Mensagem = "" };
+                    result = new ProcessaOperacaoResult { Resultado = false, Mensagem = "Erro ao processar operação offline." };
                 }
             }
 
@@ -508,6 +509,9 @@ namespace Galritec.WebApi
                                             Program.SaveChanges(dataModel2);
                                             break;
                                         }
+
+                                        // No row yet means the add work has not saved it: this tries again.
+                                        throw new InvalidOperationException("Cancelamento " + nsu + " ainda não gravado.");
                                     }
                                 }
                                 catch (Exception ex)
