@@ -74,12 +74,12 @@ namespace Galritec.Client {
 
             try {
                 if (File.Exists(fileName)) {
-                    var client = new System.Net.Http.HttpClient(new HttpClientHandler {
+                    using var client = new System.Net.Http.HttpClient(new HttpClientHandler {
                         UseDefaultCredentials = true
                     });
                     client.DefaultRequestHeaders.Clear();
                     client.Timeout = new TimeSpan(0, 0, 15);
-                    var result = client.SendAsync(new HttpRequestMessage() {
+                    using var result = client.SendAsync(new HttpRequestMessage() {
                         Method = HttpMethod.Head,
                         RequestUri = new Uri(fileUrl)
                     }).Result;
@@ -177,13 +177,13 @@ namespace Galritec.Client {
             {
                 if (File.Exists(fileName))
                 {
-                    var client = new System.Net.Http.HttpClient(new HttpClientHandler
+                    using var client = new System.Net.Http.HttpClient(new HttpClientHandler
                     {
                         UseDefaultCredentials = true
                     });
                     client.DefaultRequestHeaders.Clear();
                     client.Timeout = new TimeSpan(0, 0, 15);
-                    var result = client.SendAsync(new HttpRequestMessage()
+                    using var result = client.SendAsync(new HttpRequestMessage()
                     {
                         Method = HttpMethod.Head,
                         RequestUri = new Uri(fileUrl)
@@ -348,12 +348,12 @@ namespace Galritec.Client {
 
             try {
                 if (File.Exists(fileName)) {
-                    var client = new System.Net.Http.HttpClient(new HttpClientHandler {
+                    using var client = new System.Net.Http.HttpClient(new HttpClientHandler {
                         UseDefaultCredentials = true
                     });
                     client.DefaultRequestHeaders.Clear();
                     client.Timeout = new TimeSpan(0, 0, 15);
-                    var result = client.SendAsync(new HttpRequestMessage() {
+                    using var result = client.SendAsync(new HttpRequestMessage() {
                         Method = HttpMethod.Head,
                         RequestUri = new Uri(fileUrl)
                     }).Result;
