@@ -1680,7 +1680,7 @@ namespace Galritec.Client
                         // Venda
                         List<Galritec.Model.ProgramTransaction> transactions;
 
-                        transactions = transactions = context.ProgramTransaction
+                        transactions = context.ProgramTransaction
                             .Include(p => p.CampaignActivation)
                             .Include(p => p.CampaignActivation.Select(c => c.Campaign))
                             .Include(p => p.CampaignActivation.Select(c => c.Campaign.CampaignBenefitDiscount))
