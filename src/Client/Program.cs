@@ -2073,7 +2073,7 @@ namespace Galritec.Client
 
             int fastInterval = 4; //Pings a cada 4 segundos em caso de offline
 
-            int Interval = fastInterval;
+            int offlineInterval = fastInterval;
 
             PingStart = DateTime.Now.AddSeconds(normalInterval);
 
@@ -2081,7 +2081,7 @@ namespace Galritec.Client
             {
                 while (EnumExtension.InList(_PingThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= PingStart && DateTime.Now.Subtract(PingStart).TotalSeconds < interval)
                 {
-                    interval = KeepOffline || Offline ? Interval : normalInterval;
+                    interval = KeepOffline || Offline ? offlineInterval : normalInterval;
 
                     Thread.Sleep(2000);
                 }
@@ -2095,7 +2095,7 @@ namespace Galritec.Client
                         IsConnectedToInternet = NetworkConnectivityChecker.CanAccessInternet();
                     }
 
-                    Interval = pingRequest == null || pingRequest.NextTimePing <= 0 ? fastInterval : pingRequest.NextTimePing;
+                    offlineInterval = pingRequest == null || pingRequest.NextTimePing <= 0 ? fastInterval : pingRequest.NextTimePing;
 
                     if (pingRequest?.Result == true)
                     {
