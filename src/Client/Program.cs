@@ -2088,18 +2088,18 @@ namespace Galritec.Client
 
                 try
                 {
-                    var pingRequest = SyncClient.Ping(ClientInfo.ClientId, ClientInfo.ClientVersion, ClientInfo.Revision, Offline);
+                    var pingResult = SyncClient.Ping(ClientInfo.ClientId, ClientInfo.ClientVersion, ClientInfo.Revision, Offline);
 
-                    if ((pingRequest == null || !pingRequest.LastPingTime.HasValue) && Offline)
+                    if ((pingResult == null || !pingResult.LastPingTime.HasValue) && Offline)
                     {
                         IsConnectedToInternet = NetworkConnectivityChecker.CanAccessInternet();
                     }
 
-                    offlineInterval = pingRequest == null || pingRequest.NextTimePing <= 0 ? fastInterval : pingRequest.NextTimePing;
+                    offlineInterval = pingResult == null || pingResult.NextTimePing <= 0 ? fastInterval : pingResult.NextTimePing;
 
-                    if (pingRequest?.Result == true)
+                    if (pingResult?.Result == true)
                     {
-                        KeepOffline = pingRequest.KeepOffline;
+                        KeepOffline = pingResult.KeepOffline;
 
                         if (KeepOffline)
                         {
@@ -2111,14 +2111,14 @@ namespace Galritec.Client
                         }
                     }
 
-                    if (pingRequest?.UpdateRequired == true)
+                    if (pingResult?.UpdateRequired == true)
                     {
                         ClientUpdate.Update("Client", ClientInfo.ClientVersion);
                     }
 
-                    if (pingRequest?.UpdateRevision == true)
+                    if (pingResult?.UpdateRevision == true)
                     {
-                        ClientUpdate.UpdateBeltaroPOS(pingRequest.TenantRevision);
+                        ClientUpdate.UpdateBeltaroPOS(pingResult.TenantRevision);
                     }
                 }
                 catch (Exception ex)
@@ -2151,7 +2151,7 @@ namespace Galritec.Client
 
                     bool offline = Offline;
 
-                    var getSettingsRequest = SyncClient.GetSettings(ClientInfo.ClientId, ClientInfo.ClientVersion, ClientInfo.StoreCode, ClientInfo.TerminalCode,
+                    var settingsResult = SyncClient.GetSettings(ClientInfo.ClientId, ClientInfo.ClientVersion, ClientInfo.StoreCode, ClientInfo.TerminalCode,
                         "Client", ClientInfo.SourcePos, ClientInfo.Revision, size);
 
                     using (GalritecDataModelContainer context = new GalritecDataModelContainer())
@@ -2160,7 +2160,7 @@ namespace Galritec.Client
 
                         if (clientInfo != null)
                         {
-                            if (getSettingsRequest.LastPingTime != null && offline)
+                            if (settingsResult.LastPingTime != null && offline)
                             {
                                 if (context.LoyaltyProgram.Count() == 0)
                                 {
@@ -2175,20 +2175,20 @@ namespace Galritec.Client
 
                             if (!Offline)
                             {
-                                clientInfo.EcommerceType = getSettingsRequest.EcommerceType;
+                                clientInfo.EcommerceType = settingsResult.EcommerceType;
 
-                                clientInfo.SendLog = getSettingsRequest.SendLog;
+                                clientInfo.SendLog = settingsResult.SendLog;
 
-                                clientInfo.SyncInterval = getSettingsRequest.SyncInterval;
+                                clientInfo.SyncInterval = settingsResult.SyncInterval;
 
-                                clientInfo.UploadInterval = getSettingsRequest.UploadInterval;
+                                clientInfo.UploadInterval = settingsResult.UploadInterval;
 
-                                clientInfo.LastPingTime = getSettingsRequest.LastPingTime;
+                                clientInfo.LastPingTime = settingsResult.LastPingTime;
 
-                                clientInfo.UploadInventory = getSettingsRequest.UploadInventory;
+                                clientInfo.UploadInventory = settingsResult.UploadInventory;
                             }
 
-                            clientInfo.OfflineClient = getSettingsRequest.OfflineClient;
+                            clientInfo.OfflineClient = settingsResult.OfflineClient;
 
                             context.Entry(clientInfo).State = EntityState.Modified;
 
@@ -2201,30 +2201,30 @@ namespace Galritec.Client
                                 // Ignore
                             }
 
-                            ClientInfo.OfflineClient = getSettingsRequest.OfflineClient;
+                            ClientInfo.OfflineClient = settingsResult.OfflineClient;
 
-                            ClientInfo.UploadInventory = getSettingsRequest.UploadInventory;
+                            ClientInfo.UploadInventory = settingsResult.UploadInventory;
                         }
                     }
 
-                    if (getSettingsRequest.UpdateRequired)
+                    if (settingsResult.UpdateRequired)
                     {
                         ClientUpdate.Update("Client", ClientInfo.ClientVersion);
                     }
 
-                    if (getSettingsRequest.UpdateRevision)
+                    if (settingsResult.UpdateRevision)
                     {
-                        ClientUpdate.UpdateBeltaroPOS(getSettingsRequest.TenantRevision);
+                        ClientUpdate.UpdateBeltaroPOS(settingsResult.TenantRevision);
                     }
 
-                    if (getSettingsRequest.UpdateShared)
+                    if (settingsResult.UpdateShared)
                     {
                         ClientUpdate.UpdateShared();
 
                         SyncClient.EndUpdateShared(ClientInfo.ClientId);
                     }
 
-                    if (getSettingsRequest.ResetInventory && !string.IsNullOrWhiteSpace(ClientInfo.LocalConnectionString))
+                    if (settingsResult.ResetInventory && !string.IsNullOrWhiteSpace(ClientInfo.LocalConnectionString))
                     {
                         LogInfo("Resetting inventory.", false);
 
@@ -2254,17 +2254,17 @@ namespace Galritec.Client
                         }
                     }
 
-                    if (!string.IsNullOrWhiteSpace(getSettingsRequest.RequestLogUserName))
+                    if (!string.IsNullOrWhiteSpace(settingsResult.RequestLogUserName))
                     {
-                        SendPosLog(getSettingsRequest.RequestLogUserName);
+                        SendPosLog(settingsResult.RequestLogUserName);
                     }
 
-                    if (!string.IsNullOrWhiteSpace(getSettingsRequest.RequestDatabaseUserName))
+                    if (!string.IsNullOrWhiteSpace(settingsResult.RequestDatabaseUserName))
                     {
-                        SendDatabase(getSettingsRequest.RequestDatabaseUserName);
+                        SendDatabase(settingsResult.RequestDatabaseUserName);
                     }
 
-                    if (getSettingsRequest.CleanOfflineData)
+                    if (settingsResult.CleanOfflineData)
                         ClientUpdate.CleanOfflineData();
                 }
                 catch (Exception ex)
