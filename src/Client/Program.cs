@@ -1245,13 +1245,13 @@ namespace Galritec.Client
                 // Ignore
             }
 
-            int tables = 60;
+            int intervalMinutes = 60;
 
-            DownloadStart = DateTime.Now.AddMinutes((tables - 2) * -1);
+            DownloadStart = DateTime.Now.AddMinutes((intervalMinutes - 2) * -1);
 
             while (_DownloadThread.ThreadState.InList(ThreadState.Running, ThreadState.Background))
             {
-                while (EnumExtension.InList(_DownloadThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= DownloadStart && DateTime.Now.Subtract(DownloadStart).TotalMinutes < tables)
+                while (EnumExtension.InList(_DownloadThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= DownloadStart && DateTime.Now.Subtract(DownloadStart).TotalMinutes < intervalMinutes)
                 {
                     Thread.Sleep(5000);
                 }
@@ -1629,13 +1629,13 @@ namespace Galritec.Client
 
         private static void UploadThread()
         {
-            int tables = 60;
+            int intervalMinutes = 60;
 
-            UploadStart = DateTime.Now.AddMinutes((tables - 2) * -1);
+            UploadStart = DateTime.Now.AddMinutes((intervalMinutes - 2) * -1);
 
             while (_UploadThread.ThreadState.InList(ThreadState.Running, ThreadState.Background))
             {
-                while (EnumExtension.InList(_UploadThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= UploadStart && DateTime.Now.Subtract(UploadStart).TotalMinutes < tables)
+                while (EnumExtension.InList(_UploadThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= UploadStart && DateTime.Now.Subtract(UploadStart).TotalMinutes < intervalMinutes)
                 {
                     Thread.Sleep(5000);
                 }
@@ -2281,13 +2281,13 @@ namespace Galritec.Client
 
         private static void ConfirmTransactionThread()
         {
-            int tables = 60;
+            int intervalMinutes = 60;
 
-            ConfirmTransactionStart = DateTime.Now.AddMinutes((tables - 1) * -1);
+            ConfirmTransactionStart = DateTime.Now.AddMinutes((intervalMinutes - 1) * -1);
 
             while (_ConfirmTransactionThread.ThreadState.InList(ThreadState.Running, ThreadState.Background))
             {
-                while (EnumExtension.InList(_ConfirmTransactionThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= ConfirmTransactionStart && DateTime.Now.Subtract(ConfirmTransactionStart).TotalMinutes < tables)
+                while (EnumExtension.InList(_ConfirmTransactionThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= ConfirmTransactionStart && DateTime.Now.Subtract(ConfirmTransactionStart).TotalMinutes < intervalMinutes)
                 {
                     Thread.Sleep(5000);
                 }
