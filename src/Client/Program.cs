@@ -428,9 +428,9 @@ namespace Galritec.Client
                 ClientInfo.SyncInterval = 10;
             }
 
-            var st = Assembly.GetExecutingAssembly().GetName().Version;
+            var version = Assembly.GetExecutingAssembly().GetName().Version;
 
-            ClientInfo.ClientVersion = string.Format("{0}.{1}.{2}", st.Major, st.Minor, st.Build);
+            ClientInfo.ClientVersion = string.Format("{0}.{1}.{2}", version.Major, version.Minor, version.Build);
 
             ClientInfo.Url = ConfigSettings.GetUrlDefault();
 
