@@ -1179,10 +1179,10 @@ namespace Galritec.Client
 
             var pars = result.Message.Split(new string[] { "___" }, StringSplitOptions.None);
 
-            byte varByte = 0;
-            byte.TryParse(pars[0], out varByte);
+            byte ecommerceType = 0;
+            byte.TryParse(pars[0], out ecommerceType);
 
-            EcommerceType = varByte;
+            EcommerceType = ecommerceType;
             EcommerceUrl = pars.Count() > 1 ? pars[1] : "";
             AtgCancelOrderUrl = pars.Count() > 2 ? pars[2] : "";
             AtgRequestUrl = pars.Count() > 3 ? pars[3] : "";
