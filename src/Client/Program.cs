@@ -2036,18 +2036,18 @@ namespace Galritec.Client
 
                                 if (!SyncClient.Authorized) break;
 
-                                var sale1 = context.Sale.Find(submitSale.Id);
+                                var storedSale = context.Sale.Find(submitSale.Id);
 
                                 if (submitSale.ServerSaleId == null)
                                 {
-                                    sale1.Retries++;
+                                    storedSale.Retries++;
                                 }
                                 else
                                 {
-                                    sale1.Uploaded = true;
-                                    sale1.ServerSaleId = submitSale.ServerSaleId;
+                                    storedSale.Uploaded = true;
+                                    storedSale.ServerSaleId = submitSale.ServerSaleId;
                                 }
-                                context.Entry(sale1).State = EntityState.Modified;
+                                context.Entry(storedSale).State = EntityState.Modified;
 
                                 SaveChanges(context);
                             }
