@@ -75,7 +75,7 @@ namespace Galritec.Client
         [STAThread]
         static void Main()
         {
-            ServicePointManager.ServerCertificateValidationCallback += AllwaysGoodCertificate;
+            ServicePointManager.ServerCertificateValidationCallback += ValidateServerCertificate;
 
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
@@ -319,7 +319,7 @@ namespace Galritec.Client
         /// <summary>
         /// Valida o certificado digital do servidor, aceitando apenas certificados sem erros.
         /// </summary>
-        public static bool AllwaysGoodCertificate(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors policyErrors)
+        public static bool ValidateServerCertificate(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors policyErrors)
         {
             return policyErrors == System.Net.Security.SslPolicyErrors.None;
         }
