@@ -84,16 +84,16 @@ namespace Galritec.Client {
                         RequestUri = new Uri(fileUrl)
                     }).Result;
 
-                    var headers = result.Content.Headers.ContentMD5;
-                    var bytes = new byte[16];
+                    var remoteMd5 = result.Content.Headers.ContentMD5;
+                    var localMd5 = new byte[16];
 
                     using (var md5 = MD5.Create()) {
                         using (var stream = File.OpenRead(fileName)) {
-                            bytes = md5.ComputeHash(stream);
+                            localMd5 = md5.ComputeHash(stream);
                         }
                     }
 
-                    download = string.IsNullOrWhiteSpace(Encoding.Default.GetString(result.Content.Headers.ContentMD5)) || !headers.SequenceEqual(bytes);
+                    download = string.IsNullOrWhiteSpace(Encoding.Default.GetString(result.Content.Headers.ContentMD5)) || !remoteMd5.SequenceEqual(localMd5);
                 }
             } catch {
             }
@@ -189,14 +189,14 @@ namespace Galritec.Client {
                         RequestUri = new Uri(fileUrl)
                     }).Result;
 
-                    var headers = result.Content.Headers.ContentMD5;
-                    var bytes = new byte[16];
+                    var remoteMd5 = result.Content.Headers.ContentMD5;
+                    var localMd5 = new byte[16];
 
                     using (var md5 = MD5.Create())
                     {
                         using (var stream = File.OpenRead(fileName))
                         {
-                            bytes = md5.ComputeHash(stream);
+                            localMd5 = md5.ComputeHash(stream);
                         }
                     }
 
@@ -211,7 +211,7 @@ namespace Galritec.Client {
                     }
                     else
                     {
-                        download = string.IsNullOrWhiteSpace(Encoding.Default.GetString(result.Content.Headers.ContentMD5)) || !headers.SequenceEqual(bytes);
+                        download = string.IsNullOrWhiteSpace(Encoding.Default.GetString(result.Content.Headers.ContentMD5)) || !remoteMd5.SequenceEqual(localMd5);
                     }
                 }
             }
@@ -358,12 +358,12 @@ namespace Galritec.Client {
                         RequestUri = new Uri(fileUrl)
                     }).Result;
 
-                    var headers = result.Content.Headers.ContentMD5;
-                    var bytes = new byte[16];
+                    var remoteMd5 = result.Content.Headers.ContentMD5;
+                    var localMd5 = new byte[16];
 
                     using (var md5 = MD5.Create()) {
                         using (var stream = File.OpenRead(fileName)) {
-                            bytes = md5.ComputeHash(stream);
+                            localMd5 = md5.ComputeHash(stream);
                         }
                     }
 
@@ -373,7 +373,7 @@ namespace Galritec.Client {
                     } else if(result == null || result.Content == null || result.Content.Headers == null || result.Content.Headers.ContentMD5 == null) {
                         download = true;
                     } else {
-                    download = string.IsNullOrWhiteSpace(Encoding.Default.GetString(result.Content.Headers.ContentMD5)) || !headers.SequenceEqual(bytes);
+                    download = string.IsNullOrWhiteSpace(Encoding.Default.GetString(result.Content.Headers.ContentMD5)) || !remoteMd5.SequenceEqual(localMd5);
                     }
                 }
             } catch {
