@@ -236,8 +236,8 @@ namespace Galritec.Client {
                     {
                         if (ex is WebException)
                         {
-                            var trueException = ex as WebException;
-                            var response = (HttpWebResponse)trueException.Response;
+                            var webException = ex as WebException;
+                            var response = (HttpWebResponse)webException.Response;
                             if ((response != null ? (int)response.StatusCode : 400) == 404)
                             {
                                 fileUrl = string.Format(DownloadsUrl + "userprograms/Auto_Galritec.zip?curVer={1}", Program.TenantId, DateTimeBrazil.Today.ToString("yyyyMMdd"));
