@@ -86,10 +86,10 @@ namespace Galritec.Client
 
                 using (var context = new GalritecDataModelContainer())
                 {
-                    var tTerminalCode = 1;
-                    int.TryParse(terminalCode, out tTerminalCode);
+                    var terminalNumber = 1;
+                    int.TryParse(terminalCode, out terminalNumber);
                     var client = context.ClientInfo.Where(it => it.StoreCode == storeCode).FirstOrDefault();
-                    if (!client.TerminalCode.IsNullOrEmpty() && int.Parse(client.TerminalCode) == tTerminalCode)
+                    if (!client.TerminalCode.IsNullOrEmpty() && int.Parse(client.TerminalCode) == terminalNumber)
                     {
                         var tenant = context.Tenant.FirstOrDefault();
                         result.TenantId = tenant.Id;
