@@ -46,7 +46,7 @@ namespace Galritec.Client.Framework
         /// Writes one CSV per domain type, named after its DomainName attribute; a second call for
         /// the same type overwrites the earlier file.
         /// </summary>
-        public void CreateFile<T>(List<T> instance)
+        public void CreateFile<T>(List<T> items)
         {
             var domainName = typeof(T).GetAttributeValue((DomainNameAttribute attribute) => attribute.Name);
 
@@ -61,7 +61,7 @@ namespace Galritec.Client.Framework
                 writer.WriteLine(String.Join(",", columnNames));
 
                 //Escreve linhas
-                foreach (var item in instance)
+                foreach (var item in items)
                 {
                     // DateTimes at or before DateTimeBrazil.AllStart are clamped to it; decimals
                     // use en-US so 1234.5 stays "1234.5"; booleans become "1"/"0"; null and DBNull
