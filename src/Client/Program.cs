@@ -75,7 +75,7 @@ namespace Galritec.Client
         [STAThread]
         static void Main()
         {
-            ServicePointManager.ServerCertificateValidationCallback += AllwaysGoodCertificate;
+            ServicePointManager.ServerCertificateValidationCallback += ValidateServerCertificate;
 
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
@@ -319,7 +319,7 @@ namespace Galritec.Client
         /// <summary>
         /// Valida o certificado digital do servidor, aceitando apenas certificados sem erros.
         /// </summary>
-        public static bool AllwaysGoodCertificate(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors policyErrors)
+        public static bool ValidateServerCertificate(object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, System.Security.Cryptography.X509Certificates.X509Chain chain, System.Net.Security.SslPolicyErrors policyErrors)
         {
             return policyErrors == System.Net.Security.SslPolicyErrors.None;
         }
@@ -428,9 +428,9 @@ namespace Galritec.Client
                 ClientInfo.SyncInterval = 10;
             }
 
-            var st = Assembly.GetExecutingAssembly().GetName().Version;
+            var version = Assembly.GetExecutingAssembly().GetName().Version;
 
-            ClientInfo.ClientVersion = string.Format("{0}.{1}.{2}", st.Major, st.Minor, st.Build);
+            ClientInfo.ClientVersion = string.Format("{0}.{1}.{2}", version.Major, version.Minor, version.Build);
 
             ClientInfo.Url = ConfigSettings.GetUrlDefault();
 
@@ -1179,10 +1179,10 @@ namespace Galritec.Client
 
             var pars = result.Message.Split(new string[] { "___" }, StringSplitOptions.None);
 
-            byte varByte = 0;
-            byte.TryParse(pars[0], out varByte);
+            byte ecommerceType = 0;
+            byte.TryParse(pars[0], out ecommerceType);
 
-            EcommerceType = varByte;
+            EcommerceType = ecommerceType;
             EcommerceUrl = pars.Count() > 1 ? pars[1] : "";
             AtgCancelOrderUrl = pars.Count() > 2 ? pars[2] : "";
             AtgRequestUrl = pars.Count() > 3 ? pars[3] : "";
@@ -1245,13 +1245,13 @@ namespace Galritec.Client
                 // Ignore
             }
 
-            int tables = 60;
+            int intervalMinutes = 60;
 
-            DownloadStart = DateTime.Now.AddMinutes((tables - 2) * -1);
+            DownloadStart = DateTime.Now.AddMinutes((intervalMinutes - 2) * -1);
 
             while (_DownloadThread.ThreadState.InList(ThreadState.Running, ThreadState.Background))
             {
-                while (EnumExtension.InList(_DownloadThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= DownloadStart && DateTime.Now.Subtract(DownloadStart).TotalMinutes < tables)
+                while (EnumExtension.InList(_DownloadThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= DownloadStart && DateTime.Now.Subtract(DownloadStart).TotalMinutes < intervalMinutes)
                 {
                     Thread.Sleep(5000);
                 }
@@ -1629,13 +1629,13 @@ namespace Galritec.Client
 
         private static void UploadThread()
         {
-            int tables = 60;
+            int intervalMinutes = 60;
 
-            UploadStart = DateTime.Now.AddMinutes((tables - 2) * -1);
+            UploadStart = DateTime.Now.AddMinutes((intervalMinutes - 2) * -1);
 
             while (_UploadThread.ThreadState.InList(ThreadState.Running, ThreadState.Background))
             {
-                while (EnumExtension.InList(_UploadThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= UploadStart && DateTime.Now.Subtract(UploadStart).TotalMinutes < tables)
+                while (EnumExtension.InList(_UploadThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= UploadStart && DateTime.Now.Subtract(UploadStart).TotalMinutes < intervalMinutes)
                 {
                     Thread.Sleep(5000);
                 }
@@ -1680,7 +1680,7 @@ namespace Galritec.Client
                         // Venda
                         List<Galritec.Model.ProgramTransaction> transactions;
 
-                        transactions = transactions = context.ProgramTransaction
+                        transactions = context.ProgramTransaction
                             .Include(p => p.CampaignActivation)
                             .Include(p => p.CampaignActivation.Select(c => c.Campaign))
                             .Include(p => p.CampaignActivation.Select(c => c.Campaign.CampaignBenefitDiscount))
@@ -2036,18 +2036,18 @@ namespace Galritec.Client
 
                                 if (!SyncClient.Authorized) break;
 
-                                var sale1 = context.Sale.Find(submitSale.Id);
+                                var storedSale = context.Sale.Find(submitSale.Id);
 
                                 if (submitSale.ServerSaleId == null)
                                 {
-                                    sale1.Retries++;
+                                    storedSale.Retries++;
                                 }
                                 else
                                 {
-                                    sale1.Uploaded = true;
-                                    sale1.ServerSaleId = submitSale.ServerSaleId;
+                                    storedSale.Uploaded = true;
+                                    storedSale.ServerSaleId = submitSale.ServerSaleId;
                                 }
-                                context.Entry(sale1).State = EntityState.Modified;
+                                context.Entry(storedSale).State = EntityState.Modified;
 
                                 SaveChanges(context);
                             }
@@ -2073,7 +2073,7 @@ namespace Galritec.Client
 
             int fastInterval = 4; //Pings a cada 4 segundos em caso de offline
 
-            int Interval = fastInterval;
+            int offlineInterval = fastInterval;
 
             PingStart = DateTime.Now.AddSeconds(normalInterval);
 
@@ -2081,25 +2081,25 @@ namespace Galritec.Client
             {
                 while (EnumExtension.InList(_PingThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= PingStart && DateTime.Now.Subtract(PingStart).TotalSeconds < interval)
                 {
-                    interval = KeepOffline || Offline ? Interval : normalInterval;
+                    interval = KeepOffline || Offline ? offlineInterval : normalInterval;
 
                     Thread.Sleep(2000);
                 }
 
                 try
                 {
-                    var pingRequest = SyncClient.Ping(ClientInfo.ClientId, ClientInfo.ClientVersion, ClientInfo.Revision, Offline);
+                    var pingResult = SyncClient.Ping(ClientInfo.ClientId, ClientInfo.ClientVersion, ClientInfo.Revision, Offline);
 
-                    if ((pingRequest == null || !pingRequest.LastPingTime.HasValue) && Offline)
+                    if ((pingResult == null || !pingResult.LastPingTime.HasValue) && Offline)
                     {
                         IsConnectedToInternet = NetworkConnectivityChecker.CanAccessInternet();
                     }
 
-                    Interval = pingRequest == null || pingRequest.NextTimePing <= 0 ? fastInterval : pingRequest.NextTimePing;
+                    offlineInterval = pingResult == null || pingResult.NextTimePing <= 0 ? fastInterval : pingResult.NextTimePing;
 
-                    if (pingRequest?.Result == true)
+                    if (pingResult?.Result == true)
                     {
-                        KeepOffline = pingRequest.KeepOffline;
+                        KeepOffline = pingResult.KeepOffline;
 
                         if (KeepOffline)
                         {
@@ -2111,14 +2111,14 @@ namespace Galritec.Client
                         }
                     }
 
-                    if (pingRequest?.UpdateRequired == true)
+                    if (pingResult?.UpdateRequired == true)
                     {
                         ClientUpdate.Update("Client", ClientInfo.ClientVersion);
                     }
 
-                    if (pingRequest?.UpdateRevision == true)
+                    if (pingResult?.UpdateRevision == true)
                     {
-                        ClientUpdate.UpdateBeltaroPOS(pingRequest.TenantRevision);
+                        ClientUpdate.UpdateBeltaroPOS(pingResult.TenantRevision);
                     }
                 }
                 catch (Exception ex)
@@ -2151,7 +2151,7 @@ namespace Galritec.Client
 
                     bool offline = Offline;
 
-                    var getSettingsRequest = SyncClient.GetSettings(ClientInfo.ClientId, ClientInfo.ClientVersion, ClientInfo.StoreCode, ClientInfo.TerminalCode,
+                    var settingsResult = SyncClient.GetSettings(ClientInfo.ClientId, ClientInfo.ClientVersion, ClientInfo.StoreCode, ClientInfo.TerminalCode,
                         "Client", ClientInfo.SourcePos, ClientInfo.Revision, size);
 
                     using (GalritecDataModelContainer context = new GalritecDataModelContainer())
@@ -2160,7 +2160,7 @@ namespace Galritec.Client
 
                         if (clientInfo != null)
                         {
-                            if (getSettingsRequest.LastPingTime != null && offline)
+                            if (settingsResult.LastPingTime != null && offline)
                             {
                                 if (context.LoyaltyProgram.Count() == 0)
                                 {
@@ -2175,20 +2175,20 @@ namespace Galritec.Client
 
                             if (!Offline)
                             {
-                                clientInfo.EcommerceType = getSettingsRequest.EcommerceType;
+                                clientInfo.EcommerceType = settingsResult.EcommerceType;
 
-                                clientInfo.SendLog = getSettingsRequest.SendLog;
+                                clientInfo.SendLog = settingsResult.SendLog;
 
-                                clientInfo.SyncInterval = getSettingsRequest.SyncInterval;
+                                clientInfo.SyncInterval = settingsResult.SyncInterval;
 
-                                clientInfo.UploadInterval = getSettingsRequest.UploadInterval;
+                                clientInfo.UploadInterval = settingsResult.UploadInterval;
 
-                                clientInfo.LastPingTime = getSettingsRequest.LastPingTime;
+                                clientInfo.LastPingTime = settingsResult.LastPingTime;
 
-                                clientInfo.UploadInventory = getSettingsRequest.UploadInventory;
+                                clientInfo.UploadInventory = settingsResult.UploadInventory;
                             }
 
-                            clientInfo.OfflineClient = getSettingsRequest.OfflineClient;
+                            clientInfo.OfflineClient = settingsResult.OfflineClient;
 
                             context.Entry(clientInfo).State = EntityState.Modified;
 
@@ -2201,30 +2201,30 @@ namespace Galritec.Client
                                 // Ignore
                             }
 
-                            ClientInfo.OfflineClient = getSettingsRequest.OfflineClient;
+                            ClientInfo.OfflineClient = settingsResult.OfflineClient;
 
-                            ClientInfo.UploadInventory = getSettingsRequest.UploadInventory;
+                            ClientInfo.UploadInventory = settingsResult.UploadInventory;
                         }
                     }
 
-                    if (getSettingsRequest.UpdateRequired)
+                    if (settingsResult.UpdateRequired)
                     {
                         ClientUpdate.Update("Client", ClientInfo.ClientVersion);
                     }
 
-                    if (getSettingsRequest.UpdateRevision)
+                    if (settingsResult.UpdateRevision)
                     {
-                        ClientUpdate.UpdateBeltaroPOS(getSettingsRequest.TenantRevision);
+                        ClientUpdate.UpdateBeltaroPOS(settingsResult.TenantRevision);
                     }
 
-                    if (getSettingsRequest.UpdateShared)
+                    if (settingsResult.UpdateShared)
                     {
                         ClientUpdate.UpdateShared();
 
                         SyncClient.EndUpdateShared(ClientInfo.ClientId);
                     }
 
-                    if (getSettingsRequest.ResetInventory && !string.IsNullOrWhiteSpace(ClientInfo.LocalConnectionString))
+                    if (settingsResult.ResetInventory && !string.IsNullOrWhiteSpace(ClientInfo.LocalConnectionString))
                     {
                         LogInfo("Resetting inventory.", false);
 
@@ -2254,17 +2254,17 @@ namespace Galritec.Client
                         }
                     }
 
-                    if (!string.IsNullOrWhiteSpace(getSettingsRequest.RequestLogUserName))
+                    if (!string.IsNullOrWhiteSpace(settingsResult.RequestLogUserName))
                     {
-                        SendPosLog(getSettingsRequest.RequestLogUserName);
+                        SendPosLog(settingsResult.RequestLogUserName);
                     }
 
-                    if (!string.IsNullOrWhiteSpace(getSettingsRequest.RequestDatabaseUserName))
+                    if (!string.IsNullOrWhiteSpace(settingsResult.RequestDatabaseUserName))
                     {
-                        SendDatabase(getSettingsRequest.RequestDatabaseUserName);
+                        SendDatabase(settingsResult.RequestDatabaseUserName);
                     }
 
-                    if (getSettingsRequest.CleanOfflineData)
+                    if (settingsResult.CleanOfflineData)
                         ClientUpdate.CleanOfflineData();
                 }
                 catch (Exception ex)
@@ -2281,13 +2281,13 @@ namespace Galritec.Client
 
         private static void ConfirmTransactionThread()
         {
-            int tables = 60;
+            int intervalMinutes = 60;
 
-            ConfirmTransactionStart = DateTime.Now.AddMinutes((tables - 1) * -1);
+            ConfirmTransactionStart = DateTime.Now.AddMinutes((intervalMinutes - 1) * -1);
 
             while (_ConfirmTransactionThread.ThreadState.InList(ThreadState.Running, ThreadState.Background))
             {
-                while (EnumExtension.InList(_ConfirmTransactionThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= ConfirmTransactionStart && DateTime.Now.Subtract(ConfirmTransactionStart).TotalMinutes < tables)
+                while (EnumExtension.InList(_ConfirmTransactionThread.ThreadState, ThreadState.Running, ThreadState.Background) && DateTime.Now >= ConfirmTransactionStart && DateTime.Now.Subtract(ConfirmTransactionStart).TotalMinutes < intervalMinutes)
                 {
                     Thread.Sleep(5000);
                 }
