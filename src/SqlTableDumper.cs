@@ -16,7 +16,7 @@ namespace Galritec
     {
         public static int DumpTableToFile(SqlConnection connection, string selectStatement, string fileName)
         {
-            int cfl = 0;
+            int rowCount = 0;
 
             using (var command = new SqlCommand(selectStatement, connection))
             {
@@ -34,7 +34,7 @@ namespace Galritec
 
                         streamWriter.WriteLine(string.Join(",", columnNames));
 
-                        var dataTable = reader.GetSchemaTable();
+                        var schemaTable = reader.GetSchemaTable();
                         while (reader.Read())
                         {
                             var line = Enumerable.Range(0, numFields)
@@ -44,7 +44,7 @@ namespace Galritec
                                     {
                                     // Types are chosen from the schema table, which lists columns
                                     // in the same order as the reader's ordinals.
-                                    if(dataTable.Rows[i]["DataType"].ToString() == "System.DateTime" )
+                                    if(schemaTable.Rows[i]["DataType"].ToString() == "System.DateTime" )
                                         {
                                             // Fractional seconds are dropped. For example
                                             // 2020-01-02 03:04:05.678 is written as 2020-01-02
@@ -53,9 +53,9 @@ namespace Galritec
                                          }
                                       else
                                          {
-                                         if(dataTable.Rows[i]["DataType"].ToString() == "System.Decimal" )
+                                         if(schemaTable.Rows[i]["DataType"].ToString() == "System.Decimal" )
                                               return ((Decimal)reader.GetValue(i)).ToString(new CultureInfo("en-US"));
-                                          else if(dataTable.Rows[i]["DataType"].ToString() == "System.Boolean" )
+                                          else if(schemaTable.Rows[i]["DataType"].ToString() == "System.Boolean" )
                                            {
                                              if(!(bool)reader.GetValue(i))
                                                return "0";
@@ -76,14 +76,14 @@ namespace Galritec
                                 .ToArray();
 
                             streamWriter.WriteLine(string.Join(",", line));
-                            cfl ++;
+                            rowCount ++;
                         }
                     }
                 }
             }
 
             // The count excludes the header row.
-            return cfl;
+            return rowCount;
         }
 
         private static IEnumerable<string> GetColumnNames(IDataReader reader)
