@@ -99,7 +99,7 @@ namespace Galritec
                     // outside the server code page can be lost.
                     cmd.CleanUpStringParameters();
                 }
-                return (int)cmd.ExecuteNonQuery();
+                return cmd.ExecuteNonQuery();
             }
         }
 
