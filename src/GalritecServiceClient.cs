@@ -725,14 +725,14 @@ namespace Galritec
                 return false;
             }
 
-            var minhaCapa = new
+            var logEntry = new
             {
                 type,
                 severity,
                 description
             };
 
-            return PostAsync<Boolean>(String.Format("api/logging/WriteLog"), minhaCapa);
+            return PostAsync<Boolean>(String.Format("api/logging/WriteLog"), logEntry);
             #endregion
         }
 
@@ -1885,17 +1885,17 @@ namespace Galritec
         /// <returns></returns>
         public DateTime GetStartTimeClient(byte type, String clientId, DateTime? dateSync = null)
         {
-            string dataSync;
+            string dateSyncText;
             DateTime? result;
 
             try
             {
                 // dateSync is sent in "s" format, for example 2023-05-01T13:45:00, with no
                 // fraction or zone. When dateSync is null the parameter is sent empty.
-                dataSync = (dateSync != null ? Convert.ToDateTime(dateSync).ToString("s", CultureInfo.InvariantCulture) : string.Empty); // Deve usar o formato ISO 8601 sem partes decimais (preferencialmente), como requerido pelo WebService
+                dateSyncText = (dateSync != null ? Convert.ToDateTime(dateSync).ToString("s", CultureInfo.InvariantCulture) : string.Empty); // Deve usar o formato ISO 8601 sem partes decimais (preferencialmente), como requerido pelo WebService
                 // This URL starts with "/", unlike the others, so it is appended to Url with a
                 // leading slash.
-                result = GetAsync<DateTime?>(string.Format("/api/Setup/GetStartTime?type={0}&clientId={1}&dateSync={2}", type, clientId, dataSync));
+                result = GetAsync<DateTime?>(string.Format("/api/Setup/GetStartTime?type={0}&clientId={1}&dateSync={2}", type, clientId, dateSyncText));
                 // A null answer, and also any exception, yields 2050-01-01. A failed call
                 // therefore looks the same as "no record for this type".
                 if (result == null) return new DateTime(2050, 1, 1);
@@ -3508,14 +3508,14 @@ namespace Galritec
             // Only POST sends a body. It is serialized with AsJson as UTF-8 JSON, and a null
             // content on POST will fail in AsJson. The relative url is appended directly to the
             // Url getter, so Url must end where the relative path begins.
-            Task<HttpResponseMessage> getResult = method == HttpMethod.Post
+            Task<HttpResponseMessage> responseTask = method == HttpMethod.Post
                  ? _Http.PostAsync(Url + url, new StringContent(content.AsJson(), Encoding.UTF8, "application/json"))
                  : _Http.GetAsync(Url + url);
 
             // Reading .Result blocks the calling thread until the reply or the HttpClient timeout
             // arrives. A timeout surfaces as an AggregateException that is caught by the retry
             // loop.
-            HttpResponseMessage response = getResult?.Result;
+            HttpResponseMessage response = responseTask?.Result;
 
             if (response == null)
                 throw new HttpRequestException("Não foi possível obter uma resposta do servidor", new System.Threading.Tasks.TaskCanceledException());
