@@ -373,11 +373,11 @@ namespace Galritec
 							{
 								if (skipProperty == null || skipProperty.Count(it => it.Key.ToString() == key_foreign.ToString() && it.PropertyName == propertyTo.Name && it.ParentKey.ToString() == last.Key.ToString() && it.ParentPropertyName == last.ParentPropertyName) == 0)
 								{
-									object _object = Activator.CreateInstance(propertyTo.PropertyType);
+									object referenceCopy = Activator.CreateInstance(propertyTo.PropertyType);
 
-									_object.CopyPropertiesFrom(source.GetPropertyValue(propertyTo.Name), copyReferences, skipProperty, name, key);
+									referenceCopy.CopyPropertiesFrom(source.GetPropertyValue(propertyTo.Name), copyReferences, skipProperty, name, key);
 
-									targetInstance.SetPropertyValue(propertyTo.Name, _object);
+									targetInstance.SetPropertyValue(propertyTo.Name, referenceCopy);
 								}
 							}
 						}
@@ -414,32 +414,32 @@ namespace Galritec
 							for (var i = 0; i < list.Count; i++)
 							{
 								var propertyReferenceTo = propertyTo;
-								object ref_object = null;
-								object ref_list_first_item = null;
+								object targetItem = null;
+								object listItem = null;
 
 								if (list[i].GetType().Namespace.Contains("System.Data.Entity"))
 								{
-									ref_list_first_item = list[i];
+									listItem = list[i];
 								}
 								else
 								{
-									ref_list_first_item = list[i];
+									listItem = list[i];
 								}
 
-								if (ref_list_first_item.GetType().IsPrimitive || ref_list_first_item.GetType() == typeof(decimal) || ref_list_first_item.GetType() == typeof(string))
+								if (listItem.GetType().IsPrimitive || listItem.GetType() == typeof(decimal) || listItem.GetType() == typeof(string))
 								{
-									ref_object = ref_list_first_item;
+									targetItem = listItem;
 								}
 								else
 								{
 									try
 									{
-										ref_object = Activator.CreateInstance(propertyReferenceTo.PropertyType.GetGenericArguments()[0]);
+										targetItem = Activator.CreateInstance(propertyReferenceTo.PropertyType.GetGenericArguments()[0]);
 									}
 									catch { }
 								}
 
-								if (ref_object != null)
+								if (targetItem != null)
 								{
 									if (source.GetPropertyValue("Id") != null)
 									{
@@ -448,14 +448,14 @@ namespace Galritec
 											continue;
 									}
 
-									ref_object.CopyPropertiesFrom(list[i], copyReferences, skipProperty, name, key);
+									targetItem.CopyPropertiesFrom(list[i], copyReferences, skipProperty, name, key);
 
 									MethodInfo AddMethod = result.GetType().GetMethods().FirstOrDefault(it => it.Name.Equals("Add"));
 
 									if (!propertyReferenceTo.PropertyType.GetTypeInfo().IsInterface)
-										AddMethod.Invoke(targetInstance.GetPropertyValue(propertyReferenceTo.Name), new object[] { ref_object });
+										AddMethod.Invoke(targetInstance.GetPropertyValue(propertyReferenceTo.Name), new object[] { targetItem });
 									else
-										AddMethod.Invoke(result, new[] { ref_object });
+										AddMethod.Invoke(result, new[] { targetItem });
 								}
 							}
 
