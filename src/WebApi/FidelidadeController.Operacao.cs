@@ -250,8 +250,8 @@ namespace Galritec.WebApi
                                 }).ToList() : new List<ConsultaCampanhaPagamento>()
                             };
 
-                            var jsonCampanha = QueryCampaign(consulta);
-                            foreach (var campanha in jsonCampanha.CampanhasAtivadas)
+                            var consultaResult = QueryCampaign(consulta);
+                            foreach (var campanha in consultaResult.CampanhasAtivadas)
                             {
                                 if (string.IsNullOrWhiteSpace(campanha.NomeCampanhaDestino))
                                 {
@@ -407,14 +407,14 @@ namespace Galritec.WebApi
                 {
                     Program.CheckModel();
 
-                    var obj = "";
+                    var operationJson = "";
                     try
                     {
-                        obj = operation.AsJson();
+                        operationJson = operation.AsJson();
                     }
                     catch { }
 
-                    Program.LogInfo("Erro ao processar operação: " + ex.GetCompleteExceptionMessage() + "\r\n\r\n" + obj);
+                    Program.LogInfo("Erro ao processar operação: " + ex.GetCompleteExceptionMessage() + "\r\n\r\n" + operationJson);
 
                     result = new ProcessaOperacaoResult { Resultado = false, Mensagem = "Erro ao processar operação offline." };
                 }
@@ -500,12 +500,12 @@ namespace Galritec.WebApi
 
                                     using (var dataModel2 = new GalritecDataModelContainer())
                                     {
-                                        var confirmTransaction2 = dataModel2.ConfirmTransaction.FirstOrDefault(it => it.Id == confirmTransaction.Id);
-                                        if (confirmTransaction2 != null)
+                                        var storedTransaction = dataModel2.ConfirmTransaction.FirstOrDefault(it => it.Id == confirmTransaction.Id);
+                                        if (storedTransaction != null)
                                         {
-                                            confirmTransaction2.DateTime = confirmTransaction.DateTime;
-                                            confirmTransaction2.Retries = confirmTransaction.Retries;
-                                            dataModel2.Entry(confirmTransaction2).State = EntityState.Modified;
+                                            storedTransaction.DateTime = confirmTransaction.DateTime;
+                                            storedTransaction.Retries = confirmTransaction.Retries;
+                                            dataModel2.Entry(storedTransaction).State = EntityState.Modified;
                                             Program.SaveChanges(dataModel2);
                                             break;
                                         }
