@@ -57,7 +57,6 @@ namespace Galritec.WebApi
 
                 if (!Program.Offline)
                 {
-                    var currentDate = DateTimeBrazil.Now;
                     result = Program.ServiceClient.ProcessaOperacao(operation);
                     if (!Program.Offline)
                     {
