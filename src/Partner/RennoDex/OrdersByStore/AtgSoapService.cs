@@ -52,8 +52,8 @@ namespace Galritec.Partner.RennoDex.OrdersByStore {
                 return (GetOrdersResultInfo)this.Invoke("getOrdersByStoreOmniChannel",
                     new object[] { state, siteId, email })[0];
             }
-            catch (Exception ngee) {
-                throw new Exception("Erro no método ATG integracaoAtgGalritec/getOrdersByStateOmniChannel.", ngee);
+            catch (Exception e) {
+                throw new Exception("Erro no método ATG integracaoAtgGalritec/getOrdersByStateOmniChannel.", e);
             }
         }
     }
