@@ -23,7 +23,7 @@ namespace Galritec.Partner.RennoDex.Order {
             {
                 // The results are discarded. Only an exception signals failure, so a rejection the
                 // service reports in its body goes unseen here.
-                object[] results = this.Invoke("updateOrderState", new object[] {
+                this.Invoke("updateOrderState", new object[] {
                         orderId,
                         state,
                         siteId});
