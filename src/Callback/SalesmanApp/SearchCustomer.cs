@@ -7,11 +7,7 @@ namespace Galritec.Callback.SalesmanApp
 {
     public class EnumStoreCampaignResult : Model.GalritecApiResult
     {
-        /// <summary>
-        /// 'new' hides a Campaigns member inherited from GalritecApiResult, so code holding the
-        /// base type reads the base member, not this list.
-        /// </summary>
-        public new List<CampaignInfo> Campaigns { get; set; }
+        public List<CampaignInfo> Campaigns { get; set; }
     }
 
     public class SearchCustomerResult : Model.GalritecApiResult
