@@ -1581,6 +1581,10 @@ namespace Galritec.Client
                     {
                         using (var openContext = new GalritecDataModelContainer())
                         {
+                            var tenant = openContext.Tenant.FirstOrDefault();
+
+                            TenantId = tenant != null ? tenant.Id : -1;
+
                             SyncClient.EndSync(ClientInfo.ClientId, id, true);
 
                             var clientInfo = openContext.ClientInfo.FirstOrDefault();

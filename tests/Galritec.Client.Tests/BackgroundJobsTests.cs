@@ -95,6 +95,7 @@ namespace Galritec.Client.Tests
             Assert.NotEmpty(Read(c => c.LoyaltyProgram.ToList()));
             Assert.NotEmpty(Read(c => c.Product.ToList()));
             Assert.Equal("0001", Read(c => c.Store.Single().StoreCode));
+            Assert.Equal(Read(c => c.Tenant.Single().Id), Program.TenantId);
         }
     }
 
